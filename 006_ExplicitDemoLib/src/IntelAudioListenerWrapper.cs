@@ -1,0 +1,33 @@
+/*
+ * Wraps a native listener pointer; Dispose(true) and Dispose(false) both call ReleaseListener, so
+ * cleanup is the same either way.
+ */
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+public partial class IntelAudioListenerWrapper : IDisposable
+{
+	private unsafe IIntelWovListener* m_listner;
+	private void Destroy()
+	{
+		ReleaseListener();
+	}
+	[HandleProcessCorruptedStateExceptions]
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+	{
+		if (disposing)
+		{
+			ReleaseListener();
+		}
+		else
+		{
+			ReleaseListener();
+		}
+	}
+	public void Dispose()
+	{
+		Dispose(true);
+		// The finalizer is skipped after this explicit release.
+		GC.SuppressFinalize((object)this);
+	}
+}
