@@ -64,7 +64,7 @@ namespace WoVClientApplication.WoVWrapperHost
                             manager = ChannelFactory<IWoVServiceManager>.CreateChannel(new NetTcpBinding(SecurityMode.None), new EndpointAddress(uri));
                             Console.WriteLine("Service started at: " + uri);
                         }
-                        catch (AddressAlreadyInUseException)
+                        catch (Exception e) when (e is AddressAlreadyInUseException || (e as System.Net.Sockets.SocketException)?.SocketErrorCode == System.Net.Sockets.SocketError.AddressAlreadyInUse) // Mono: a SocketException
                         {
                             using (EventLog eventLog = new EventLog(EventLogName, ".",
                                 EventSourceName))

@@ -29,6 +29,17 @@ namespace WoVClientApplicationLib
         public event EventHandler<StatusNotificationEventArgs> OnWoVStatusRecived;
 
         /// <summary>
+        /// bufferTimeInterval is the wait, in milliseconds, between two buffer reads of a session;
+        /// the first wait handle is an auto-reset event that the unregister call signals.
+        /// </summary>
+        public unsafe WoVClientApplicationManagedWrapper(int bufferTimeInterval)
+        {
+            GetBufferTimeInterval = bufferTimeInterval;
+            waitHandles = (void**)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(long)).ToPointer();
+            *(long*)waitHandles = Module1.CreateEventW(false, false);
+        }
+
+        /// <summary>
         /// Closes the interface whenever it was created, even if no session was started.
         /// </summary>
         private void StopHandlesAndNotifications()
