@@ -64,7 +64,7 @@ namespace InstallerHelper
                 iTh = FloatToFixed(sth);
                 {
                     session.Log("Setting registry values.");
-                    using (RegistryKey subKey = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Services\\IntelAudioService\\Config", RegistryKeyPermissionCheck.ReadWriteSubTree))
+                    using (RegistryKey subKey = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Services\\CyteTia\\Config", RegistryKeyPermissionCheck.ReadWriteSubTree))
                     {
                         subKey.SetValue("intelKPDSensitivity", iTh, RegistryValueKind.DWord);
                         subKey.SetValue("intelKPDSensitivityHPAL", iTh, RegistryValueKind.DWord);
@@ -105,7 +105,7 @@ namespace InstallerHelper
             ActionResult result = ActionResult.Success;
             try
             {
-                string installUtilPath = RuntimeEnvironment.GetRuntimeDirectory() + "InstallUtil.exe";
+                string installUtilPath = Path.Combine(RuntimeEnvironment.GetRuntimeDirectory(), "installutil.exe");
                 session.Log("InstallUtil path: " + installUtilPath);
                 string servicePath = session.CustomActionData["WoVServicePath"];
                 session.Log("Service path: " + servicePath);
@@ -126,14 +126,14 @@ namespace InstallerHelper
                     session.Log("Service installation error! Error code: " + process.ExitCode + "\nOutput: " + process.StandardOutput.ReadToEnd());
                     result = ActionResult.Failure;
                     session.Message(InstallMessage.Warning, record);
-                    RegistryKey intAudSrv = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Services\\IntelAudioService", RegistryKeyPermissionCheck.ReadSubTree);
+                    RegistryKey intAudSrv = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Services\\CyteTia", RegistryKeyPermissionCheck.ReadSubTree);
                     if (intAudSrv != null)
                     {
                         intAudSrv.Close();
                         Thread.Sleep(1000);
                         psi.Arguments = " /u \"" + servicePath + "\"";
                         if (!Process.Start(psi).WaitForExit(2000))
-                            Registry.LocalMachine.DeleteSubKeyTree("SYSTEM\\CurrentControlSet\\Services\\IntelAudioService", false);
+                            Registry.LocalMachine.DeleteSubKeyTree("SYSTEM\\CurrentControlSet\\Services\\CyteTia", false);
                     }
                 }
                 else
@@ -173,7 +173,7 @@ namespace InstallerHelper
             {
                 string servicePath = session.CustomActionData["WoVServicePath"];
                 session.Log("Service path: " + servicePath);
-                string installUtilPath = RuntimeEnvironment.GetRuntimeDirectory() + "InstallUtil.exe";
+                string installUtilPath = Path.Combine(RuntimeEnvironment.GetRuntimeDirectory(), "installutil.exe");
                 session.Log("InstallUtil path: " + installUtilPath);
                 ProcessStartInfo psi = new ProcessStartInfo(installUtilPath);
                 psi.Arguments = " /u \"" + servicePath + "\"";
