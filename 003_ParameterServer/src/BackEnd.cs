@@ -62,7 +62,7 @@ namespace ParameterServer
             { 
                 return;
             }
-            log(Log.Level.Info, "Disposing backend...");
+            log(Log.Level.INFO, "Disposing backend...");
             if (disposing)
             {
                 // The manager is disposed before the sets are stopped, so no set keeps feeding a
@@ -74,7 +74,7 @@ namespace ParameterServer
                 }
                 deinitInternal();
             }
-            log(Log.Level.Info, "Backend disposed.");
+            log(Log.Level.INFO, "Backend disposed.");
             // Set last, so a second call after a failure in the steps above runs them again.
             mDisposed = true;
         }
@@ -90,7 +90,7 @@ namespace ParameterServer
         void initInternal(Config config, IStateMonitorSetObserver observer)
         {
             var pfwLogger = initLogging(config);
-            log(Log.Level.Info, "Starting backend...");
+            log(Log.Level.INFO, "Starting backend...");
             // Sets are started before the criteria are collected, so each criterion's initial
             // value is the state read after starting.
             startStateMonitorSets(observer);
@@ -112,7 +112,7 @@ namespace ParameterServer
                     throw new ServerException("Cannot start parameter server", e);
                 }
             }
-            log(Log.Level.Info, "Backend started.");
+            log(Log.Level.INFO, "Backend started.");
         }
 
         private void deinitInternal()
@@ -217,7 +217,7 @@ namespace ParameterServer
                 if (!mWarningsOnly ||
                     isWarning)
                 {
-                    var level = isWarning ? global::Log.Level.Warning : global::Log.Level.Info;
+                    var level = isWarning ? global::Log.Level.WARNING : global::Log.Level.INFO;
                     mLogger.Log(mParameterManagerSource, level, entry);
                 }
             }

@@ -20,7 +20,7 @@ namespace ParameterServer
 		{
 			if (isPfwConfiguratorNeededRegistryKeyPath == null || isPfwConfiguratorNeededRegistryKeyPath.Length == 0)
 			{
-				log(logger, Log.Level.Warning, "No registry key path for PFW Configurator");
+				log(logger, Log.Level.WARNING, "No registry key path for PFW Configurator");
 				return;
 			}
 			// Opened writable because the flag is reset after configuring; a key that cannot be
@@ -29,13 +29,13 @@ namespace ParameterServer
 			{
 				if (key == null)
 				{
-					log(logger, Log.Level.Warning, "Registry key '" + isPfwConfiguratorNeededRegistryKeyPath + "' does not exist");
+					log(logger, Log.Level.WARNING, "Registry key '" + isPfwConfiguratorNeededRegistryKeyPath + "' does not exist");
 					return;
 				}
 				object isPfwConfiguratorNeededRegistryKeyValue = key.GetValue(mIsPfwConfiguratorNeededRegistryKeyValueName);
 				if (isPfwConfiguratorNeededRegistryKeyValue == null)
 				{
-					log(logger, Log.Level.Warning, "Missing value 'NeedConfigure' in registry key '" + isPfwConfiguratorNeededRegistryKeyPath + "'");
+					log(logger, Log.Level.WARNING, "Missing value 'NeedConfigure' in registry key '" + isPfwConfiguratorNeededRegistryKeyPath + "'");
 					return;
 				}
 				bool isPfwConfiguratorNeeded;
@@ -47,12 +47,12 @@ namespace ParameterServer
 				}
 				catch (Exception)
 				{
-					log(logger, Log.Level.Warning, "Invalid value for NeedConfigure' in registry key '" + isPfwConfiguratorNeededRegistryKeyPath + "': '" + isPfwConfiguratorNeededRegistryKeyValue + "' instead of 'true' or 'false'");
+					log(logger, Log.Level.WARNING, "Invalid value for NeedConfigure' in registry key '" + isPfwConfiguratorNeededRegistryKeyPath + "': '" + isPfwConfiguratorNeededRegistryKeyValue + "' instead of 'true' or 'false'");
 					return;
 				}
 				if (isPfwConfiguratorNeeded)
 				{
-					log(logger, Log.Level.Info, "PFW Configurator will be invoked according to 'NeedConfigure' value (true)");
+					log(logger, Log.Level.INFO, "PFW Configurator will be invoked according to 'NeedConfigure' value (true)");
 					PfwXmlWrapper.PfwXmlWrapper.ConfigurePfwXmls(new PfwXmlWrapperLogger(logger));
 					// Reset only after the configurator returns, so if it throws the flag stays
 					// true and the step runs again on the next start.
@@ -60,7 +60,7 @@ namespace ParameterServer
 				}
 				else
 				{
-					log(logger, Log.Level.Info, "PFW Configurator has not been invoked according to 'NeedConfigure' value (false)");
+					log(logger, Log.Level.INFO, "PFW Configurator has not been invoked according to 'NeedConfigure' value (false)");
 				}
 			}
 		}
@@ -89,7 +89,7 @@ namespace ParameterServer
 			{
 				if(mLogger!=null)
 				{
-				    mLogger.Log("PfwXmlWrapper", bIsWarning?global::Log.Level.Warning : global::Log.Level.Info, strLog);
+				    mLogger.Log("PfwXmlWrapper", bIsWarning?global::Log.Level.WARNING : global::Log.Level.INFO, strLog);
 				}
 			}
 		}

@@ -28,7 +28,7 @@ namespace ParameterServer
         {
             mConfig = config;
             mLogger = config.Logger;
-            log(Log.Level.Info, "Created.");
+            log(Log.Level.INFO, "Created.");
 	        // Runs before the backend starts, so the framework files are configured before the
 	        // parameter manager loads them.
 	        PfwXmlHelper.setupConfigurator(mConfig.IsPfwConfiguratorNeededRegistryKeyPath, mConfig.Logger);
@@ -60,7 +60,7 @@ namespace ParameterServer
             {
                 throw new ObjectDisposedException(GetType().Name);
             }
-            log(Log.Level.Info, "Set " + stateMonitorSet.Name + "." + state.Name + " to " + state.CurrentStateValueLiteral + "(" + state.CurrentStateValue + ")");
+            log(Log.Level.INFO, "Set " + stateMonitorSet.Name + "." + state.Name + " to " + state.CurrentStateValueLiteral + "(" + state.CurrentStateValue + ")");
             // The command captures the state object, so its value is read when the command runs,
             // not when the change was logged.
             mProcessor.ProcessAsync(new SetStateCommand(this, stateMonitorSet, state).Execute);
@@ -97,7 +97,7 @@ namespace ParameterServer
             }
 
             mDisposed = true;
-            log(Log.Level.Info, "Disposed.");
+            log(Log.Level.INFO, "Disposed.");
         }
 
         #endregion
@@ -124,7 +124,7 @@ namespace ParameterServer
             // Null after stopBackEnd; queued commands that run after it only log a warning.
             if (mBackEnd == null)
             {
-                log(Log.Level.Warning, "Can not set state value: the backend is stopped.");
+                log(Log.Level.WARNING, "Can not set state value: the backend is stopped.");
                 return;
             }
             mBackEnd.SetStateValue(set, state);

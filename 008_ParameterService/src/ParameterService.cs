@@ -146,22 +146,22 @@ namespace ParameterService
         }
 
         /// <summary>
-        /// Maps the service's setting onto the server's own log type, one to one; an unknown value
-        /// asserts and falls back to Off.
+        /// Maps the service's setting onto the server's own log type (Minimal keeps only the
+        /// framework's warnings); an unknown value asserts and falls back to None.
         /// </summary>
         private static Config.LogType translateVerbosity(LogVerbosity verbosity)
         {
             switch (verbosity)
             {
                 case LogVerbosity.Off:
-                    return Config.LogType.Off;
+                    return Config.LogType.None;
                 case LogVerbosity.Minimal:
-                    return Config.LogType.Minimal;
+                    return Config.LogType.ServerAndPfwWarnings;
                 case LogVerbosity.Verbose:
-                    return Config.LogType.Verbose;
+                    return Config.LogType.ServerAndPfw;
                 default:
                     Trace.Assert(false);
-                    return Config.LogType.Off;
+                    return Config.LogType.None;
             }
         }
 
