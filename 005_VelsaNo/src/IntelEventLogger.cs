@@ -34,4 +34,24 @@ partial class IntelEventLogger : IManagedLogger
         {
             LogMessage(_message, EventLogEntryType.Error);
         }
+
+        /// <summary>
+        /// Writes an entry to the Application log under LogSource, creating the source on first use.
+        /// </summary>
+        public void LogMessage(string _message, EventLogEntryType _type)
+        {
+            lock (this)
+            {
+                if (m_log == null)
+                {
+                    if (!EventLog.SourceExists(LogSource))
+                    {
+                        EventLog.CreateEventSource(LogSource, EventLogName);
+                    }
+                    m_log = new EventLog(EventLogName);
+                    m_log.Source = LogSource;
+                }
+                m_log.WriteEntry(_message, _type);
+            }
+        }
 }
