@@ -25,6 +25,10 @@ namespace CyteTia
             WOV_ERROR_OTHER                         = 13, // general error;
             WOV_ERROR_PP_API_SUPPORT_CHANGE         = 14, // pp api support has been changed
             WOV_ERROR_STREAM_SESSION_NOT_STARTED    = 15,
+            WOV_ERROR_NOT_READY                     = 16, // the WoV device is not active
+            WOV_ERROR_KSAUDIO_FAILURE               = 17, // the driver couldn't answer the microphone array query
+            WOV_ERROR_ACCESS_DENIED                 = 18, // the caller may not ask for this mode or stream type
+            WOV_ERROR_NEGOTIATION                   = 19, // stream created without a preceding query, or PP support changed since it
         };
 
         // setup and settings error codes
