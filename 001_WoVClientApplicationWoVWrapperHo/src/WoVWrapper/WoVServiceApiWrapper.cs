@@ -18,6 +18,21 @@ namespace WoVWrapper
         private readonly WoVClientApplicationManagedWrapper wrapper = new WoVClientApplicationManagedWrapper(BufferTimeInterval);
         private volatile bool terminate;
 
+        public WoVServiceApiWrapper()
+        {
+            // Mono creates the instance at the first call (one for each contract's endpoint) and,
+            // unlike the framework, does not dispose it when the host closes.
+            if (OperationContext.Current != null)
+                OperationContext.Current.Host.Closed += OnHostClosed;
+        }
+
+        // Mono raises Closed again when the closed host is disposed.
+        private void OnHostClosed(object sender, EventArgs e)
+        {
+            ((ServiceHostBase)sender).Closed -= OnHostClosed;
+            Dispose();
+        }
+
         public bool Terminate
         {
             get { return terminate; }
