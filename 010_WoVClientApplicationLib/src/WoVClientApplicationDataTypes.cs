@@ -29,6 +29,10 @@ namespace WoVClientApplicationDataTypes
         WOV_ERROR_OTHER                         = 13,
         WOV_ERROR_PP_API_SUPPORT_CHANGE         = 14,
         WOV_ERROR_STREAM_SESSION_NOT_STARTED    = 15,
+        WOV_ERROR_NOT_READY                     = 16,
+        WOV_ERROR_KSAUDIO_FAILURE               = 17,
+        WOV_ERROR_ACCESS_DENIED                 = 18,
+        WOV_ERROR_NEGOTIATION                   = 19,
     }
 
     public class NotificationRecivedEventArgs : EventArgs
