@@ -157,9 +157,10 @@ namespace RecognizerLibWrapper
             m_logger.LogMessage("Recognizer users: " + count, EventLogEntryType.Information);
         }
 
-        public int UsersCount
+        /// <summary>True when a temporary user has been enrolled since InitTempUser.</summary>
+        public bool HasEnrolledUser
         {
-            get { return m_users.Count; }
+            get { return m_tempModel != null; }
         }
 
         // Per segment of the voiced span: log energy, zero-crossing rate, high-frequency share;
