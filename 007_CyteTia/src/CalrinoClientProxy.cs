@@ -93,7 +93,7 @@ namespace CyteTia
             out UInt32 _defaultPreprocessingValue,
             out UInt32 _ksMicCoordArrayLen)
         {
-            UInt32 res = (UInt32)eWovErrorCodes.WOV_ERROR_SUCCESS;
+            UInt32 res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_SUCCESS;
             StreamAndNotificationReader.Instance.ForceCheckStatus();
             if (Control.Instance.GetSupportedPowerMode() == eCalrinoPowerModeTypeWrapper.WOV_POWER_MODE_UNSUPPORTED &&
                 !Control.Instance.IsKsControlActive)
@@ -106,7 +106,7 @@ namespace CyteTia
                 _loopbackChannels = 0;
                 _defaultPreprocessingValue = 0;
                 _ksMicCoordArrayLen = 0;
-                return (UInt32)eWovErrorCodes.WOV_ERROR_OTHER;
+                return (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_OTHER;
             }
 
             _dinglessModeAvailable = true;
@@ -125,7 +125,7 @@ namespace CyteTia
                 if (!ksStatus)
                 {
                     Control.Instance.LogMessage("WoV device is not active!", EventLogEntryType.Error);
-                    res = (UInt32)eWovErrorCodes.WOV_ERROR_NOT_READY;
+                    res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_NOT_READY;
                 }
 
                 m_queryCallerPpModes[_callerPid] = _dspPreprocessingAvailable;
@@ -150,7 +150,7 @@ namespace CyteTia
                 bool defaultComplianceAvailable = false;
                 bool preferPpDll = false;
 
-                WOVRegistryControler.GetNormenexDefaultValues(
+                WOVRegistryControler.GetNuanceDefaultValues(
                     ref defaultComplianceAvailable,
                     ref preferPpDll);
 
@@ -181,7 +181,7 @@ namespace CyteTia
             catch (Exception ex)
             {
                 Control.Instance.LogMessage("Failed to query driver data! Inner message: " + ex.ToString(), EventLogEntryType.Error);
-                res = (UInt32)eWovErrorCodes.WOV_ERROR_OTHER;
+                res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_OTHER;
                 _preprocessingVendor = "";
                 _csWupDetectionAvailable = false;
                 _dspPreprocessingAvailable = false;
@@ -198,10 +198,10 @@ namespace CyteTia
             UInt32 _callerPid,
             ref INTEL_KSAUDIO_MIC_ARRAY_GEOMETRY _micArrayGeometry)
         {
-            UInt32 res = (UInt32)eWovErrorCodes.WOV_ERROR_SUCCESS;
+            UInt32 res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_SUCCESS;
             if (!Control.Instance.GetMicArray(ref _micArrayGeometry))
             {
-                res = (UInt32)eWovErrorCodes.WOV_ERROR_KSAUDIO_FAILURE;
+                res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_KSAUDIO_FAILURE;
             }
 
             return res;
@@ -220,7 +220,7 @@ namespace CyteTia
             UInt32 _wupMode,
             UInt32 _streamType)
         {
-            UInt32 res = (UInt32)eWovErrorCodes.WOV_ERROR_SUCCESS;
+            UInt32 res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_SUCCESS;
             var addFileResult = CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_OTHER;
 
             try
@@ -230,7 +230,7 @@ namespace CyteTia
 
                 if (_callerPid != StreamAndNotificationReader.Instance.DragonPID)
                 {
-                    if (mode == eCalrinoSpeechModeWrapper.WOV_SPEECH_MODE_DICTATION || streamType == CalrinoWovTypes.eStreamType.eUnspecified)
+                    if (mode == eCalrinoSpeechModeWrapper.WOV_SPEECH_MODE_DICTATION || streamType == CalrinoWovTypes.eStreamType.eDefault)
                     {
                         throw new UnauthorizedAccessException();
                     }
@@ -254,7 +254,7 @@ namespace CyteTia
                     if (!ksStatus)
                     {
                         Control.Instance.LogMessage("WoV device is not active!", EventLogEntryType.Error);
-                        res = (UInt32)eWovErrorCodes.WOV_ERROR_NOT_READY;
+                        res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_NOT_READY;
                     }
 
                     bool queryReportedPp;
@@ -266,12 +266,12 @@ namespace CyteTia
                         return (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_NEGOTIATION;
                     }
 
-                    if (streamType == CalrinoWovTypes.eStreamType.eUnspecified)
+                    if (streamType == CalrinoWovTypes.eStreamType.eDefault)
                     {
                         bool defaultComplianceAvailable = false;
                         bool preferPpDll = false;
 
-                        WOVRegistryControler.GetNormenexDefaultValues(
+                        WOVRegistryControler.GetNuanceDefaultValues(
                             ref defaultComplianceAvailable,
                             ref preferPpDll);
 
@@ -324,7 +324,7 @@ namespace CyteTia
                             mode,
                             isPpStream);
 
-                    if (addFileResult == CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_SUCCESS)
+                    if (addFileResult == CalrinoWovTypes.eWovErrorCodes.WOV_SUCCESS)
                     {
                         bool streamCreationPpUsage;
                         Control.Instance.CreateKsStream(
@@ -382,7 +382,7 @@ namespace CyteTia
                 }
                 else
                 {
-                    res = (UInt32)eWovErrorCodes.WOV_ERROR_NOT_READY;
+                    res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_NOT_READY;
                 }
             }
             catch (UnauthorizedAccessException)
@@ -392,13 +392,13 @@ namespace CyteTia
             catch (Exception ex)
             {
                 // prevent handle leak if undestroyed
-                if (addFileResult == CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_SUCCESS)
+                if (addFileResult == CalrinoWovTypes.eWovErrorCodes.WOV_SUCCESS)
                 {
                     StreamAndNotificationReader.Instance.CloseFileHandle(_callerPid);
                 }
 
                 Control.Instance.LogMessage("Failed to create an audio stream! Inner message: " + ex.ToString(), EventLogEntryType.Error);
-                res = (UInt32)eWovErrorCodes.WOV_ERROR_OTHER;
+                res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_OTHER;
             }
 
             return res;
@@ -406,7 +406,7 @@ namespace CyteTia
 
         public UInt32 CPDestroyStream(UInt32 _callerPid)
         {
-            var res = (UInt32)eWovErrorCodes.WOV_ERROR_SUCCESS;
+            var res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_SUCCESS;
 
             try
             {
@@ -415,7 +415,7 @@ namespace CyteTia
                     StreamAndNotificationReader.Instance.DestroyStream(_callerPid, false);
                 }
                 catch (Exception)
-                { res = (UInt32)eWovErrorCodes.WOV_ERROR_OTHER; }
+                { res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_OTHER; }
             }
             finally
             {
@@ -432,7 +432,7 @@ namespace CyteTia
 
         public UInt32 CPStart(UInt32 _callerPid)
         {
-            var res = (UInt32)eWovErrorCodes.WOV_ERROR_SUCCESS;
+            var res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_SUCCESS;
             if (Control.Instance.IsReaderThreadAlive())
             {
                 try
@@ -443,12 +443,12 @@ namespace CyteTia
                 catch (Exception ex)
                 {
                     Control.Instance.LogMessage("Failed to start the audio stream! Inner message: " + ex.ToString(), EventLogEntryType.Error);
-                    res = (UInt32)eWovErrorCodes.WOV_ERROR_OTHER;
+                    res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_OTHER;
                 }
             }
             else
             {
-                res = (UInt32)eWovErrorCodes.WOV_ERROR_OTHER;
+                res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_OTHER;
             }
 
             return res;
@@ -456,7 +456,7 @@ namespace CyteTia
 
         public UInt32 CPStop(UInt32 _callerPid, bool _arm)
         {
-            var res = (UInt32)eWovErrorCodes.WOV_ERROR_SUCCESS;
+            var res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_SUCCESS;
             if (Control.Instance.IsReaderThreadAlive())
             {
                 try
@@ -467,7 +467,7 @@ namespace CyteTia
                 catch (Exception ex)
                 {
                     Control.Instance.LogMessage("An error occurred while trying to stop the stream.\n" + ex.Message, EventLogEntryType.Error);
-                    res = (UInt32)eWovErrorCodes.WOV_ERROR_OTHER;
+                    res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_OTHER;
                 }
 
                 try
@@ -478,7 +478,7 @@ namespace CyteTia
                         if (!m_restarableStreams.TryGetValue(_callerPid, out restartableStream))
                         {
                             Control.Instance.LogMessage("Stream is not eligible to be restarted!", EventLogEntryType.Error);
-                            return (UInt32)eWovErrorCodes.WOV_ERROR_ACCESS_DENIED;
+                            return (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_ACCESS_DENIED;
                         }
 
 
@@ -498,7 +498,7 @@ namespace CyteTia
                         if (!ksStatus)
                         {
                             Control.Instance.LogMessage("WoV device is not active!", EventLogEntryType.Error);
-                            res = (UInt32)eWovErrorCodes.WOV_ERROR_NOT_READY;
+                            res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_NOT_READY;
                         }
 
                         StreamAndNotificationReader.Instance.DestroyStream(_callerPid, true);
@@ -537,12 +537,12 @@ namespace CyteTia
                     }
                     catch {}
                     Control.Instance.LogMessage("An error occurred while trying to recreate the stream.\n" + ex.Message, EventLogEntryType.Error);
-                    res = (UInt32)eWovErrorCodes.WOV_ERROR_OTHER;
+                    res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_OTHER;
                 }
             }
             else
             {
-                res = (UInt32)eWovErrorCodes.WOV_ERROR_OTHER;
+                res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_OTHER;
             }
 
             return res;

@@ -16,8 +16,7 @@ using System.IO;
 using Microsoft.Win32.SafeHandles;
 using System.Security.Principal;
 
-using Windows.Security.Credentials;
-using Windows.Security.Authentication.Web;
+using ExplicitDemoLib;
 using Windows.Foundation;
 using Windows.Devices.Sensors;
 using System.Configuration.Install;

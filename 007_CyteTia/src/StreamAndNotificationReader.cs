@@ -69,7 +69,7 @@ namespace CyteTia
         private volatile bool m_areNotificationsEnabled;
         /// <summary>
         /// One-shot flag for the registered client: ThreadRun raises it on a PP module event,
-        /// EventQuery turns it into STREAM_STATE_CHANGED and clears it, and CloseFileHandle clears
+        /// EventQuery turns it into PREPROCESSING_STATUS_CHANGED and clears it, and CloseFileHandle clears
         /// it together with the registration.
         /// </summary>
         private volatile bool m_ppModuleStatusChanged;
@@ -770,7 +770,7 @@ namespace CyteTia
                     lock (m_syncEventTypeObject)
                     {
                         // The registered client gets the shared status unchanged plus the one-shot
-                        // STREAM_STATE_CHANGED flag. Example: after a PP module event the first
+                        // PREPROCESSING_STATUS_CHANGED flag. Example: after a PP module event the first
                         // query returns the flag and the next one returns none.
                         if (_callerPid == m_clientRegistredForNotifications)
                         {
@@ -778,7 +778,7 @@ namespace CyteTia
                             if (m_ppModuleStatusChanged)
                             {
                                 m_ppModuleStatusChanged = false;
-                                _bufferWarningFlags |= (uint)CalrinoWovTypes.eKsEventBufferWarningMask.STREAM_STATE_CHANGED;
+                                _bufferWarningFlags |= (uint)CalrinoWovTypes.eIntelWovBufferWarrningFlags.WOV_BUFFERFLAGS_PREPROCESSING_STATUS_CHANGED;
                             }
                         }
                         else
@@ -798,13 +798,13 @@ namespace CyteTia
                         // LOAD DATA                    
                         bool bBufferWarning = false;
                         // The listener fills frame counts, key phrase id and score by ref; its
-                        // boolean warning is mapped to BUFFER_WARNING_DETECTED just below.
+                        // boolean warning is mapped to DATA_DISCONTINUITY just below.
                         m_listener.LQueryMetadata(_callerPid, ref _onsetBufferFrames, ref _phraseFrames, ref bBufferWarning, ref _keyPhraseId, ref _svScore);
 
                         // SET BUFFER WARNING FLAG
                         if (bBufferWarning)
                         {
-                            _bufferWarningFlags |= (uint)CalrinoWovTypes.eKsEventBufferWarningMask.BUFFER_WARNING_DETECTED;
+                            _bufferWarningFlags |= (uint)CalrinoWovTypes.eIntelWovBufferWarrningFlags.WOV_BUFFERFLAGS_DATA_DISCONTINUITY;
                         }
                     }
                 }

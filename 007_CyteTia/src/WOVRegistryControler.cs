@@ -10,7 +10,6 @@ using CyteTia;
 
 namespace CyteTia
 {
-    using Intel.WOVLib;
     using System;
 
     class WOVRegistryControler
@@ -515,7 +514,7 @@ namespace CyteTia
                             SetGroupsThatHaveAccessToRegistry();
                         }
 
-                        FileSecurity fs = checkFile.GetAccessControl();
+                        FileSecurity fs = AccessControlCalls.GetAccessControl(checkFile);
 
                         var rules = fs.GetAccessRules(true, true, typeof(SecurityIdentifier));
 
@@ -585,7 +584,7 @@ namespace CyteTia
             RegistrySecurity apForPoliciesStore;
             using (RegistryKey settingsRegNode = Registry.LocalMachine.OpenSubKey(SettingsNodePath, false))
             {
-                apForPoliciesStore = settingsRegNode.GetAccessControl();
+                apForPoliciesStore = AccessControlCalls.GetAccessControl(settingsRegNode);
             }
             var rules = apForPoliciesStore.GetAccessRules(true, true, typeof(SecurityIdentifier));
 

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Configuration.Install;
 using System.ServiceProcess;
 using System.Diagnostics;
-using Intel.WOVLib;
-using Intel.WovStreamReader;
 
 namespace CyteTia
 {

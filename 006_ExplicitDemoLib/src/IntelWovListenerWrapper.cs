@@ -5,7 +5,7 @@
 using System;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-public partial class IntelAudioListenerWrapper : IDisposable
+public partial class IntelWovListenerWrapper : IDisposable
 {
 	private unsafe IIntelWovListener* m_listner;
 	private void Destroy()
