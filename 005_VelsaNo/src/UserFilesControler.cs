@@ -2,7 +2,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Security.AccessControl;
 using System.Security.Principal;
-using ManagedRecogLib;
+using RecognizerLibWrapper;
 
 public class UserFilesControler
 {

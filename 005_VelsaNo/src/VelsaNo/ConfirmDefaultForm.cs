@@ -30,6 +30,12 @@ namespace VelsaNo
         private unsafe HINSTANCE__* hString;
         private XmlDocument xmlWoVconfig;
 
+        public unsafe ConfirmDefaultForm()
+        {
+            hString = MainForm.LoadStringModule();
+            InitializeComponent();
+        }
+
         private void InitializeComponent()
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(ConfirmDefaultForm));

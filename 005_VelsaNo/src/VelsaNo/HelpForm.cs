@@ -39,6 +39,13 @@ namespace VelsaNo
         private int iMouseX;
         private int iMouseY;
 
+        public unsafe HelpForm(int iTextOrder)
+        {
+            hString = MainForm.LoadStringModule();
+            InitializeComponent();
+            InitializeTextAndLocation(iTextOrder);
+        }
+
         private void InitializeComponent()
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(HelpForm));

@@ -45,11 +45,11 @@ namespace VelsaNo
                     if (micControlLib.HasUsedMicrophoneChanged())
                     {
                         // Show the message and return
-                        NativeMethods.LoadStringW(hString, 113, lpstrText, 300);
+                        Module1.LoadStringW(hString, 113, lpstrText, 300);
                         sErrorMsg = new string(lpstrText);
-                        NativeMethods.LoadStringW(hString, 114, lpstrText, 300);
+                        Module1.LoadStringW(hString, 114, lpstrText, 300);
                         sErrorMsg += new string(lpstrText);
-                        NativeMethods.LoadStringW(hString, 277, lpstrError, 150);
+                        Module1.LoadStringW(hString, 277, lpstrError, 150);
                         System.Windows.Forms.MessageBox.Show(this, sErrorMsg, new string(lpstrError),
                             MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     }
@@ -183,9 +183,9 @@ namespace VelsaNo
                 // because there is no need to show this when the app is on closing
                 if (!bClosing)
                 {
-                    NativeMethods.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, 388, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    NativeMethods.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Set up restart flag for easy restart
                     iRestart = (int)restart_mode_.kRestartVRComponent;
@@ -205,7 +205,7 @@ namespace VelsaNo
 
             securityEnableButton.Enabled = true;
 
-            NativeMethods.LoadStringW(hString, 324, lpstrText, 300);
+            Module1.LoadStringW(hString, 324, lpstrText, 300);
             securityTryButton.Text = new string(lpstrText);
             securityTryButton.Image = (Image)imageResources.GetObject("mic");
             securitySpeakLabel.Hide();
@@ -250,11 +250,11 @@ namespace VelsaNo
                 // because there is no need to show this when the app is on closing
                 if (!bClosing)
                 {
-                    NativeMethods.LoadStringW(hString, 155, lpstrText, 300);
+                    Module1.LoadStringW(hString, 155, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    NativeMethods.LoadStringW(hString, 156, lpstrText, 300);
+                    Module1.LoadStringW(hString, 156, lpstrText, 300);
                     sErrorMsg += new string(lpstrText);
-                    NativeMethods.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(this, sErrorMsg, new string(lpstrError),
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Set up restart flag for easy restart
@@ -282,12 +282,12 @@ namespace VelsaNo
                     IntelEventLogger.Instance.LogException("GetUsedMicrophoneName failed! " +
                     "Inner message: " + tempException.ToString());
 
-                    NativeMethods.LoadStringW(hString, 159, lpstrText, 300);
+                    Module1.LoadStringW(hString, 159, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    NativeMethods.LoadStringW(hString, 164, lpstrText, 300);
+                    Module1.LoadStringW(hString, 164, lpstrText, 300);
                     // Adding space after error message
                     sErrorMsg += " " + new string(lpstrText);
-                    NativeMethods.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(this, sErrorMsg, new string(lpstrError),
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Set device state to disabled
@@ -312,11 +312,11 @@ namespace VelsaNo
                 {
                     IntelEventLogger.Instance.LogException(
                         "No device supports WoV!\n\rCheck whether audio controller and audio devices are running properly and have a proper drives.");
-                    NativeMethods.LoadStringW(hString, 153, lpstrText, 300);
+                    Module1.LoadStringW(hString, 153, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    NativeMethods.LoadStringW(hString, 156, lpstrText, 300);
+                    Module1.LoadStringW(hString, 156, lpstrText, 300);
                     sErrorMsg += new string(lpstrText);
-                    NativeMethods.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(this, sErrorMsg, new string(lpstrError),
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Set device state to disabled
@@ -343,11 +343,11 @@ namespace VelsaNo
                 // because there is no need to show this when the app is on closing
                 if (!bClosing)
                 {
-                    NativeMethods.LoadStringW(hString, 155, lpstrText, 300);
+                    Module1.LoadStringW(hString, 155, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    NativeMethods.LoadStringW(hString, 156, lpstrText, 300);
+                    Module1.LoadStringW(hString, 156, lpstrText, 300);
                     sErrorMsg += new string(lpstrText);
-                    NativeMethods.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(this, sErrorMsg, new string(lpstrError),
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Set device state to disabled

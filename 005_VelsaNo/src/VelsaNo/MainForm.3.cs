@@ -6,8 +6,8 @@ using System.Runtime.InteropServices;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using ManagedRecogLib;
-using ModelsControllerLib;
+using RecognizerLibWrapper;
+using IntelModelsControllerLib;
 using Microsoft.Win32;
 using System.Runtime.InteropServices.ComTypes;
 using System.Security.AccessControl;
@@ -30,7 +30,7 @@ namespace VelsaNo
                     this.Invoke(method, new object[] { false, iFunc });
 
                 }
-                else if (MainForm.mainThreadOn)
+                else if (this.mainThreadOn)
                 {
                     if (iFunc == 0)
                     {
@@ -44,37 +44,37 @@ namespace VelsaNo
                             double num2 = (double)(float)((float)Screen.PrimaryScreen.WorkingArea.Height * 0.95) / (double)(float)this.Height;
                             this.ResizeFont(this.Controls, (float)num2);
                             this.Resizes(this.Controls, (float)num2);
-                            MainForm.iSpace = (float)((double)MainForm.iSpace * num2);
+                            this.iSpace = (float)((double)this.iSpace * num2);
                             Size size = new Size((int)(this.Width * num2), (int)(this.Height * num2));
                             this.Size = size;
                             this.mainmenuPanelElementsLocationArrange();
                             this.recordPanelElementsLocationArrange();
                             this.securityPanelElementsLocationArrange();
                             int num3;
-                            if ((double)(float)(this.mainmenuExitButton.Location.Y + this.mainmenuExitButton.Height) + (double)MainForm.iSpace > (double)(float)(this.recordNextButton.Location.Y + this.recordNextButton.Height) + (double)MainForm.iSpace)
+                            if ((double)(float)(this.mainmenuExitButton.Location.Y + this.mainmenuExitButton.Height) + (double)this.iSpace > (double)(float)(this.recordNextButton.Location.Y + this.recordNextButton.Height) + (double)this.iSpace)
                             {
-                                num3 = (int)((double)(float)(this.mainmenuExitButton.Location.Y + this.mainmenuExitButton.Height) + (double)MainForm.iSpace);
+                                num3 = (int)((double)(float)(this.mainmenuExitButton.Location.Y + this.mainmenuExitButton.Height) + (double)this.iSpace);
                             }
                             else
                             {
-                                num3 = (int)((double)(float)(this.recordNextButton.Location.Y + this.recordNextButton.Height) + (double)MainForm.iSpace);
+                                num3 = (int)((double)(float)(this.recordNextButton.Location.Y + this.recordNextButton.Height) + (double)this.iSpace);
                             }
                             int num4;
-                            if ((double)(float)num3 > (double)(float)(this.securityBackButton.Location.Y + this.securityBackButton.Height) + (double)MainForm.iSpace)
+                            if ((double)(float)num3 > (double)(float)(this.securityBackButton.Location.Y + this.securityBackButton.Height) + (double)this.iSpace)
                             {
                                 num4 = (int)((double)(float)num3);
                             }
                             else
                             {
-                                num4 = (int)((double)(float)(this.securityBackButton.Location.Y + this.securityBackButton.Height) + (double)MainForm.iSpace);
+                                num4 = (int)((double)(float)(this.securityBackButton.Location.Y + this.securityBackButton.Height) + (double)this.iSpace);
                             }
                             Size size2 = new Size(this.Width, num4);
                             this.Size = size2;
                         }
-                        int num5 = (int)((float)this.mainmenuMainLabel.Width + MainForm.iSpace * 2f);
-                        if ((float)num5 < (float)this.securitypaneltitleLabel.Width + MainForm.iSpace * 2f)
+                        int num5 = (int)((float)this.mainmenuMainLabel.Width + this.iSpace * 2f);
+                        if ((float)num5 < (float)this.securitypaneltitleLabel.Width + this.iSpace * 2f)
                         {
-                            num5 = (int)((float)this.securitypaneltitleLabel.Width + MainForm.iSpace * 2f);
+                            num5 = (int)((float)this.securitypaneltitleLabel.Width + this.iSpace * 2f);
                         }
                         Size size3 = new Size(num5, this.Height);
                         this.Size = size3;
@@ -85,54 +85,54 @@ namespace VelsaNo
                         this.wovMasterEnablePanelElementsLocationArrange();
                         this.deletePanelElementsLocationArrange();
                         int num6;
-                        if ((double)(float)(this.mainmenuExitButton.Location.Y + this.mainmenuExitButton.Height) + (double)MainForm.iSpace > (double)(float)(this.recordNextButton.Location.Y + this.recordNextButton.Height) + (double)MainForm.iSpace)
+                        if ((double)(float)(this.mainmenuExitButton.Location.Y + this.mainmenuExitButton.Height) + (double)this.iSpace > (double)(float)(this.recordNextButton.Location.Y + this.recordNextButton.Height) + (double)this.iSpace)
                         {
-                            num6 = (int)((double)(float)(this.mainmenuExitButton.Location.Y + this.mainmenuExitButton.Height) + (double)MainForm.iSpace);
+                            num6 = (int)((double)(float)(this.mainmenuExitButton.Location.Y + this.mainmenuExitButton.Height) + (double)this.iSpace);
                         }
                         else
                         {
-                            num6 = (int)((double)(float)(this.recordNextButton.Location.Y + this.recordNextButton.Height) + (double)MainForm.iSpace);
+                            num6 = (int)((double)(float)(this.recordNextButton.Location.Y + this.recordNextButton.Height) + (double)this.iSpace);
                         }
                         int num7;
-                        if ((double)(float)num6 > (double)(float)(this.securityBackButton.Location.Y + this.securityBackButton.Height) + (double)MainForm.iSpace)
+                        if ((double)(float)num6 > (double)(float)(this.securityBackButton.Location.Y + this.securityBackButton.Height) + (double)this.iSpace)
                         {
                             num7 = (int)((double)(float)num6);
                         }
                         else
                         {
-                            num7 = (int)((double)(float)(this.securityBackButton.Location.Y + this.securityBackButton.Height) + (double)MainForm.iSpace);
+                            num7 = (int)((double)(float)(this.securityBackButton.Location.Y + this.securityBackButton.Height) + (double)this.iSpace);
                         }
                         Size size4 = new Size(this.Width, num7);
                         this.Size = size4;
-                        Point point = new Point((int)((double)MainForm.iSpace), (int)((double)(float)(this.Height - this.mainmenuExitButton.Height) - (double)MainForm.iSpace));
+                        Point point = new Point((int)((double)this.iSpace), (int)((double)(float)(this.Height - this.mainmenuExitButton.Height) - (double)this.iSpace));
                         this.mainmenuExitButton.Location = point;
-                        Point point2 = new Point((int)((double)(float)(this.Width - this.userNextButton.Width) - (double)MainForm.iSpace), (int)((double)(float)(this.Height - this.userNextButton.Height) - (double)MainForm.iSpace));
+                        Point point2 = new Point((int)((double)(float)(this.Width - this.userNextButton.Width) - (double)this.iSpace), (int)((double)(float)(this.Height - this.userNextButton.Height) - (double)this.iSpace));
                         this.userNextButton.Location = point2;
-                        Point point3 = new Point((int)((double)MainForm.iSpace), (int)((double)(float)(this.Height - this.userBackButton.Height) - (double)MainForm.iSpace));
+                        Point point3 = new Point((int)((double)this.iSpace), (int)((double)(float)(this.Height - this.userBackButton.Height) - (double)this.iSpace));
                         this.userBackButton.Location = point3;
-                        Point point4 = new Point((int)((double)(float)(this.Width - this.recordNextButton.Width) - (double)MainForm.iSpace), (int)((double)(float)(this.Height - this.recordNextButton.Height) - (double)MainForm.iSpace));
+                        Point point4 = new Point((int)((double)(float)(this.Width - this.recordNextButton.Width) - (double)this.iSpace), (int)((double)(float)(this.Height - this.recordNextButton.Height) - (double)this.iSpace));
                         this.recordNextButton.Location = point4;
-                        Point point5 = new Point((int)((double)MainForm.iSpace), (int)((double)this.recordNextButton.Location.Y));
+                        Point point5 = new Point((int)((double)this.iSpace), (int)((double)this.recordNextButton.Location.Y));
                         this.recordCancelButton.Location = point5;
-                        Point point6 = new Point((int)((double)(float)(this.Width - this.securitySaveButton.Width) - (double)MainForm.iSpace), (int)((double)(float)(this.Height - this.securitySaveButton.Height) - (double)MainForm.iSpace));
+                        Point point6 = new Point((int)((double)(float)(this.Width - this.securitySaveButton.Width) - (double)this.iSpace), (int)((double)(float)(this.Height - this.securitySaveButton.Height) - (double)this.iSpace));
                         this.securitySaveButton.Location = point6;
-                        Point point7 = new Point((int)((double)MainForm.iSpace), (int)((double)this.securitySaveButton.Location.Y));
+                        Point point7 = new Point((int)((double)this.iSpace), (int)((double)this.securitySaveButton.Location.Y));
                         this.securityBackButton.Location = point7;
-                        Point point8 = new Point((int)((double)(float)(this.Width - this.wovMasterEnableSaveButton.Width) - (double)MainForm.iSpace), (int)((double)(float)(this.Height - this.wovMasterEnableSaveButton.Height) - (double)MainForm.iSpace));
+                        Point point8 = new Point((int)((double)(float)(this.Width - this.wovMasterEnableSaveButton.Width) - (double)this.iSpace), (int)((double)(float)(this.Height - this.wovMasterEnableSaveButton.Height) - (double)this.iSpace));
                         this.wovMasterEnableSaveButton.Location = point8;
-                        Point point9 = new Point((int)((double)MainForm.iSpace), (int)((double)this.wovMasterEnableSaveButton.Location.Y));
+                        Point point9 = new Point((int)((double)this.iSpace), (int)((double)this.wovMasterEnableSaveButton.Location.Y));
                         this.wovMasterEnableBackButton.Location = point9;
-                        Point point10 = new Point((int)((double)(float)(this.Width - this.deleteProfileButton.Width) - (double)MainForm.iSpace), (int)((double)(float)(this.Height - this.deleteProfileButton.Height) - (double)MainForm.iSpace));
+                        Point point10 = new Point((int)((double)(float)(this.Width - this.deleteProfileButton.Width) - (double)this.iSpace), (int)((double)(float)(this.Height - this.deleteProfileButton.Height) - (double)this.iSpace));
                         this.deleteProfileButton.Location = point10;
-                        Point point11 = new Point((int)((double)MainForm.iSpace), (int)((double)this.deleteProfileButton.Location.Y));
+                        Point point11 = new Point((int)((double)this.iSpace), (int)((double)this.deleteProfileButton.Location.Y));
                         this.deleteCancelButton.Location = point11;
                         this.InitMainPage();
                     }
                     else if (iFunc == 1)
                     {
-                        if (MainForm.refresh_ui_)
+                        if (this.refresh_ui_)
                         {
-                            if (MainForm.bMouseRecord1ButtonEntered)
+                            if (this.bMouseRecord1ButtonEntered)
                             {
                                 Color color = Color.FromArgb(39372);
                                 this.record1Button.ForeColor = color;
@@ -144,7 +144,7 @@ namespace VelsaNo
                                 this.record1Button.ForeColor = color2;
                                 this.record1Button.Image = (Image)this.imageResources.GetObject("record");
                             }
-                            if (MainForm.bMouseRecord2ButtonEntered)
+                            if (this.bMouseRecord2ButtonEntered)
                             {
                                 Color color3 = Color.FromArgb(39372);
                                 this.record2Button.ForeColor = color3;
@@ -156,7 +156,7 @@ namespace VelsaNo
                                 this.record2Button.ForeColor = color4;
                                 this.record2Button.Image = (Image)this.imageResources.GetObject("record");
                             }
-                            if (MainForm.bMouseRecord3ButtonEntered)
+                            if (this.bMouseRecord3ButtonEntered)
                             {
                                 Color color5 = Color.FromArgb(39372);
                                 this.record3Button.ForeColor = color5;
@@ -179,27 +179,27 @@ namespace VelsaNo
                         }
                         if (!this.is_stream_running_)
                         {
-                            if (MainForm.m_recordResult == 1)
+                            if (this.m_recordResult == 1)
                             {
                                 this.recordWarningPictureBox.Image = (Image)this.imageResources.GetObject("checkmark_success");
                                 Color color7 = Color.FromArgb(52224);
                                 this.recordWarningLabel.ForeColor = color7;
                                 this.recordWarningPanel.Show();
-                                this.spPlayer.SoundLocation = MainForm.sDataDir + "stop.wav";
+                                this.spPlayer.SoundLocation = this.sDataDir + "stop.wav";
                                 this.spPlayer.Play();
-                                if (MainForm.iPhrase == 0)
+                                if (this.iPhrase == 0)
                                 {
-                                    MainForm.RecordVoicePhrase1 = true;
+                                    this.RecordVoicePhrase1 = true;
                                 }
-                                else if (MainForm.iPhrase == 1)
+                                else if (this.iPhrase == 1)
                                 {
-                                    MainForm.RecordVoicePhrase2 = true;
+                                    this.RecordVoicePhrase2 = true;
                                 }
-                                else if (MainForm.iPhrase == 2)
+                                else if (this.iPhrase == 2)
                                 {
-                                    MainForm.RecordVoicePhrase3 = true;
+                                    this.RecordVoicePhrase3 = true;
                                 }
-                                if (MainForm.RecordVoicePhrase1 && MainForm.RecordVoicePhrase2 && MainForm.RecordVoicePhrase3)
+                                if (this.RecordVoicePhrase1 && this.RecordVoicePhrase2 && this.RecordVoicePhrase3)
                                 {
                                     this.record1Button.Enabled = false;
                                     this.record2Button.Enabled = false;
@@ -208,8 +208,8 @@ namespace VelsaNo
                                     this.recordNextButton.Enabled = false;
                                     Module1.LoadStringW(this.hString, 292u, this.lpstrText, 300);
                                     this.recordWarningLabel.Text = new string(this.lpstrText);
-                                    MainForm.fScore = this.recognitionLib.ReturnScore();
-                                    if ((double)MainForm.fScore < 0.5)
+                                    this.fScore = this.recognitionLib.ReturnScore();
+                                    if ((double)this.fScore < 0.5)
                                     {
                                         this.recordCancelButton.Enabled = true;
                                         this.InitRecordElements();
@@ -217,77 +217,77 @@ namespace VelsaNo
                                         Module1.LoadStringW(this.hString, 408u, this.lpstrText, 300);
                                         this.recordPhraseRejectedLabel.Text = new string(this.lpstrText);
                                         this.recordPhraseRejectedPanel.Show();
-                                        MainForm.m_recordResult = 0;
+                                        this.m_recordResult = 0;
                                         return;
                                     }
                                     else
                                     {
-                                        MainForm.bEnroll = true;
+                                        this.bEnroll = true;
                                         Module1.SetEvent(this.hDetectionEvent);
                                     }
                                 }
                             }
-                            else if (MainForm.m_recordResult == 2)
+                            else if (this.m_recordResult == 2)
                             {
-                                this.spPlayer.SoundLocation = MainForm.sDataDir + "rejected.wav";
+                                this.spPlayer.SoundLocation = this.sDataDir + "rejected.wav";
                                 this.spPlayer.Play();
                                 this.recordWarningPictureBox.Image = (Image)this.imageResources.GetObject("warning");
                                 Color color8 = Color.FromArgb(16776960);
                                 this.recordWarningLabel.ForeColor = color8;
                                 this.recordWarningPanel.Show();
-                                if (MainForm.iPhrase == 0)
+                                if (this.iPhrase == 0)
                                 {
                                     this.record1Button.Enabled = true;
                                     this.record2Button.Enabled = false;
                                     this.record3Button.Enabled = false;
                                 }
-                                else if (MainForm.iPhrase == 1)
+                                else if (this.iPhrase == 1)
                                 {
                                     this.record2Button.Enabled = true;
                                     this.record1Button.Enabled = false;
                                     this.record3Button.Enabled = false;
                                 }
-                                else if (MainForm.iPhrase == 2)
+                                else if (this.iPhrase == 2)
                                 {
                                     this.record3Button.Enabled = true;
                                     this.record1Button.Enabled = false;
                                     this.record2Button.Enabled = false;
                                 }
                             }
-                            else if (MainForm.m_recordResult == 3)
+                            else if (this.m_recordResult == 3)
                             {
-                                if (MainForm.RecordVoicePhrase1 && MainForm.RecordVoicePhrase2 && MainForm.RecordVoicePhrase3)
+                                if (this.RecordVoicePhrase1 && this.RecordVoicePhrase2 && this.RecordVoicePhrase3)
                                 {
                                     this.recordNextButton.Enabled = true;
                                     this.recordPhraseAcceptedPanel.Show();
                                 }
-                                if (MainForm.iPhrase == 0)
+                                if (this.iPhrase == 0)
                                 {
                                     this.record1Button.Enabled = true;
                                     this.record2Button.Enabled = false;
                                     this.record3Button.Enabled = false;
                                 }
-                                else if (MainForm.iPhrase == 1)
+                                else if (this.iPhrase == 1)
                                 {
                                     this.record2Button.Enabled = true;
                                     this.record1Button.Enabled = false;
                                     this.record3Button.Enabled = false;
                                 }
-                                else if (MainForm.iPhrase == 2)
+                                else if (this.iPhrase == 2)
                                 {
                                     this.record3Button.Enabled = true;
                                     this.record1Button.Enabled = false;
                                     this.record2Button.Enabled = false;
                                 }
                             }
-                            if (MainForm.RecordVoicePhrase1)
+                            if (this.RecordVoicePhrase1)
                             {
-                                if (!MainForm.RecordVoicePhrase2 && MainForm.m_recordResult == 1)
+                                if (!this.RecordVoicePhrase2 && this.m_recordResult == 1)
                                 {
                                     Module1.LoadStringW(this.hString, 287u, this.lpstrText, 300);
                                     this.record1Button.Text = new string(this.lpstrText);
                                     this.record1Button.Enabled = true;
-                                    if (MainForm.m_recordResult == 1)
+                                    if (this.m_recordResult == 1)
                                     {
                                         this.record2Button.Enabled = true;
                                     }
@@ -296,16 +296,16 @@ namespace VelsaNo
                             }
                             else
                             {
-                                this.record1Button.Text = MainForm.strRecord;
+                                this.record1Button.Text = this.strRecord;
                             }
-                            if (MainForm.RecordVoicePhrase2)
+                            if (this.RecordVoicePhrase2)
                             {
-                                if (!MainForm.RecordVoicePhrase3 && MainForm.m_recordResult == 1)
+                                if (!this.RecordVoicePhrase3 && this.m_recordResult == 1)
                                 {
                                     Module1.LoadStringW(this.hString, 287u, this.lpstrText, 300);
                                     this.record2Button.Text = new string(this.lpstrText);
                                     this.record2Button.Enabled = true;
-                                    if (MainForm.m_recordResult == 1)
+                                    if (this.m_recordResult == 1)
                                     {
                                         this.record3Button.Enabled = true;
                                     }
@@ -314,13 +314,13 @@ namespace VelsaNo
                             }
                             else
                             {
-                                this.record2Button.Text = MainForm.strRecord;
+                                this.record2Button.Text = this.strRecord;
                             }
-                            if (MainForm.RecordVoicePhrase3)
+                            if (this.RecordVoicePhrase3)
                             {
                                 Module1.LoadStringW(this.hString, 287u, this.lpstrText, 300);
                                 this.record3Button.Text = new string(this.lpstrText);
-                                if (MainForm.m_recordResult != 1)
+                                if (this.m_recordResult != 1)
                                 {
                                     this.record3Button.Enabled = true;
                                 }
@@ -328,13 +328,13 @@ namespace VelsaNo
                             }
                             else
                             {
-                                this.record3Button.Text = MainForm.strRecord;
+                                this.record3Button.Text = this.strRecord;
                             }
                             this.record1Button.Checked = false;
                             this.record2Button.Checked = false;
                             this.record3Button.Checked = false;
                         }
-                        MainForm.m_recordResult = 0;
+                        this.m_recordResult = 0;
                     }
                     else if (iFunc == 2)
                     {
@@ -345,14 +345,14 @@ namespace VelsaNo
                         this.recordEnoughLabel.Hide();
                         this.recordLoudLabel.Hide();
                         this.recordWarningPanel.Hide();
-                        if ((double)MainForm.fScore < 0.7)
+                        if ((double)this.fScore < 0.7)
                         {
                             Module1.LoadStringW(this.hString, 333u, this.lpstrText, 300);
                             this.recordPhraseScoreLabel.Text = new string(this.lpstrText);
                             Color yellow = Color.Yellow;
                             this.recordPhraseScoreLabel.ForeColor = yellow;
                         }
-                        else if ((double)MainForm.fScore < 0.9)
+                        else if ((double)this.fScore < 0.9)
                         {
                             Module1.LoadStringW(this.hString, 334u, this.lpstrText, 300);
                             this.recordPhraseScoreLabel.Text = new string(this.lpstrText);
@@ -366,7 +366,7 @@ namespace VelsaNo
                             Color color10 = Color.FromArgb(0, 204, 0);
                             this.recordPhraseScoreLabel.ForeColor = color10;
                         }
-                        this.recordPhraseScoreLabel.Location = new Point(this.recordPhraseAcceptedLabel.Location.X, (int)((float)(this.recordPhraseAcceptedLabel.Location.Y + this.recordPhraseAcceptedLabel.Height) + MainForm.iSpace / 3f));
+                        this.recordPhraseScoreLabel.Location = new Point(this.recordPhraseAcceptedLabel.Location.X, (int)((float)(this.recordPhraseAcceptedLabel.Location.Y + this.recordPhraseAcceptedLabel.Height) + this.iSpace / 3f));
                         this.recordAskLabel.Text = "";
                         this.recordHear1Button.BackgroundImage = (Image)this.imageResources.GetObject("speaker_on");
                         this.recordHear2Button.BackgroundImage = (Image)this.imageResources.GetObject("speaker_on");
@@ -403,12 +403,12 @@ namespace VelsaNo
                                 double num8 = (double)(float)(Screen.PrimaryScreen.WorkingArea.Height * 0.95) / (double)(float)this.Height;
                                 this.ResizeFont(this.Controls, (float)num8);
                                 this.Resizes(this.Controls, (float)num8);
-                                MainForm.iSpace = (float)((double)MainForm.iSpace * num8);
+                                this.iSpace = (float)((double)this.iSpace * num8);
                                 Size size5 = new Size((int)(this.Width * num8), (int)(this.Height * num8));
                                 this.Size = size5;
                             }
                             this.mainmenuPanelElementsLocationArrange();
-                            Point point12 = new Point((int)((double)MainForm.iSpace), (int)((double)(float)(this.Height - this.mainmenuExitButton.Height) - (double)MainForm.iSpace));
+                            Point point12 = new Point((int)((double)this.iSpace), (int)((double)(float)(this.Height - this.mainmenuExitButton.Height) - (double)this.iSpace));
                             this.mainmenuExitButton.Location = point12;
                             this.Controls.Clear();
                             this.Controls.Add(this.mainmenuPanel);
@@ -437,12 +437,12 @@ namespace VelsaNo
                         double num9 = (double)(float)(Screen.PrimaryScreen.WorkingArea.Height * 0.95) / (double)(float)this.Height;
                         this.ResizeFont(this.Controls, (float)num9);
                         this.Resizes(this.Controls, (float)num9);
-                        MainForm.iSpace = (float)((double)MainForm.iSpace * num9);
+                        this.iSpace = (float)((double)this.iSpace * num9);
                         Size size6 = new Size((int)(this.Width * num9), (int)(this.Height * num9));
                         this.Size = size6;
                     }
                     this.mainmenuPanelElementsLocationArrange();
-                    Point point13 = new Point((int)((double)MainForm.iSpace), (int)((double)(float)(this.Height - this.mainmenuExitButton.Height) - (double)MainForm.iSpace));
+                    Point point13 = new Point((int)((double)this.iSpace), (int)((double)(float)(this.Height - this.mainmenuExitButton.Height) - (double)this.iSpace));
                     this.mainmenuExitButton.Location = point13;
                     this.Controls.Clear();
                     this.Controls.Add(this.mainmenuPanel);
@@ -453,7 +453,7 @@ namespace VelsaNo
             {
                 ex = ex2;
                 IntelEventLogger.Instance.LogException("UIUpdateFunc failed! Inner message: " + ex.ToString());
-                if (!MainForm.bClosing)
+                if (!this.bClosing)
                 {
                     this.userPanel.Hide();
                     this.recordPanel.Hide();
@@ -474,22 +474,22 @@ namespace VelsaNo
                         double num10 = (double)(float)(Screen.PrimaryScreen.WorkingArea.Height * 0.95) / (double)(float)this.Height;
                         this.ResizeFont(this.Controls, (float)num10);
                         this.Resizes(this.Controls, (float)num10);
-                        MainForm.iSpace = (float)((double)MainForm.iSpace * num10);
+                        this.iSpace = (float)((double)this.iSpace * num10);
                         Size size7 = new Size((int)(this.Width * num10), (int)(this.Height * num10));
                         this.Size = size7;
                     }
                     this.mainmenuPanelElementsLocationArrange();
-                    Point point14 = new Point((int)((double)MainForm.iSpace), (int)((double)(float)(this.Height - this.mainmenuExitButton.Height) - (double)MainForm.iSpace));
+                    Point point14 = new Point((int)((double)this.iSpace), (int)((double)(float)(this.Height - this.mainmenuExitButton.Height) - (double)this.iSpace));
                     this.mainmenuExitButton.Location = point14;
                     this.Controls.Clear();
                     this.Controls.Add(this.mainmenuPanel);
                     this.mainmenuPanel.Show();
                     Module1.LoadStringW(this.hString, 159u, this.lpstrText, 300);
-                    MainForm.sErrorMsg = new string(this.lpstrText);
+                    this.sErrorMsg = new string(this.lpstrText);
                     Module1.LoadStringW(this.hString, 164u, this.lpstrText, 300);
-                    MainForm.sErrorMsg = MainForm.sErrorMsg + " " + new string(this.lpstrText);
+                    this.sErrorMsg = this.sErrorMsg + " " + new string(this.lpstrText);
                     Module1.LoadStringW(this.hString, 386u, this.lpstrError, 150);
-                    MessageBox.Show(MainForm.sErrorMsg, new string(this.lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(this.sErrorMsg, new string(this.lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
         }

@@ -8,7 +8,7 @@ using System.Xml;
 
 namespace VelsaNo
 {
-    public partial class MainForm : Form
+    public unsafe partial class MainForm : Form
     {
              
         private void InitializeManualComponents()
@@ -19,17 +19,17 @@ namespace VelsaNo
             {
                 this.uiUpdateCallback = new AsyncUpdateUIOnMicListChange(this.UpdateUIOnMicListChange);                
                 this.uiUpdateOnPeakTick = new AsyncPeakMeterTick(this.PeakMeterTick);
-                this.deviceEvent = NativeMethods.CreateEventW(0, 0, 0, 0);
-                this.hDetectionEvent = NativeMethods.CreateEventW(0, 0, 0, 0);
-                this.dataEvent = NativeMethods.CreateEventW(0, 0, 0, 0);
-                this.peakEvent = NativeMethods.CreateEventW(0, 0, 0, 0);
-                this.killEvent = NativeMethods.CreateEventW(0, 0, 0, 0);
+                this.deviceEvent = Module1.CreateEventW(0, 0, 0, 0);
+                this.hDetectionEvent = Module1.CreateEventW(0, 0, 0, 0);
+                this.dataEvent = Module1.CreateEventW(0, 0, 0, 0);
+                this.peakEvent = Module1.CreateEventW(0, 0, 0, 0);
+                this.killEvent = Module1.CreateEventW(0, 0, 0, 0);
 
-                if (this.deviceEvent == IntPtr.Zero ||
-                    this.hDetectionEvent == IntPtr.Zero || 
-                    this.dataEvent == IntPtr.Zero ||
-                    this.peakEvent == IntPtr.Zero || 
-                    this.killEvent == IntPtr.Zero)
+                if (this.deviceEvent == null ||
+                    this.hDetectionEvent == null || 
+                    this.dataEvent == null ||
+                    this.peakEvent == null || 
+                    this.killEvent == null)
                 {
                     throw new Exception("Couldn't create events!");
                 }
@@ -70,7 +70,7 @@ namespace VelsaNo
                 this.bMouseRecord2ButtonEntered = false;
                 this.bMouseRecord3ButtonEntered = false;
 
-                UInt32 fid = NativeMethods.LoadStringW(this.hString, (uint)Resource_properties.IDS_RECORD, this.lpstrText, 300);
+                UInt32 fid = Module1.LoadStringW(this.hString, (uint)Resource_properties.IDS_RECORD, this.lpstrText, 300);
                 this.strRecord = new string(lpstrText);
             }
             catch (Exception e)
@@ -79,11 +79,11 @@ namespace VelsaNo
                 IntelEventLogger.Instance.LogException("InitializeManualComponents failed! Inner message: " + inner.ToString());
                 if(!this.bClosing)
                 {
-                    UInt32 fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_ERROR, lpstrText, 300);
+                    UInt32 fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_ERROR, lpstrText, 300);
                     this.sErrorMsg =  new string(lpstrText);
-                    fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR, lpstrText, 300);
+                    fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR, lpstrText, 300);
                     this.sErrorMsg += new string(lpstrText);
-                    fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
+                    fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(this, sErrorMsg, new string(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     UIUpdateFunc(false, (int)E_Page.E_EXIT);
                 }
@@ -99,9 +99,9 @@ namespace VelsaNo
                 this.userNameTextBox.GotFocus += new EventHandler(this.userNameTextBox_GotFocus);
                 this.userNameTextBox.LostFocus += new EventHandler(this.userNameTextBox_LostFocus);
                 GetOldestUsedMicrophoneName();
-                UInt32 fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_CREATENEWPROFILE, lpstrText, 300);
+                UInt32 fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CREATENEWPROFILE, lpstrText, 300);
                 userNameTextBox.Text = new string(lpstrText);
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_EDIT, lpstrText, 300);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_EDIT, lpstrText, 300);
                 userEditButton.Text = new string(lpstrText);
                 userPanel.Show();
             
@@ -223,11 +223,11 @@ namespace VelsaNo
                 IntelEventLogger.Instance.LogException("Failed to initialize the user panel! Inner message: " + inner.ToString());
                 if(!this.bClosing)
                 {
-                    UInt32 fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
+                    UInt32 fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
+                    fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg, new string(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    this.iRestart = (int)E_Page.E_MAINMENU;
+                    iRestart = (int)E_Page.E_MAINMENU;
                     Close();
                 }
             }
@@ -275,7 +275,7 @@ namespace VelsaNo
                 recordEnoughLabel.Hide();
                 recordLoudLabel.Hide();
 
-                UInt32 fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_RECORD_ASK, lpstrText, 300);
+                UInt32 fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_RECORD_ASK, lpstrText, 300);
                 recordAskLabel.Text = new string(lpstrText);
                 recordNextButton.Enabled = false;
                 Color useBackColor = System.Drawing.Color.Transparent;
@@ -287,11 +287,11 @@ namespace VelsaNo
                 IntelEventLogger.Instance.LogException("Failed to initialize the recording panel elements! Inner message: " + inner.ToString());
                 if(!this.bClosing)
                 {
-                    UInt32 fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
+                    UInt32 fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
+                    fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg, new string(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    this.iRestart = (int)E_Page.E_RECORD;
+                    iRestart = (int)E_Page.E_RECORD;
                     Close();
                 }
             }
@@ -327,11 +327,11 @@ namespace VelsaNo
                 if(!this.bClosing)
                 {
                     IntelEventLogger.Instance.LogException("InitRecordPage failed! Inner message: " + inner.ToString());
-                    UInt32 fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
+                    UInt32 fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
+                    fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg, new string(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    this.iRestart = (int)E_Page.E_RECORD;
+                    iRestart = (int)E_Page.E_RECORD;
                     Close();
                 }
             }
@@ -367,172 +367,172 @@ namespace VelsaNo
             Exception inner = null;
             try
             {
-                UInt32 fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE, lpstrText, 300);
+                UInt32 fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE, lpstrText, 300);
                 this.Text = new string(lpstrText);
                 mainmenutitleLabel.Text = new string(lpstrText);
-                usertitleLabel.Text = new string(lpstrText.ToArray());
-                recordtitleLabel.Text = new string(lpstrText.ToArray());
-                wovMasterEnabletitleLabel.Text = new string(lpstrText.ToArray());
-                securitytitleLabel.Text = new string(lpstrText.ToArray());
-                privacytitleLabel.Text = new string(lpstrText.ToArray());
-                deletetitleLabel.Text = new string(lpstrText.ToArray());
+                usertitleLabel.Text = new string(lpstrText);
+                recordtitleLabel.Text = new string(lpstrText);
+                wovMasterEnabletitleLabel.Text = new string(lpstrText);
+                securitytitleLabel.Text = new string(lpstrText);
+                privacytitleLabel.Text = new string(lpstrText);
+                deletetitleLabel.Text = new string(lpstrText);
 
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_TERMS_AND_CONDITIONS, lpstrText, 300);
-                privacypaneltitleLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_WELCOME, lpstrText, 300);
-                privacyMainLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_WELCOME2, lpstrText, 300);
-                privacyMainLabel.Text += new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_PRIVACY6_EX, lpstrText, 300);
-                privacyAgreementLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_PRIVACY7_EX, lpstrText, 300);
-                privacyAgreementLabel.Text += new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_PRIVACY8, lpstrText, 300);
-                privacyAgreementLabel.Text += new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_DISAGREE, lpstrText, 300);
-                privacyDisagreeButton.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_AGREE, lpstrText, 300);
-                privacyAgreeButton.Text = new string(lpstrText.ToArray());
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TERMS_AND_CONDITIONS, lpstrText, 300);
+                privacypaneltitleLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_WELCOME, lpstrText, 300);
+                privacyMainLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_WELCOME2, lpstrText, 300);
+                privacyMainLabel.Text += new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_PRIVACY6_EX, lpstrText, 300);
+                privacyAgreementLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_PRIVACY7_EX, lpstrText, 300);
+                privacyAgreementLabel.Text += new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_PRIVACY8, lpstrText, 300);
+                privacyAgreementLabel.Text += new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_DISAGREE, lpstrText, 300);
+                privacyDisagreeButton.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_AGREE, lpstrText, 300);
+                privacyAgreeButton.Text = new string(lpstrText);
 
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_MAINMENU, lpstrText, 300);
-                mainmenupaneltitleLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_WELCOME3, lpstrText, 300);
-                mainmenuMainLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_IN_INTEL, lpstrText, 300);
-                mainmenuMainLabel.Text += " " + new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_GREETING2, lpstrText, 300);
-                mainmenuMainLabel.Text += " " + new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_GREETING3, lpstrText, 300);
-                mainmenuMainLabel.Text += " " + new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_CURRENTUSERTITLE, lpstrText, 300);
-                mainmenuCurrentLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_NONE, lpstrText, 300);
-                mainmenuCurrentLabel.Text += "    " + new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_RECORD_BUTTON, lpstrText, 300);
-                recordButton.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_CONFIGURE, lpstrText, 300);
-                securityButton.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_DEFAULTPHRASE, lpstrText, 300);
-                defaultPhraseButton.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_DELETEPROFILE, lpstrText, 300);
-                deleteButton.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_COMPLETE, lpstrText, 300);
-                mainmenuExitButton.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_ENABLE_IN_BIOS, lpstrText, 300);
-                wovMasterEnableButton.Text = new string(lpstrText.ToArray());
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_MAINMENU, lpstrText, 300);
+                mainmenupaneltitleLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_WELCOME3, lpstrText, 300);
+                mainmenuMainLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_IN_INTEL, lpstrText, 300);
+                mainmenuMainLabel.Text += " " + new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_GREETING2, lpstrText, 300);
+                mainmenuMainLabel.Text += " " + new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_GREETING3, lpstrText, 300);
+                mainmenuMainLabel.Text += " " + new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CURRENTUSERTITLE, lpstrText, 300);
+                mainmenuCurrentLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_NONE, lpstrText, 300);
+                mainmenuCurrentLabel.Text += "    " + new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_RECORD_BUTTON, lpstrText, 300);
+                recordButton.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CONFIGURE, lpstrText, 300);
+                securityButton.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_DEFAULTPHRASE, lpstrText, 300);
+                defaultPhraseButton.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_DELETEPROFILE, lpstrText, 300);
+                deleteButton.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_COMPLETE, lpstrText, 300);
+                mainmenuExitButton.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_ENABLE_IN_BIOS, lpstrText, 300);
+                wovMasterEnableButton.Text = new string(lpstrText);
 
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_RECORDINGTITLE_EX, lpstrText, 300);
-                recordpaneltitleLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_RECORDINGSUBHEADING, lpstrText, 300);
-                recordSubheadingLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_RECORDINGMAIN_EX, lpstrText, 300);
-                recordMainLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_RECORD_ASK, lpstrText, 300);
-                recordAskLabel.Text = new string(lpstrText.ToArray());
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_RECORDINGTITLE_EX, lpstrText, 300);
+                recordpaneltitleLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_RECORDINGSUBHEADING, lpstrText, 300);
+                recordSubheadingLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_RECORDINGMAIN_EX, lpstrText, 300);
+                recordMainLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_RECORD_ASK, lpstrText, 300);
+                recordAskLabel.Text = new string(lpstrText);
                 record1Button.Text = this.strRecord;
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_RECORD2, lpstrText, 300);
-                record2Button.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_RECORD3, lpstrText, 300);
-                record3Button.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_RECORD_AGAIN, lpstrText, 300);
-                recordPhraseRejectedLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_TOO_SIMILAR, lpstrText, 300);
-                recordPhraseRejectedLabel.Text += " " + new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_GOOD_WORK, lpstrText, 300);
-                recordPhraseAcceptedLabel.Text = new string(lpstrText.ToArray());
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_RECORD2, lpstrText, 300);
+                record2Button.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_RECORD3, lpstrText, 300);
+                record3Button.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_RECORD_AGAIN, lpstrText, 300);
+                recordPhraseRejectedLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TOO_SIMILAR, lpstrText, 300);
+                recordPhraseRejectedLabel.Text += " " + new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_GOOD_WORK, lpstrText, 300);
+                recordPhraseAcceptedLabel.Text = new string(lpstrText);
                 recordPhraseScoreLabel.Text = "";
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_SHOW_ADVANCED_SETTING, lpstrText, 300);
-                recordExpertSettingsButton.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_EXPERTSETTING2, lpstrText, 300);
-                recordExpertSettingsLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_EXPERTSETTING3, lpstrText, 300);
-                recordExpertSettingsLabel.Text += new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_CANCEL, lpstrText, 300);
-                recordCancelButton.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_NEXT, lpstrText, 300);
-                recordNextButton.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_MIC_QUIET, lpstrText, 300);
-                recordQuietLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_MIC_GOOD, lpstrText, 300);
-                recordEnoughLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_MIC_TOO_LOUD, lpstrText, 300);
-                recordLoudLabel.Text = new string(lpstrText.ToArray());
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SHOW_ADVANCED_SETTING, lpstrText, 300);
+                recordExpertSettingsButton.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_EXPERTSETTING2, lpstrText, 300);
+                recordExpertSettingsLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_EXPERTSETTING3, lpstrText, 300);
+                recordExpertSettingsLabel.Text += new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CANCEL, lpstrText, 300);
+                recordCancelButton.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_NEXT, lpstrText, 300);
+                recordNextButton.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_MIC_QUIET, lpstrText, 300);
+                recordQuietLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_MIC_GOOD, lpstrText, 300);
+                recordEnoughLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_MIC_TOO_LOUD, lpstrText, 300);
+                recordLoudLabel.Text = new string(lpstrText);
 
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_TITLE, lpstrText, 300);
-                securitypaneltitleLabel.Text = new string(lpstrText.ToArray());                
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_SUBHEADING, lpstrText, 300);
-                securitySubheading1Label.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_CONFIGURE_ON, lpstrText, 300);
-                securityyesnoLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_MAIN1, lpstrText, 300);
-                securityMain1Label.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_MAIN2, lpstrText, 300);
-                securityMain1Label.Text += " " + new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_SENSITIVITY, lpstrText, 300);
-                securitySensitivityLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_EASIER_SECURE, lpstrText, 300);
-                securityEasierSecureLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_MORE_SECURE, lpstrText, 300);
-                securityMoreSecureLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_SUBHEADING2, lpstrText, 300);
-                securitySubheading2Label.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_MAIN3, lpstrText, 300);
-                securityMain2Label.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_MAIN4, lpstrText, 300);
-                securityMain2Label.Text += " " + new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_SPEAK_NOW, lpstrText, 300);
-                securitySpeakLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_SUCCESS, lpstrText, 300);
-                securityTestSuccessLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_FAILED, lpstrText, 300);
-                securityTestFailedLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_TRYAGAIN, lpstrText, 300);
-                securityTestFailedLabel.Text += " " + new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_TEST, lpstrText, 300);
-                securityTryButton.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_BACK, lpstrText, 300);
-                securityBackButton.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_SAVE, lpstrText, 300);
-                securitySaveButton.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_MIC_QUIET, lpstrText, 300);
-                securityQuietLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_MIC_GOOD, lpstrText, 300);
-                securityEnoughLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_MIC_TOO_LOUD, lpstrText, 300);
-                securityLoudLabel.Text = new string(lpstrText.ToArray());
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_TITLE, lpstrText, 300);
+                securitypaneltitleLabel.Text = new string(lpstrText);                
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_SUBHEADING, lpstrText, 300);
+                securitySubheading1Label.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CONFIGURE_ON, lpstrText, 300);
+                securityyesnoLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_MAIN1, lpstrText, 300);
+                securityMain1Label.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_MAIN2, lpstrText, 300);
+                securityMain1Label.Text += " " + new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_SENSITIVITY, lpstrText, 300);
+                securitySensitivityLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_EASIER_SECURE, lpstrText, 300);
+                securityEasierSecureLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_MORE_SECURE, lpstrText, 300);
+                securityMoreSecureLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_SUBHEADING2, lpstrText, 300);
+                securitySubheading2Label.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_MAIN3, lpstrText, 300);
+                securityMain2Label.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_MAIN4, lpstrText, 300);
+                securityMain2Label.Text += " " + new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SPEAK_NOW, lpstrText, 300);
+                securitySpeakLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SUCCESS, lpstrText, 300);
+                securityTestSuccessLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_FAILED, lpstrText, 300);
+                securityTestFailedLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_TRYAGAIN, lpstrText, 300);
+                securityTestFailedLabel.Text += " " + new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TEST, lpstrText, 300);
+                securityTryButton.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_BACK, lpstrText, 300);
+                securityBackButton.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SAVE, lpstrText, 300);
+                securitySaveButton.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_MIC_QUIET, lpstrText, 300);
+                securityQuietLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_MIC_GOOD, lpstrText, 300);
+                securityEnoughLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_MIC_TOO_LOUD, lpstrText, 300);
+                securityLoudLabel.Text = new string(lpstrText);
 
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_PROFILE_DELETE_TITLE, lpstrText, 300);
-                deletepaneltitleLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_DELETE_TEXT1, lpstrText, 300);
-                deleteMainLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_DELETE_TEXT2, lpstrText, 300);
-                deleteMainLabel.Text += new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_DELETE_TEXT3, lpstrText, 300);
-                deleteMainLabel.Text += " " + new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_CANCEL, lpstrText, 300);
-                deleteCancelButton.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_DELETE_RP, lpstrText, 300);
-                deleteProfileButton.Text = new string(lpstrText.ToArray());
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_PROFILE_DELETE_TITLE, lpstrText, 300);
+                deletepaneltitleLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_DELETE_TEXT1, lpstrText, 300);
+                deleteMainLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_DELETE_TEXT2, lpstrText, 300);
+                deleteMainLabel.Text += new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_DELETE_TEXT3, lpstrText, 300);
+                deleteMainLabel.Text += " " + new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CANCEL, lpstrText, 300);
+                deleteCancelButton.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_DELETE_RP, lpstrText, 300);
+                deleteProfileButton.Text = new string(lpstrText);
 
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_ENABLE_IN_BIOS, lpstrText, 300);
-                wovMasterEnablepaneltitleLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_ENABLE_IN_BIOS_SUBHEADING, lpstrText, 300);
-                wovMasterEnableSubheadingLabel.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_ENABLE_IN_BIOS_MAIN1, lpstrText, 300);
-                wovMasterEnableMain1Label.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_ENABLE_IN_BIOS_MAIN2, lpstrText, 300);
-                wovMasterEnableMain2Label.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_CANCEL, lpstrText, 300);
-                wovMasterEnableBackButton.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_SAVE, lpstrText, 300);
-                wovMasterEnableSaveButton.Text = new string(lpstrText.ToArray());
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_ENABLE_IN_BIOS, lpstrText, 300);
+                wovMasterEnablepaneltitleLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_ENABLE_IN_BIOS_SUBHEADING, lpstrText, 300);
+                wovMasterEnableSubheadingLabel.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_ENABLE_IN_BIOS_MAIN1, lpstrText, 300);
+                wovMasterEnableMain1Label.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_ENABLE_IN_BIOS_MAIN2, lpstrText, 300);
+                wovMasterEnableMain2Label.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CANCEL, lpstrText, 300);
+                wovMasterEnableBackButton.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SAVE, lpstrText, 300);
+                wovMasterEnableSaveButton.Text = new string(lpstrText);
 
                 iSpace = mainmenutitleLabel.Location.X;
 
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_CONFIGURE_ON, lpstrText, 300);
-                wovMasterEnableyesno1Label.Text = new string(lpstrText.ToArray());
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_CONFIGURE_OFF, lpstrText, 300);
-                wovMasterEnableyesno2Label.Text = new string(lpstrText.ToArray());
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CONFIGURE_ON, lpstrText, 300);
+                wovMasterEnableyesno1Label.Text = new string(lpstrText);
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CONFIGURE_OFF, lpstrText, 300);
+                wovMasterEnableyesno2Label.Text = new string(lpstrText);
                 wth1 = wovMasterEnableyesno1Label.Width;
 
                 if (wth1 < wovMasterEnableyesno2Label.Width)
@@ -545,8 +545,8 @@ namespace VelsaNo
                 securityyesnoLabel.MinimumSize = msSizesecurityyesnoL;
 
                 wth2 = securityTryButton.Width;
-                fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_SENSITIVITY_TITLE_TEST_EX, lpstrText, 300);
-                securityTryButton.Text = new string(lpstrText.ToArray());
+                fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SENSITIVITY_TITLE_TEST_EX, lpstrText, 300);
+                securityTryButton.Text = new string(lpstrText);
                 if (wth2 < securityTryButton.Width)
                     wth2 = securityTryButton.Width;
                 Size msSizesecurityTryButton = new Size(wth2, securityTryButton.Height);
@@ -558,11 +558,11 @@ namespace VelsaNo
                 IntelEventLogger.Instance.LogException("InitializeTextAndButtonSize failed! Inner message: " + inner.ToString()); 
                 if(!this.bClosing)
                 {
-                    UInt32 fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
+                    UInt32 fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
+                    fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg, new string(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    this.iRestart = (int)E_Page.E_RECORD;
+                    iRestart = (int)E_Page.E_RECORD;
                     Close();
                 }
             }
@@ -636,11 +636,11 @@ namespace VelsaNo
                 IntelEventLogger.Instance.LogException("Sensitivity check failed! Inner message: " + inner.ToString());
                 if(!this.bClosing)
                 {
-                    UInt32 fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
+                    UInt32 fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    fid = NativeMethods.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
+                    fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg, new string(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    this.iRestart = (int)E_Page.E_RECORD;
+                    iRestart = (int)E_Page.E_RECORD;
                     Close();
                 }
             }

@@ -17,7 +17,7 @@ namespace VelsaNo
             {
                 if (userNextButton.Visible)
                 {
-                    NativeMethods.LoadStringW(hString, 418, lpstrText, 300);
+                    Module1.LoadStringW(hString, 418, lpstrText, 300);
                     userMainLabel.Text = new string(lpstrText);
                     userBackButton.Hide();
                     userNextButton.Hide();
@@ -26,7 +26,7 @@ namespace VelsaNo
                         userNameTextPanel.Hide();
                     }
 
-                    NativeMethods.LoadStringW(hString, 419, lpstrText, 300);
+                    Module1.LoadStringW(hString, 419, lpstrText, 300);
                     userEditButton.Text = new string(lpstrText);
 
                     user1Button.Checked = false;
@@ -62,7 +62,7 @@ namespace VelsaNo
                 }
                 else
                 {
-                    NativeMethods.LoadStringW(hString, 415, lpstrText, 300);
+                    Module1.LoadStringW(hString, 415, lpstrText, 300);
                     userMainLabel.Text = new string(lpstrText);
 
                     userBackButton.Show();
@@ -143,7 +143,7 @@ namespace VelsaNo
                     user4Button.Image = null;
                     user5Button.Image = null;
 
-                    NativeMethods.LoadStringW(hString, 417, lpstrText, 300);
+                    Module1.LoadStringW(hString, 417, lpstrText, 300);
                     userEditButton.Text = new string(lpstrText);
                 }
             }
@@ -155,10 +155,10 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    NativeMethods.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, 388, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    NativeMethods.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, 386, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
@@ -186,9 +186,9 @@ namespace VelsaNo
                     if (modelsController.IsKeyPhraseRegistered(userNameTextBox.Text))
                     {
                         IntelEventLogger.Instance.LogException("User " + userNameTextBox.Text + " already exists");
-                        NativeMethods.LoadStringW(hString, 420, lpstrText, 300);
+                        Module1.LoadStringW(hString, 420, lpstrText, 300);
                         message = new string(lpstrText);
-                        NativeMethods.LoadStringW(hString, 386, lpstrText, 300);
+                        Module1.LoadStringW(hString, 386, lpstrText, 300);
                         title = new string(lpstrText);
                         MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;
@@ -208,10 +208,10 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    NativeMethods.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, 388, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    NativeMethods.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, 386, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
@@ -241,10 +241,10 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    NativeMethods.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, 388, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    NativeMethods.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, 386, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
@@ -562,7 +562,7 @@ namespace VelsaNo
 
             sSelectedUserName = "";
 
-            NativeMethods.LoadStringW(hString, 416, lpstrText, 300);
+            Module1.LoadStringW(hString, 416, lpstrText, 300);
             sYourTextHere = new string(lpstrText);
             if (String.Compare(userNameTextBox.Text, sYourTextHere) == 0)
             {
@@ -606,12 +606,12 @@ namespace VelsaNo
         {
             if (String.IsNullOrEmpty(userNameTextBox.Text))
             {
-                NativeMethods.LoadStringW(hString, 416, lpstrText, 300);
+                Module1.LoadStringW(hString, 416, lpstrText, 300);
                 userNameTextBox.Text = new string(lpstrText);
             }
             else if (String.IsNullOrWhiteSpace(userNameTextBox.Text))
             {
-                NativeMethods.LoadStringW(hString, 416, lpstrText, 300);
+                Module1.LoadStringW(hString, 416, lpstrText, 300);
                 userNameTextBox.Text = new string(lpstrText);
             }
         }
@@ -631,10 +631,10 @@ namespace VelsaNo
                 if (!bClosing)
                 {
                     IntelEventLogger.Instance.LogException("Failed to record user! Inner message: " + exception.ToString());
-                    NativeMethods.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, 388, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    NativeMethods.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, 386, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
@@ -669,7 +669,7 @@ namespace VelsaNo
                     ActivateRecordPanel();
                 }
 
-                NativeMethods.SetEvent(hDetectionEvent);
+                Module1.SetEvent(hDetectionEvent);
             }
             catch (Exception exc)
             {
@@ -679,10 +679,10 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    NativeMethods.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, 388, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    NativeMethods.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, 386, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
@@ -720,7 +720,7 @@ namespace VelsaNo
                     ActivateRecordPanel();
                 }
 
-                NativeMethods.SetEvent(hDetectionEvent);
+                Module1.SetEvent(hDetectionEvent);
             }
             catch (Exception exc)
             {
@@ -730,10 +730,10 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    NativeMethods.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, 388, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    NativeMethods.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, 386, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
@@ -770,7 +770,7 @@ namespace VelsaNo
                     ActivateRecordPanel();
                 }
 
-                NativeMethods.SetEvent(hDetectionEvent);
+                Module1.SetEvent(hDetectionEvent);
             }
             catch (Exception exc)
             {
@@ -780,10 +780,10 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    NativeMethods.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, 388, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    NativeMethods.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, 386, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
@@ -811,10 +811,10 @@ namespace VelsaNo
                 exception = exc;
                 IntelEventLogger.Instance.LogException("Failed to load the recording panel help! Inner message: " + exception.ToString());
 
-                NativeMethods.LoadStringW(hString, 388, lpstrText, 300);
+                Module1.LoadStringW(hString, 388, lpstrText, 300);
                 sErrorMsg = new string(lpstrText);
 
-                NativeMethods.LoadStringW(hString, 386, lpstrError, 150);
+                Module1.LoadStringW(hString, 386, lpstrError, 150);
                 MessageBox.Show(sErrorMsg,
                     new string(lpstrError),
                     MessageBoxButtons.OK,

@@ -61,13 +61,13 @@ namespace VelsaNo
             {
                 IntelEventLogger.Instance.LogException("Loading main form failed! Inner message: " + ex.ToString());
 
-                Win32.LoadStringW(hString, 159, lpstrText, 300);
+                Module1.LoadStringW(hString, 159, lpstrText, 300);
                 sErrorMsg = new String(lpstrText);
 
-                Win32.LoadStringW(hString, 164, lpstrText, 300);
+                Module1.LoadStringW(hString, 164, lpstrText, 300);
                 sErrorMsg = sErrorMsg + " " + new String(lpstrText);
 
-                Win32.LoadStringW(hString, 386, lpstrError, 150);
+                Module1.LoadStringW(hString, 386, lpstrError, 150);
                 MessageBox.Show(this, sErrorMsg, new String(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                 UIUpdateFunc(false, -1);

@@ -1070,7 +1070,7 @@ namespace VelsaNo
             // 
             this.wovMasterEnableScriptButton.Appearance = System.Windows.Forms.Appearance.Button;
             this.wovMasterEnableScriptButton.AutoSize = true;
-            this.wovMasterEnableScriptButton.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("wovMasterEnableNuanceButton.BackgroundImage")));
+            this.wovMasterEnableScriptButton.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("wovMasterEnableScriptButton.BackgroundImage")));
             this.wovMasterEnableScriptButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.wovMasterEnableScriptButton.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(34)))), ((int)(((byte)(34)))), ((int)(((byte)(34)))));
             this.wovMasterEnableScriptButton.FlatAppearance.BorderSize = 0;

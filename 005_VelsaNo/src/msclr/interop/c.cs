@@ -10,6 +10,7 @@ namespace msclr.interop
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
     using System.Runtime.ExceptionServices;
+    using VelsaNo;
 
 
     internal unsafe class NativeBuffer : context_node_base, IDisposable
