@@ -257,8 +257,8 @@ namespace CyteTia
         /// <summary>
         /// An empty configuration file path counts as valid, because IsFilePathValid accepts an
         /// empty string. The output file and event name are only checked when an event name is
-        /// given, and that name must contain the Global\ namespace prefix. A missing event name is
-        /// null, which is not equal to the empty string, so it goes on to be checked.
+        /// given, and that name must contain the Global\ namespace prefix.
+        /// A missing event name counts as none given.
         /// </summary>
         private static void PpDllConfigGetAndValidate(ref String _ppDllConfigurationFile, ref String _ppDllOutputFile, ref String _ppDllEventName, String _ppDllRegConfigPath)
         {
@@ -274,7 +274,7 @@ namespace CyteTia
                 throw new Exception("Invalid pp dll configuration file path!");
             }
 
-            if (_ppDllEventName != "")
+            if (!String.IsNullOrEmpty(_ppDllEventName))
             {
                 if (!IsFilePathValid(_ppDllOutputFile))
                 {
