@@ -1,0 +1,381 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Tests.VelsaNo;
+using WoVSetupNative;
+using Xunit;
+
+namespace Tests.VelsaNoJobs
+{
+    /// <summary>VelsaNo's jobs in the window: recordings made here are what the person says into
+    /// the microphone stand-in; the driver settings go to a test Config key.</summary>
+    [Collection("VelsaNo")]
+    public class VelsaNoJobsTests
+    {
+        const string Mic = "Jobs Mic";
+        const string Key = @"SYSTEM\CurrentControlSet\Services\VelsaNoJobsTest\Config";
+        // A phrase: (frequency, milliseconds) tone segments, 0 Hz = pause.
+        static readonly int[,] PhraseA = { { 300, 90 }, { 0, 40 }, { 900, 120 }, { 500, 60 }, { 0, 30 }, { 1500, 100 }, { 700, 80 } };
+        static readonly int[,] PhraseB = { { 1800, 60 }, { 200, 150 }, { 0, 80 }, { 1200, 40 }, { 400, 120 }, { 0, 20 }, { 2500, 60 } };
+
+        static VelsaNoWindow Open(params byte[][] recordings)
+        {
+            // sounds play to ALSA's null device
+            string alsa = Path.Combine(Path.GetTempPath(), "velsano-jobs-null-alsa.conf");
+            File.WriteAllText(alsa, "pcm.!default { type null }\n");
+            Environment.SetEnvironmentVariable("ALSA_CONFIG_PATH", alsa);
+            var w = new VelsaNoWindow("1", Mic);
+            string package = Path.Combine(w.Root, "programdata", "models", "en-US");
+            Directory.CreateDirectory(package);
+            File.WriteAllBytes(Path.Combine(package, "lpe_package.bin"), new byte[] { 1, 2, 3 });
+            for (int i = 0; i < recordings.Length; i++)
+                File.WriteAllBytes(Path.Combine(w.Root, "mics", Mic, i.ToString("00") + ".wav"), recordings[i]);
+            Registry.LocalMachine.DeleteSubKeyTree(Key, false);
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Key))
+                key.SetValue("intelKPDSensitivity", 256, RegistryValueKind.DWord);
+            WoVSetup.ConfigKeyPath = Key;
+            return w;
+        }
+
+        static void Start(VelsaNoWindow w)
+        {
+            w.Start();
+            w.WaitFor(() => w.Get<Control>("mainmenuPanel").Visible && w.Get<Control>("recordButton").Visible);
+        }
+
+        static string SaveDir(VelsaNoWindow w)
+        {
+            return Path.Combine(w.Root, "programdata", "save");
+        }
+
+        static object Config(string name)
+        {
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(Key))
+                return key.GetValue(name);
+        }
+
+        /// <summary>A 16 kHz mono 16-bit WAV of the phrase, stretched by tempo, at the amplitude, with some noise.</summary>
+        static byte[] Wav(int[,] phrase, double tempo, double amplitude, int seed)
+        {
+            var random = new Random(seed);
+            var samples = new System.Collections.Generic.List<short>();
+            for (int i = 0; i < phrase.GetLength(0); i++)
+            {
+                int n = (int)(phrase[i, 1] * 16 * tempo);
+                for (int k = 0; k < n; k++)
+                {
+                    double envelope = Math.Sin(Math.PI * k / n);
+                    double tone = phrase[i, 0] == 0 ? 0 : Math.Sin(2 * Math.PI * phrase[i, 0] * k / 16000.0) * envelope;
+                    samples.Add((short)(32767 * amplitude * (0.9 * tone + 0.02 * (random.NextDouble() - 0.5))));
+                }
+            }
+            var stream = new MemoryStream();
+            var writer = new BinaryWriter(stream);
+            writer.Write("RIFF".ToCharArray()); writer.Write(36 + samples.Count * 2); writer.Write("WAVEfmt ".ToCharArray());
+            writer.Write(16); writer.Write((short)1); writer.Write((short)1); writer.Write(16000); writer.Write(32000);
+            writer.Write((short)2); writer.Write((short)16); writer.Write("data".ToCharArray()); writer.Write(samples.Count * 2);
+            foreach (short s in samples)
+                writer.Write(s);
+            return stream.ToArray();
+        }
+
+        static byte[] A(int seed) { return Wav(PhraseA, 1 + 0.03 * (seed % 3), 0.5 + 0.05 * seed, seed); }
+
+        // Record 1, 2, 3 on the record page of a new user; returns the highest peak seen meanwhile.
+        static float RecordThree(VelsaNoWindow w, string user)
+        {
+            w.Click("recordButton");
+            w.WaitFor(() => w.Get<Control>("userPanel").Visible);
+            w.OnUi(() => { w.Get<TextBox>("userNameTextBox").Text = user; w.Set("sSelectedUserName", ""); return 0; });
+            w.Click("userNextButton");
+            w.WaitFor(() => w.Get<Control>("recordPanel").Visible);
+            float peak = 0;
+            for (int i = 1; i <= 3; i++)
+            {
+                w.WaitFor(() => w.Get<Control>("record" + i + "Button").Enabled);
+                w.Click("record" + i + "Button");
+                w.WaitFor(() =>
+                {
+                    peak = Math.Max(peak, w.Get<float>("fPeak"));
+                    return !w.Get<bool>("is_stream_running_") && w.Get<int>("m_recordResult") == 0 && !w.Get<bool>("bRecord")
+                        && (w.Get<bool>("RecordVoicePhrase" + i) || w.Get<Control>("recordWarningPanel").Visible || w.Get<Control>("recordPhraseRejectedPanel").Visible);
+                });
+            }
+            return peak;
+        }
+
+        [Fact]
+        public void TrainingAWakePhraseEnrollsTheUserAndHearPlaysEachRecording()
+        {
+            using (var w = Open(A(1), A(2), A(3)))
+            {
+                Start(w);
+                float peak = RecordThree(w, "Alice");
+                w.WaitFor(() => w.Get<Control>("recordPhraseAcceptedPanel").Visible && w.Get<Control>("recordNextButton").Enabled);
+                Assert.True(w.Get<float>("fScore") >= 0.9f);
+                Assert.True(peak > 0.3f, "the peak meter did not move");
+                Assert.Equal(w.OnUi(() => LoadString(w, 335)), w.OnUi(() => w.Get<Label>("recordPhraseScoreLabel").Text));
+                for (int i = 0; i < 3; i++)
+                {
+                    string file = Path.Combine(SaveDir(w), "audio_data_" + Mic + "_Alice_" + i + ".wav");
+                    Assert.Equal(File.ReadAllBytes(Path.Combine(w.Root, "mics", Mic, i.ToString("00") + ".wav")), File.ReadAllBytes(file));
+                    w.Click("recordHear" + (i + 1) + "Button");
+                    Assert.Equal(file, w.OnUi(() => w.Get<System.Media.SoundPlayer>("spPlayer").SoundLocation));
+                }
+            }
+        }
+
+        // Registers users of the microphone as a former save left them (package copy and models).
+        static void Users(VelsaNoWindow w, params string[] users)
+        {
+            string mic = Path.Combine(SaveDir(w), Mic);
+            Directory.CreateDirectory(mic);
+            File.WriteAllBytes(Path.Combine(mic, "lpe_package.bin"), new byte[] { 1, 2, 3 });
+            foreach (string user in users)
+            {
+                Directory.CreateDirectory(Path.Combine(mic, user));
+                File.WriteAllBytes(Path.Combine(mic, user, "recog.raw"), new byte[48 * 4]);
+                File.WriteAllText(Path.Combine(mic, user, "search.raw"), "16");
+            }
+        }
+
+        static void Test(VelsaNoWindow w, int level)
+        {
+            w.OnUi(() =>
+            {
+                w.Get<CheckBox>("securityEnableButton").Checked = level > 0;
+                w.Get<TrackBar>("securitySensitivityTrackBar").Value = Math.Max(0, level - 1);
+                w.Get<CheckBox>("securityTryButton").Checked = true;
+                return 0;
+            });
+            w.WaitFor(() => !w.Get<CheckBox>("securityTryButton").Checked && !w.Get<bool>("is_stream_running_"));
+        }
+
+        [Fact]
+        public void TestPassesAtTheChosenLevelAndSaveHandsTheModelsToTheDriver()
+        {
+            using (var w = Open(A(1), A(2), A(3), A(4)))
+            {
+                Start(w);
+                RecordThree(w, "Alice");
+                w.WaitFor(() => w.Get<Control>("recordNextButton").Enabled);
+                w.Click("recordNextButton");
+                w.WaitFor(() => w.Get<Control>("securityPanel").Visible);
+                Test(w, 3);
+                Assert.True(w.Visible("securityTestSuccessLabel"));
+                Assert.True(w.OnUi(() => w.Get<Control>("securitySaveButton").Enabled));
+                w.Click("securitySaveButton");
+                w.WaitFor(() => w.Get<Control>("mainmenuPanel").Visible);
+                string recog = Path.Combine(SaveDir(w), Mic, "Alice", "recog.raw");
+                Assert.True(File.Exists(recog));
+                Assert.Equal(recog, Config("userRecogObjPath"));
+                Assert.Equal((int)(0.7f * 256), Config("userSVSensitivity"));
+                Assert.Equal(1, Config("wovMasterEnable"));
+            }
+        }
+
+        [Fact]
+        public void ADifferentPhraseFailsTheTestAndAPassAtOneLevelDoesNotEnableSaveAtAHigherOne()
+        {
+            using (var w = Open(A(1), A(2), A(3), Wav(PhraseB, 1, 0.5, 9), A(4)))
+            {
+                Start(w);
+                RecordThree(w, "Alice");
+                w.WaitFor(() => w.Get<Control>("recordNextButton").Enabled);
+                w.Click("recordNextButton");
+                w.WaitFor(() => w.Get<Control>("securityPanel").Visible);
+                Test(w, 1);
+                Assert.True(w.Visible("securityTestFailedLabel"));
+                Assert.False(w.OnUi(() => w.Get<Control>("securitySaveButton").Enabled));
+                Test(w, 1);
+                Assert.True(w.OnUi(() => w.Get<Control>("securitySaveButton").Enabled));
+                // SecurityCheck: only the level that passed allows saving
+                w.OnUi(() => w.Get<TrackBar>("securitySensitivityTrackBar").Value = 3);
+                Assert.False(w.OnUi(() => w.Get<Control>("securitySaveButton").Enabled));
+                w.OnUi(() => w.Get<TrackBar>("securitySensitivityTrackBar").Value = 0);
+                Assert.True(w.OnUi(() => w.Get<Control>("securitySaveButton").Enabled));
+            }
+        }
+
+        [Fact]
+        public void DissimilarRecordingsAreRejectedAndATooQuietOneWarns()
+        {
+            using (var w = Open(A(1), Wav(PhraseA, 1, 0.005, 2), A(2), Wav(PhraseB, 1, 0.5, 3)))
+            {
+                Start(w);
+                RecordThree(w, "Alice");
+                // the second recording was too quiet: warned, phrase 2 not taken, Record 2 again
+                Assert.True(w.Visible("recordWarningPanel"));
+                Assert.False(w.Get<bool>("RecordVoicePhrase2"));
+                w.WaitFor(() => w.Get<Control>("record2Button").Enabled);
+                w.Click("record2Button");
+                w.WaitFor(() => w.Get<bool>("RecordVoicePhrase2") && !w.Get<bool>("is_stream_running_"));
+                w.Click("record3Button");
+                // phrase B as the third: the enrollment score is below 0.5, recording starts over
+                w.WaitFor(() => w.Get<Control>("recordPhraseRejectedPanel").Visible);
+                Assert.False(w.Get<bool>("RecordVoicePhrase1"));
+                Assert.False(w.OnUi(() => w.Get<Control>("recordNextButton").Enabled));
+                Assert.True(w.OnUi(() => w.Get<Control>("record1Button").Enabled));
+            }
+        }
+
+        [Fact]
+        public void DeletingAUserRemovesItsModelsAndAbortRestarts()
+        {
+            using (var w = Open(A(1)))
+            {
+                Users(w, "Bob", "Carol");
+                Start(w);
+                w.Click("recordButton");
+                w.WaitFor(() => w.Get<Control>("userPanel").Visible);
+                w.Click("userEditButton");
+                w.Click("user1Button");
+                w.CloseDialog("ConfirmDeleteForm", DialogResult.OK);
+                w.WaitFor(() => !Directory.Exists(Path.Combine(SaveDir(w), Mic, "Bob")));
+                Assert.Equal(Path.Combine(SaveDir(w), Mic, "Carol", "recog.raw"), Config("userRecogObjPath"));
+                w.WaitFor(() => w.Get<Control>("user1Button").Text == "Carol");
+                w.Click("user1Button");
+                w.CloseDialog("ConfirmDeleteForm", DialogResult.Abort);
+                w.WaitFor(() => w.Closed);
+                Assert.Equal(1, global::VelsaNo.MainForm.iRestart);
+                Assert.True(Directory.Exists(Path.Combine(SaveDir(w), Mic, "Carol")));
+            }
+        }
+
+        [Fact]
+        public void SavingANewUserOverTheLimitRollsItBack()
+        {
+            using (var w = Open(A(1), A(2), A(3), A(4)))
+            {
+                Users(w, "U1", "U2", "U3", "U4", "U5");
+                Start(w);
+                RecordThree(w, "Alice");
+                w.WaitFor(() => w.Get<Control>("recordNextButton").Enabled);
+                w.Click("recordNextButton");
+                w.WaitFor(() => w.Get<Control>("securityPanel").Visible);
+                Test(w, 0);
+                w.Click("securitySaveButton");
+                w.CloseDialog("MessageBoxForm", DialogResult.OK);
+                w.WaitFor(() => w.Closed);
+                Assert.False(Directory.Exists(Path.Combine(SaveDir(w), Mic, "Alice")));
+                Assert.Equal(5, Directory.GetDirectories(Path.Combine(SaveDir(w), Mic)).Length);
+                Assert.Null(Config("userRecogObjPath"));
+            }
+        }
+
+        [Fact]
+        public void DefaultPhraseResetsTheDriverAndEmptiesTheSaveFolderButNotWhenTheSetupFails()
+        {
+            // the save folder as ConfirmDefaultForm names it
+            string save = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Intel\\Intel(R) Wake on Voice Setup\\save\\";
+            using (var w = Open(A(1)))
+            {
+                Users(w, "Bob");
+                Directory.CreateDirectory(save);
+                File.WriteAllText(Path.Combine(save, "marker"), "x");
+                Start(w);
+                WoVSetup.ConfigKeyPath = Key + "Missing";
+                w.Click("defaultPhraseButton");
+                Form dialog = w.Dialog("ConfirmDefaultForm");
+                dialog.BeginInvoke(new Action(() => ((Button)dialog.Controls.Find("okButton", true)[0]).PerformClick()));
+                w.CloseDialog("MessageBoxForm", DialogResult.OK);
+                w.WaitFor(() => w.Closed);
+                Assert.Equal(1, global::VelsaNo.MainForm.iRestart);
+                Assert.True(File.Exists(Path.Combine(save, "marker")));
+            }
+            using (var w = Open(A(1)))
+            {
+                Users(w, "Bob");
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(Key, true))
+                    key.SetValue("userRecogObjPath", "old");
+                Start(w);
+                w.Click("defaultPhraseButton");
+                Form dialog = w.Dialog("ConfirmDefaultForm");
+                dialog.BeginInvoke(new Action(() => ((Button)dialog.Controls.Find("okButton", true)[0]).PerformClick()));
+                w.WaitFor(() => w.Get<Control>("mainmenuPanel").Visible && !Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "ConfirmDefaultForm"));
+                Assert.Equal("", Config("userRecogObjPath"));
+                Assert.Equal(0x7FFFFFFF, Config("userSVSensitivity"));
+                Assert.Empty(Directory.GetFileSystemEntries(save));
+            }
+        }
+
+        [Fact]
+        public void DeletePageDeletesEveryModelOfTheMicrophone()
+        {
+            using (var w = Open(A(1)))
+            {
+                Users(w, "Bob", "Carol");
+                Start(w);
+                w.Click("deleteButton");
+                w.WaitFor(() => w.Get<Control>("deletePanel").Visible);
+                Assert.Equal(Mic, w.OnUi(() => w.Get<ComboBox>("deleteMicrophoneSelectComboBox").SelectedItem.ToString()));
+                w.Click("deleteProfileButton");
+                w.CloseDialog("MessageBoxForm", DialogResult.Yes);
+                w.WaitFor(() => w.Get<Control>("mainmenuPanel").Visible);
+                Assert.False(Directory.Exists(Path.Combine(SaveDir(w), Mic, "Bob")));
+                Assert.False(Directory.Exists(Path.Combine(SaveDir(w), Mic, "Carol")));
+            }
+        }
+
+        [Fact]
+        public void ListeningSettingsAreSaved()
+        {
+            using (var w = Open(A(1)))
+            {
+                Start(w);
+                w.Click("wovMasterEnableButton");
+                w.WaitFor(() => w.Get<Control>("wovMasterEnablePanel").Visible);
+                w.Click("wovMasterEnableyesno1Label");
+                w.Click("wovMasterEnableyesno2Label");
+                w.Click("wovMasterEnableSaveButton");
+                w.WaitFor(() => w.Get<Control>("mainmenuPanel").Visible);
+                Assert.Equal(1, Config("wovMasterEnable"));
+                Assert.Equal(1, Config("useInitialStartupCmd"));
+                w.Click("wovMasterEnableButton");
+                w.WaitFor(() => w.Get<Control>("wovMasterEnablePanel").Visible);
+                Assert.True(w.OnUi(() => w.Get<CheckBox>("wovMasterEnableScriptButton").Checked));
+                w.Click("wovMasterEnableyesno1Label");
+                w.Click("wovMasterEnableSaveButton");
+                w.WaitFor(() => w.Get<Control>("mainmenuPanel").Visible);
+                Assert.Equal(0, Config("wovMasterEnable"));
+                Assert.Equal(0, Config("useInitialStartupCmd"));
+            }
+        }
+
+        [Fact]
+        public void ChangingTheUsedMicrophoneWhileRecordingWarnsAndRefreshes()
+        {
+            using (var w = Open(A(1), A(2), A(3)))
+            {
+                Directory.CreateDirectory(Path.Combine(w.Root, "mics", "Other Mic"));
+                Start(w);
+                w.Click("recordButton");
+                w.WaitFor(() => w.Get<Control>("userPanel").Visible);
+                w.OnUi(() => { w.Get<TextBox>("userNameTextBox").Text = "Alice"; w.Set("sSelectedUserName", ""); return 0; });
+                w.Click("userNextButton");
+                w.WaitFor(() => w.Get<Control>("recordPanel").Visible);
+                w.Click("record1Button");
+                w.WaitFor(() => w.Get<bool>("RecordVoicePhrase1") && !w.Get<bool>("is_stream_running_"));
+                File.WriteAllText(Path.Combine(w.Root, "mics", "used"), "Other Mic");
+                w.CloseDialog("MessageBoxForm", DialogResult.OK);
+                w.WaitFor(() => w.Get<ComboBox>("recordMicrophoneSelectComboBox").Items.Count == 2
+                    && w.Get<ComboBox>("recordMicrophoneSelectComboBox").SelectedItem.ToString() == "Other Mic");
+            }
+        }
+
+        static string LoadString(VelsaNoWindow w, uint id)
+        {
+            var method = typeof(global::VelsaNo.MainForm).Assembly.GetType("VelsaNo.Module1")
+                .GetMethod("LoadStringW", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+            unsafe
+            {
+                char* buffer = stackalloc char[300];
+                object[] args = { w.Get<object>("hString"), id, System.Reflection.Pointer.Box(buffer, typeof(char*)), 300 };
+                method.Invoke(null, args);
+                return new string(buffer);
+            }
+        }
+    }
+}
