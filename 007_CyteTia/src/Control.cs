@@ -379,7 +379,6 @@ namespace CyteTia
                     m_control.Dispose();
                     m_control = null;
                 }
-                m_syncObj = null;
             }
         }
 

@@ -1507,6 +1507,16 @@ namespace CyteTia
                     // Runs after the events are closed and before the listener is disposed, since
                     // it still calls m_listener.LCloseAllSessions.
                     CloseFileHandles();
+
+                    // A disposed reader stops being the singleton, so a later start builds a new one.
+                    lock (m_syncObj)
+                    {
+                        if (m_instance == this)
+                        {
+                            m_instance = null;
+                            m_isCreated = false;
+                        }
+                    }
                 }
 
                 // CLEAN UNMANAGED RESOURCES

@@ -57,7 +57,8 @@ public unsafe struct IIntelWovListener
                 return WovDevice.E_ALREADY_EXISTS;
             Dev.ListenerStreams[_pid] = new WovDevice.ListenerStream
             {
-                Pid = _pid, File = _file, Channels = _channels, Mode = _mode, Preprocessing = _preprocessing
+                Pid = _pid, File = _file, Channels = _channels, Mode = _mode, Preprocessing = _preprocessing,
+                Handle = Dev.StreamHandle(_pid)
             };
             return WovDevice.S_OK;
         }
@@ -72,7 +73,6 @@ public unsafe struct IIntelWovListener
             if (hr != WovDevice.S_OK)
                 return hr;
             Dev.ListenerStreams.Remove(_pid);
-            s.Handle.Close();
             return WovDevice.S_OK;
         }
     }
@@ -134,8 +134,6 @@ public unsafe struct IIntelWovListener
     {
         lock (Dev.Sync)
         {
-            foreach (var s in Dev.ListenerStreams.Values)
-                s.Handle.Close();
             Dev.ListenerStreams.Clear();
             return WovDevice.S_OK;
         }

@@ -75,6 +75,19 @@ public sealed class WovDevice
     public bool LastOrientationSimpleOnly;
     public float LastPitch, LastRoll;
 
+    // One wait handle per client process id, kept for the life of the device: the service may
+    // still be waiting on a handle when its stream goes away, so handles are never closed.
+    private readonly Dictionary<uint, AutoResetEvent> m_streamHandles = new Dictionary<uint, AutoResetEvent>();
+
+    internal AutoResetEvent StreamHandle(uint _pid)
+    {
+        AutoResetEvent handle;
+        if (!m_streamHandles.TryGetValue(_pid, out handle))
+            m_streamHandles[_pid] = handle = new AutoResetEvent(false);
+        handle.Reset();
+        return handle;
+    }
+
     internal readonly AutoResetEvent ConfigEvent = new AutoResetEvent(false);
     internal readonly AutoResetEvent PpModuleEvent = new AutoResetEvent(false);
 
@@ -101,7 +114,7 @@ public sealed class WovDevice
         public bool Preprocessing;
         public bool Started;
         public bool Open;
-        public readonly AutoResetEvent Handle = new AutoResetEvent(false);
+        public AutoResetEvent Handle;
         public readonly Queue<int> Notifications = new Queue<int>();
         public uint OnsetFrames, PhraseFrames;
         public bool BufferWarning;
