@@ -62,6 +62,9 @@ namespace WoVClientApplication.WoVWrapperHost
                         try { 
                             host.Open();
                             manager = ChannelFactory<IWoVServiceManager>.CreateChannel(new NetTcpBinding(SecurityMode.None), new EndpointAddress(uri));
+                            // Mono connects a channel when it is created, and the host accepts no other client until that
+                            // channel opens: open it now rather than at the first poll.
+                            ((IClientChannel)manager).Open();
                             Console.WriteLine("Service started at: " + uri);
                         }
                         catch (Exception e) when (e is AddressAlreadyInUseException || (e as System.Net.Sockets.SocketException)?.SocketErrorCode == System.Net.Sockets.SocketError.AddressAlreadyInUse) // Mono: a SocketException

@@ -67,9 +67,7 @@ namespace Tests.WoVWrapperHost
 
         public T Client<T>()
         {
-            // Mono answers a call made before the host's loop starts (about ten seconds) once it starts.
-            var binding = new NetTcpBinding(SecurityMode.None) { SendTimeout = TimeSpan.FromSeconds(30) };
-            return ChannelFactory<T>.CreateChannel(binding, new EndpointAddress(Uri));
+            return ChannelFactory<T>.CreateChannel(new NetTcpBinding(SecurityMode.None), new EndpointAddress(Uri));
         }
 
         public void Dispose()
@@ -150,7 +148,8 @@ namespace Tests.WoVWrapperHost
             {
                 host.StartServing();
                 host.Client<IWoVServiceManager>().Terminate = true;
-                Assert.True(host.Process.WaitForExit(5000), "host did not end");
+                // The host polls Terminate each second from ten seconds after it opens.
+                Assert.True(host.Process.WaitForExit(20000), "host did not end");
                 Assert.Equal(0, host.Process.ExitCode);
             }
         }
