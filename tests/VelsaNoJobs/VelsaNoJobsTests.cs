@@ -15,7 +15,8 @@ namespace Tests.VelsaNoJobs
     public class VelsaNoJobsTests : IDisposable
     {
         const string Mic = "Jobs Mic";
-        const string Key = @"SYSTEM\CurrentControlSet\Services\VelsaNoJobsTest\Config";
+        const string Service = @"SYSTEM\CurrentControlSet\Services\VelsaNoJobsTest";
+        const string Key = Service + @"\Config";
         // A phrase: (frequency, milliseconds) tone segments, 0 Hz = pause.
         static readonly int[,] PhraseA = { { 300, 90 }, { 0, 40 }, { 900, 120 }, { 500, 60 }, { 0, 30 }, { 1500, 100 }, { 700, 80 } };
         static readonly int[,] PhraseB = { { 1800, 60 }, { 200, 150 }, { 0, 80 }, { 1200, 40 }, { 400, 120 }, { 0, 20 }, { 2500, 60 } };
@@ -27,9 +28,6 @@ namespace Tests.VelsaNoJobs
             File.WriteAllText(alsa, "pcm.!default { type null }\n");
             Environment.SetEnvironmentVariable("ALSA_CONFIG_PATH", alsa);
             var w = new VelsaNoWindow("1", Mic);
-            string package = Path.Combine(w.Root, "programdata", "models", "en-US");
-            Directory.CreateDirectory(package);
-            File.WriteAllBytes(Path.Combine(package, "lpe_package.bin"), new byte[] { 1, 2, 3 });
             for (int i = 0; i < recordings.Length; i++)
                 File.WriteAllBytes(Path.Combine(w.Root, "mics", Mic, i.ToString("00") + ".wav"), recordings[i]);
             Registry.LocalMachine.DeleteSubKeyTree(Key, false);
@@ -42,7 +40,7 @@ namespace Tests.VelsaNoJobs
         public void Dispose()
         {
             WoVSetup.ConfigKeyPath = @"SYSTEM\CurrentControlSet\Services\CyteTia\Config";
-            Registry.LocalMachine.DeleteSubKeyTree(Key, false);
+            Registry.LocalMachine.DeleteSubKeyTree(Service, false);
         }
 
         static void Start(VelsaNoWindow w)
