@@ -126,7 +126,8 @@ namespace RecognizerLibWrapper
             return best;
         }
 
-        /// <summary>Saves the temporary user's model into the model folder and adds it to the known users.</summary>
+        /// <summary>Saves the temporary user's model into the model folder and adds it to the known users;
+        /// the temporary user is then used up (HasEnrolledUser is false until the next enrollment).</summary>
         public void AddUser(string modelDir)
         {
             if (m_tempModel == null)
@@ -139,6 +140,7 @@ namespace RecognizerLibWrapper
             File.WriteAllText(Path.Combine(modelDir, SearchFileName), Segments.ToString());
             m_users.RemoveAll(u => u.Key == recog);
             m_users.Add(new KeyValuePair<string, float[]>(recog, m_tempModel));
+            m_tempModel = null;
             m_logger.LogMessage("User model saved to " + modelDir, EventLogEntryType.Information);
         }
 
