@@ -168,10 +168,11 @@ namespace Tests.VelsaNoJobs
         }
 
         [Fact]
-        public void TestPassesAtTheChosenLevelAndSaveHandsTheModelsToTheDriver()
+        public void TestPassesAtTheChosenLevelAndSaveHandsTheModelsToTheDriverAlsoOnConfigure()
         {
-            using (var w = Open(A(1), A(2), A(3), A(4)))
+            using (var w = Open(A(1), A(2), A(3), A(4), A(5)))
             {
+                Users(w, "Aaron");
                 Start(w);
                 RecordThree(w, "Alice");
                 w.WaitFor(() => w.Get<Control>("recordNextButton").Enabled);
@@ -182,11 +183,23 @@ namespace Tests.VelsaNoJobs
                 Assert.True(w.OnUi(() => w.Get<Control>("securitySaveButton").Enabled));
                 w.Click("securitySaveButton");
                 w.WaitFor(() => w.Get<Control>("mainmenuPanel").Visible);
-                string recog = Path.Combine(SaveDir(w), Mic, "Alice", "recog.raw");
-                Assert.True(File.Exists(recog));
-                Assert.Equal(recog, Config("userRecogObjPath"));
+                string aaron = Path.Combine(SaveDir(w), Mic, "Aaron", "recog.raw");
+                string alice = Path.Combine(SaveDir(w), Mic, "Alice", "recog.raw");
+                // both users' models, joined, go to the driver
+                Assert.Equal(File.ReadAllBytes(aaron).Concat(File.ReadAllBytes(alice)), File.ReadAllBytes((string)Config("userRecogObjPath")));
                 Assert.Equal((int)(0.7f * 256), Config("userSVSensitivity"));
                 Assert.Equal(1, Config("wovMasterEnable"));
+                // Configure with the user page's first user (Aaron) selected: its models stay, the settings change
+                w.Click("recordButton");
+                w.WaitFor(() => w.Get<Control>("userPanel").Visible && w.Get<string>("sSelectedUserName") == "Aaron");
+                w.Click("userBackButton");
+                w.Click("securityButton");
+                w.WaitFor(() => w.Get<Control>("securityPanel").Visible);
+                Test(w, 0);
+                w.Click("securitySaveButton");
+                w.WaitFor(() => w.Get<Control>("mainmenuPanel").Visible);
+                Assert.Equal(new byte[48 * 4], File.ReadAllBytes(aaron));
+                Assert.Equal(0x7FFFFFFF, Config("userSVSensitivity"));
             }
         }
 
