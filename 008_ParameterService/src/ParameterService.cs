@@ -146,8 +146,8 @@ namespace ParameterService
         }
 
         /// <summary>
-        /// Maps the service's setting onto the server's own log type (Minimal keeps only the
-        /// framework's warnings); an unknown value asserts and falls back to None.
+        /// Maps the service's setting onto the server's own log type (Minimal: the server's entries
+        /// and the framework's warnings only); an unknown value asserts and falls back to None.
         /// </summary>
         private static Config.LogType translateVerbosity(LogVerbosity verbosity)
         {
