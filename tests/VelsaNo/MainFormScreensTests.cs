@@ -59,6 +59,20 @@ namespace Tests.VelsaNo
         }
 
         [Fact]
+        public void WithoutALanguagePackageTheErrorShowsThenTheDisabledState()
+        {
+            using (var w = new VelsaNoWindow("1", "Mic A"))
+            {
+                System.IO.Directory.Delete(System.IO.Path.Combine(w.Root, "programdata", "models"), true);
+                w.Start();
+                w.CloseDialog("MessageBoxForm", DialogResult.OK);
+                w.WaitFor(() => !w.Get<bool>("mainThreadOn"));
+                Assert.True(w.Visible("mainmenuExitButton"));
+                Assert.False(w.Visible("recordButton"));
+            }
+        }
+
+        [Fact]
         public void EveryScreenIsReachedFromTheMainMenuAndBack()
         {
             using (var w = new VelsaNoWindow("1", "Mic A"))

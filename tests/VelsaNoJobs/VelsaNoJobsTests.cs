@@ -370,6 +370,31 @@ namespace Tests.VelsaNoJobs
             }
         }
 
+        [Fact]
+        public void AProfileRecordedWithTheChosenMicrophoneIsSavedAndSentToTheDriverAsThatMicrophones()
+        {
+            using (var w = Open())
+            {
+                string other = Path.Combine(w.Root, "mics", "Other Mic");
+                Directory.CreateDirectory(other);
+                for (int i = 0; i < 4; i++)
+                    File.WriteAllBytes(Path.Combine(other, i + ".wav"), A(i + 1));
+                Start(w);
+                RecordPage(w, "Alice");
+                w.OnUi(() => w.Get<ComboBox>("recordMicrophoneSelectComboBox").SelectedIndex = 1);
+                w.Call("recordMicrophoneSelectComboBox_SelectionChangeCommitted", null, null);
+                Record(w, 1); Record(w, 2); Record(w, 3);
+                w.WaitFor(() => w.Get<Control>("recordNextButton").Enabled);
+                Assert.True(File.Exists(Path.Combine(SaveDir(w), "audio_data_Other Mic_Alice_0.wav")));
+                w.Click("recordNextButton");
+                w.WaitFor(() => w.Get<Control>("securityPanel").Visible);
+                Test(w, 0);
+                w.Click("securitySaveButton");
+                w.WaitFor(() => w.Get<Control>("mainmenuPanel").Visible);
+                Assert.Equal(Path.Combine(SaveDir(w), "Other Mic", "Alice", "recog.raw"), Config("userRecogObjPath"));
+            }
+        }
+
         // A text of the UI string module (UIStrings.txt beside VelsaNo.exe)
         static string UiString(int id)
         {

@@ -120,6 +120,10 @@ namespace VelsaNo
             Exception ex = null;
             try {
                 micControlLib.SetUsedMicByIndex((uint)recordMicrophoneSelectComboBox.SelectedIndex);
+                // The recordings, models and driver settings follow the chosen microphone
+                GetUsedMicrophoneName();
+                modelsController.SelectMicrophone(m_microphoneName);
+                InitUsersInManaged();
             }
             catch (Exception e2) {
                 ex = e2;

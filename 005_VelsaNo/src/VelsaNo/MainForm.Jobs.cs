@@ -39,6 +39,8 @@ namespace VelsaNo
                 catch (Exception ex)
                 {
                     IntelEventLogger.Instance.LogException("No wake-on-voice models! Inner message: " + ex.ToString());
+                    Invoke(new MethodInvoker(() => MessageBox.Show(this, LoadText(Resource_properties.IDS_ERROR) + " " + LoadText(Resource_properties.IDS_INTERNAL_ERROR),
+                        LoadText(Resource_properties.IDS_TITLE_ERROR), MessageBoxButtons.OK, MessageBoxIcon.Error)));
                     UIUpdateFunc(true, (int)E_Page.E_EXIT);
                     mainThreadOn = false;
                     return;
