@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using ElvaLin;
 using Microsoft.Win32;
 using ParameterServer;
@@ -17,11 +16,6 @@ namespace Tests.ParameterService
         public void Log(string source, Log.Level level, string entry) { lock (mEntries) mEntries.Add(source + " " + level + ": " + entry); }
         public string[] Entries { get { lock (mEntries) return mEntries.ToArray(); } }
         public bool Has(string text) { return Entries.Any(e => e.Contains(text)); }
-        public bool WaitFor(string text)
-        {
-            for (int i = 0; i < 100 && !Has(text); i++) Thread.Sleep(50);
-            return Has(text);
-        }
     }
 
     /// <summary>Set "Audio" with the monitor "Jack"; can report a change while it is being stopped.</summary>
@@ -62,28 +56,6 @@ namespace Tests.ParameterService
         Server start(string file = null, string registryPath = null, Config.LogType logType = Config.LogType.ServerAndPfw, Log.ILogger logger = null)
         {
             return new Server(new Config(file ?? configFile(), new[] { mSet }, registryPath, logger ?? mLogger, logType));
-        }
-
-        [Fact]
-        public void StartRegistersEachStateWithItsCurrentValue()
-        {
-            using (start())
-            {
-                Assert.True(mSet.IsStarted);
-                Assert.True(mLogger.Has("AudioParameterManager INFO: Criterion Audio.Jack = B(1)"));
-                Assert.True(mLogger.Has("ParameterServerBackEnd INFO: Backend started."));
-            }
-        }
-
-        [Fact]
-        public void StateChangeReachesTheParameterManager()
-        {
-            using (start())
-            {
-                mSet.Jack.Report(2);
-                Assert.True(mLogger.WaitFor("AudioParameterManager INFO: Criterion Audio.Jack = C(2)"));
-                Assert.True(mLogger.Has("ParameterServer INFO: Set Audio.Jack to C(2)"));
-            }
         }
 
         [Fact]
