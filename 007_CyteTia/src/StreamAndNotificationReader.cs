@@ -1183,13 +1183,14 @@ namespace CyteTia
         /// </summary>
         public void CreateWovScriptStream(uint _micChannelsCount, uint _referenceChannelsCount, uint _ksMicCoordArrayLen)
         {
-            // Does nothing unless CallScriptOnWup was enabled with a non-empty script path.
-            if (m_callScriptOnWuP)
+            // Does nothing unless CallScriptOnWup was enabled with a non-empty script path, nor
+            // while the script stream or a client already holds the registration (a settings
+            // save on a running service).
+            if (m_callScriptOnWuP && m_clientRegistredForNotifications == 0)
             {
                 CalrinoWovTypes.eWovErrorCodes error = CalrinoWovTypes.eWovErrorCodes.WOV_SUCCESS;
                 // Registers m_fakePid as a raw-stream client with an empty file, one channel and
-                // no preprocessing; this goes through AddFile's checks, so it fails with
-                // WOV_ERROR_ANOTHER_CLIENT when another client holds the registration.
+                // no preprocessing.
                 error = AddFile(m_fakePid, "", 1, eCalrinoSpeechModeWrapper.eCalrinoSpeechModeRawStream, false);
 
                 if (error == CalrinoWovTypes.eWovErrorCodes.WOV_SUCCESS)

@@ -55,6 +55,7 @@ static class Program
             Console.WriteLine("SPGetDriverConfiguration -> {0}, enabled {1}, max wake-up data {2}", setup.SPGetDriverConfiguration(out enabled, out maxWup), enabled, maxWup);
             CalrinoWovSetupConfiguration config;
             Console.WriteLine("SPGetRegistryOptions -> {0}, model {1}", setup.SPGetRegistryOptions(out config), config.intelRecogObjPath);
+            Console.WriteLine("SPSetRegistryOptions (unchanged) -> " + setup.SPSetRegistryOptions(config));
 
             uint pid = (uint)Process.GetCurrentProcess().Id;
             string vendor; bool dsp, dingless, csWup; uint mics, loopback, defaultPp, coordLen;

@@ -169,6 +169,9 @@ namespace CyteTiaTests
 
             CalrinoWovSetupConfiguration config;
             Assert.Equal(S.WOV_SUCCESS, setup.SPGetRegistryOptions(out config));
+            Assert.Equal(S.WOV_SUCCESS, setup.SPSetRegistryOptions(config));      // unchanged, script stream running
+            Assert.Equal(1, m_device.SpeakWakePhrase());
+            Assert.True(CyteTiaHost.WaitFor(() => File.Exists(m_host.Marker)));
             config.userKPDSensitivity = 321;
             config.userRecogObjPath = config.userSearchObjPath = m_host.Model;
             config.wovMasterEnable = false;
