@@ -79,6 +79,8 @@ static class Program
                     uint onset, phrase, flags; ushort keyPhrase, sv;
                     Show("CPEventQuery", client.CPEventQuery(pid, out onset, out phrase, out flags, out keyPhrase, out sv));
                     Console.WriteLine("  onset frames {0}, phrase frames {1}, flags {2}, key phrase {3}, SV score {4}", onset, phrase, flags, keyPhrase, sv);
+                    SpinWait.SpinUntil(() => WovDevice.Instance.ListenerStreams[pid].PendingFrames == 0, 5000);
+                    Console.WriteLine("  stream data read into the client's stream, frames so far: " + WovDevice.Instance.ListenerStreams[pid].FramesRead);
                     Show("CPStop (re-arm " + (round == 1) + ")", client.CPStop(pid, round == 1));
                 }
             }

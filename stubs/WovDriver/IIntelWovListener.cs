@@ -195,7 +195,7 @@ public unsafe struct IIntelWovListener
         }
     }
 
-    /// <summary>Opens the audio after a wake-up for the client to read.</summary>
+    /// <summary>Opens the audio after a wake-up for the client to read; pending audio is signalled as stream data.</summary>
     public int OpenStream(uint _pid)
     {
         lock (Dev.Sync)
@@ -203,12 +203,22 @@ public unsafe struct IIntelWovListener
             WovDevice.ListenerStream s;
             int hr = Find(_pid, out s);
             if (hr == WovDevice.S_OK)
+            {
                 s.Open = true;
+                if (s.PendingFrames > 0)
+                {
+                    s.Notifications.Enqueue(WovDevice.NotifData);
+                    s.Handle.Set();
+                }
+            }
             return hr;
         }
     }
 
-    /// <summary>Moves the pending audio of a started stream to its client; reports the buffer fill in percent.</summary>
+    /// <summary>
+    /// Moves the pending audio to its client (what remains after a stop too); reports the buffer
+    /// fill it had, in percent of MaxWupDataSize frames.
+    /// </summary>
     public int Read(uint _pid, out double _performance)
     {
         lock (Dev.Sync)
@@ -218,9 +228,9 @@ public unsafe struct IIntelWovListener
             _performance = 0;
             if (hr != WovDevice.S_OK)
                 return hr;
-            if (!s.Started)
-                return WovDevice.E_BAD_STATE;
-            s.FramesRead += s.PhraseFrames;
+            _performance = 100.0 * s.PendingFrames / Dev.MaxWupDataSize;
+            s.FramesRead += s.PendingFrames;
+            s.PendingFrames = 0;
             return WovDevice.S_OK;
         }
     }

@@ -119,6 +119,7 @@ public sealed class WovDevice
         public uint OnsetFrames, PhraseFrames;
         public bool BufferWarning;
         public ushort KeyPhraseId, SvScore;
+        public uint PendingFrames;   // audio held since the wake-up (onset history and phrase), not yet read
         public ulong FramesRead;
     }
 
@@ -164,8 +165,9 @@ public sealed class WovDevice
 
     /// <summary>
     /// Someone speaks the wake phrase. Every started and armed driver stream detects it: its
-    /// client's listener stream gets the wake-up metadata, a wake-up notification is queued and
-    /// the stream's wait handle is signalled. With StopStreamingOnWup the driver stream is then
+    /// client's listener stream gets the wake-up metadata and its audio (onset history and phrase,
+    /// up to MaxWupDataSize frames) as pending data, a wake-up notification is queued and the
+    /// stream's wait handle is signalled. With StopStreamingOnWup the driver stream is then
     /// disarmed until it is stopped and started again. Returns how many streams were woken.
     /// </summary>
     public int SpeakWakePhrase(uint _phraseFrames = 12000, ushort _keyPhraseId = 1, ushort _svScore = 0)
@@ -185,6 +187,7 @@ public sealed class WovDevice
                 ls.BufferWarning = ls.Notifications.Count > 0; // an unread wake-up is overwritten
                 ls.KeyPhraseId = _keyPhraseId;
                 ls.SvScore = _svScore;
+                ls.PendingFrames = Math.Min(ls.PendingFrames + OnsetBufferFrames + _phraseFrames, MaxWupDataSize);
                 ls.Notifications.Enqueue(NotifWakeUp);
                 if (StopStreamingOnWup)
                     ks.Armed = false;

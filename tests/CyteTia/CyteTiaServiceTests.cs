@@ -125,6 +125,7 @@ namespace CyteTiaTests
             Assert.Equal(E.WOV_SUCCESS, EventQuery(client, pid, out flags, out phrase));
             Assert.Equal(777u, phrase);
             Assert.True(m_device.ListenerStreams[pid].Open);
+            Assert.True(CyteTiaHost.WaitFor(() => m_device.ListenerStreams[pid].FramesRead == m_device.OnsetBufferFrames + 777));   // stream data read
 
             Assert.Equal(E.WOV_SUCCESS, (E)client.CPStop(pid, false));
             Assert.Equal(E.WOV_SUCCESS, (E)client.CPDestroyStream(pid));
