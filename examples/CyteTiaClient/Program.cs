@@ -1,16 +1,21 @@
 /*
- * The COM clients' part of CyteTia in one process: starts WovService as the service control
- * manager does, activates the client, PP config and setup proxies by CLSID through the COM
- * runtime stand-in, runs one client session through every client-proxy call (the wake phrase is
- * spoken to the driver stand-in) and prints each result, then stops the service.
+ * The COM clients' part of CyteTia in one process: first does the registration tool's part
+ * (regasm /tlb, which Mono lacks) for the classes holding [ComRegisterFunction], then starts
+ * WovService as the service control manager does, activates the client, PP config and setup
+ * proxies by CLSID through the COM runtime stand-in, runs one client session through every
+ * client-proxy call (the wake phrase is spoken to the driver stand-in) and prints each result,
+ * then stops the service.
  */
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.ServiceProcess;
 using System.Threading;
 using CyteTia;
+using Microsoft.Win32;
 
 static class Program
 {
@@ -35,8 +40,66 @@ static class Program
         Console.WriteLine("{0} -> {1}", _call, (CalrinoWovTypes.eWovErrorCodes)_code);
     }
 
+    static MethodInfo RegistrationFunction(Type _type, Type _attribute)
+    {
+        return _type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static).FirstOrDefault(m => m.IsDefined(_attribute, false));
+    }
+
+    static void Print(RegistryKey _key)
+    {
+        Console.WriteLine("  " + _key.Name);
+        foreach (string name in _key.GetValueNames())
+            Console.WriteLine("    {0} = {1}", name == "" ? "(default)" : name, _key.GetValue(name));
+        foreach (string name in _key.GetSubKeyNames())
+            using (var sub = _key.OpenSubKey(name))
+                Print(sub);
+    }
+
+    /// <summary>
+    /// As the tool does: writes the class key (CLSID\{guid} with InprocServer32) and its
+    /// interface's key (the type library part), calls the class's registration function, and
+    /// later its unregistration function. Registry.ClassesRoot is a folder of files under Mono.
+    /// </summary>
+    static void RegisterAndUnregister()
+    {
+        var classes = typeof(WovService).Assembly.GetTypes().Where(t => RegistrationFunction(t, typeof(ComRegisterFunctionAttribute)) != null).ToList();
+        var keys = new List<string>();
+        foreach (Type type in classes)
+        {
+            string clsid = @"CLSID\" + type.GUID.ToString("B");
+            using (var key = Registry.ClassesRoot.CreateSubKey(clsid))
+            using (var inproc = key.CreateSubKey("InprocServer32"))
+            {
+                key.SetValue("", type.FullName);
+                inproc.SetValue("", "mscoree.dll");
+            }
+            foreach (Type itf in type.GetInterfaces())
+                using (var key = Registry.ClassesRoot.CreateSubKey(@"Interface\" + itf.GUID.ToString("B")))
+                    key.SetValue("", itf.Name);
+            RegistrationFunction(type, typeof(ComRegisterFunctionAttribute)).Invoke(null, new object[] { type });
+            Console.WriteLine("[ComRegisterFunction] of {0} -> keys and values:", type.Name);
+            using (var key = Registry.ClassesRoot.OpenSubKey(clsid))
+            using (var appId = Registry.ClassesRoot.OpenSubKey(@"AppID\" + key.GetValue("AppID")))
+            {
+                Print(key);
+                Print(appId);
+                keys.AddRange(new[] { clsid, @"AppID\" + key.GetValue("AppID") });
+            }
+            keys.AddRange(type.GetInterfaces().Select(i => @"Interface\" + i.GUID.ToString("B")));
+        }
+        foreach (Type type in classes)
+        {
+            RegistrationFunction(type, typeof(ComUnregisterFunctionAttribute)).Invoke(null, new object[] { type });
+            Console.WriteLine("[ComUnregisterFunction] of {0} called", type.Name);
+        }
+        foreach (string name in keys.Distinct())
+            using (var key = Registry.ClassesRoot.OpenSubKey(name))
+                Console.WriteLine("  HKEY_CLASSES_ROOT\\{0} {1}", name, key == null ? "gone" : "still there");
+    }
+
     static int Main()
     {
+        RegisterAndUnregister();
         var service = new WovService();
         MethodInfo onStart = typeof(ServiceBase).GetMethod("OnStart", BindingFlags.Instance | BindingFlags.NonPublic);
         MethodInfo onStop = typeof(ServiceBase).GetMethod("OnStop", BindingFlags.Instance | BindingFlags.NonPublic);
