@@ -138,6 +138,7 @@ namespace InstallerHelper
                 }
                 else
                 {
+                    session.Log("InstallUtil output: " + process.StandardOutput.ReadToEnd());
                     string serviceName = Path.GetFileNameWithoutExtension(servicePath);
                     Thread.Sleep(1000);
                     ServiceController scIntelAudSrv = new ServiceController(serviceName);
@@ -190,6 +191,8 @@ namespace InstallerHelper
                     session.Log("Service removal error! Error code: " + process.ExitCode + "\nOutput: " + process.StandardOutput.ReadToEnd());
                     session.Message(InstallMessage.Warning, record);
                 }
+                else
+                    session.Log("InstallUtil output: " + process.StandardOutput.ReadToEnd());
             }
             catch (Exception e)
             {

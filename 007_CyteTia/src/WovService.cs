@@ -202,4 +202,19 @@ namespace CyteTia
         #endregion
 
     }
+
+    /// <summary>
+    /// The service's installer, run by InstallUtil: registers CyteTia with the service control
+    /// manager as a LocalSystem service (Mono has no service control manager, so there this
+    /// registration does nothing).
+    /// </summary>
+    [RunInstaller(true)]
+    public class WovServiceInstaller : Installer
+    {
+        public WovServiceInstaller()
+        {
+            Installers.Add(new ServiceProcessInstaller { Account = ServiceAccount.LocalSystem });
+            Installers.Add(new ServiceInstaller { ServiceName = WovService.TheServiceName });
+        }
+    }
 }

@@ -61,12 +61,12 @@ namespace Tests.InstallerHelper
         string[] CommandsSent() => trace.ToString().Split('\n')
             .Where(l => l.Contains(serviceName + " (pid")).Select(l => l.Trim().Split(' ').Last()).ToArray();
 
-        // A service assembly named after the service, given relative to the working directory as the
-        // runner's README command does (Mono's installutil takes a leading '/' for an option).
+        // CyteTia's service assembly named after the service, given relative to the working directory as
+        // the runner's README command does (Mono's installutil takes a leading '/' for an option).
         string ServicePath()
         {
-            string file = Path.Combine(dir, serviceName + ".dll");
-            File.Copy(typeof(CustomActions).Assembly.Location, file);
+            string file = Path.Combine(dir, serviceName + ".exe");
+            File.Copy(typeof(CyteTia.WovService).Assembly.Location, file);
             string cwd = Environment.CurrentDirectory.TrimEnd('/') + "/";
             return Uri.UnescapeDataString(new Uri(cwd).MakeRelativeUri(new Uri(file)).ToString());
         }
@@ -149,6 +149,7 @@ namespace Tests.InstallerHelper
 
             Assert.Equal(ActionResult.Success, result);
             Assert.Contains("Service was successfully installed.", output.ToString());
+            Assert.Contains("M: OnAfterInstall", output.ToString());     // installutil ran CyteTia's installer
             Assert.Equal(commands, CommandsSent());
         }
 
@@ -181,6 +182,7 @@ namespace Tests.InstallerHelper
             Assert.Equal(ActionResult.Success, CustomActions.UninstallWoVService(NewSession("WoVServicePath=" + ServicePath())));
 
             Assert.Contains("InstallUtil path: " + Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), "installutil.exe"), output.ToString());
+            Assert.Contains("M: OnAfterUninstall", output.ToString());
             Assert.DoesNotContain("[Warning]", output.ToString());
         }
 
