@@ -125,6 +125,7 @@ namespace CyteTiaTests
             Assert.Equal(E.WOV_SUCCESS, EventQuery(client, pid, out flags, out phrase));
             Assert.Equal(777u, phrase);
             Assert.True(m_device.ListenerStreams[pid].Open);
+            Assert.True(CyteTiaHost.WaitFor(() => m_device.ListenerStreams[pid].FramesRead == m_device.OnsetBufferFrames + 777));   // stream data read
 
             Assert.Equal(E.WOV_SUCCESS, (E)client.CPStop(pid, false));
             Assert.Equal(E.WOV_SUCCESS, (E)client.CPDestroyStream(pid));
@@ -169,6 +170,9 @@ namespace CyteTiaTests
 
             CalrinoWovSetupConfiguration config;
             Assert.Equal(S.WOV_SUCCESS, setup.SPGetRegistryOptions(out config));
+            Assert.Equal(S.WOV_SUCCESS, setup.SPSetRegistryOptions(config));      // unchanged, script stream running
+            Assert.Equal(1, m_device.SpeakWakePhrase());
+            Assert.True(CyteTiaHost.WaitFor(() => File.Exists(m_host.Marker)));
             config.userKPDSensitivity = 321;
             config.userRecogObjPath = config.userSearchObjPath = m_host.Model;
             config.wovMasterEnable = false;
