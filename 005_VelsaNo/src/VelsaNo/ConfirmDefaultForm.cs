@@ -228,24 +228,24 @@ namespace VelsaNo
 
         private void cancelButton_MouseEnter(object sender, EventArgs e)
         {
-            cancelButton.ForeColor = Color.FromArgb(0x0099CC);
+            cancelButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
         }
 
         private void cancelButton_MouseLeave(object sender, EventArgs e)
         {
             // 0x0D6987 has the same RGB as (13, 105, 135) from InitializeComponent, so leaving
             // restores the starting color.
-            cancelButton.ForeColor = Color.FromArgb(0x0D6987);
+            cancelButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
         }
 
         private void okButton_MouseEnter(object sender, EventArgs e)
         {
-            okButton.ForeColor = Color.FromArgb(0x0099CC);
+            okButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
         }
 
         private void okButton_MouseLeave(object sender, EventArgs e)
         {
-            okButton.ForeColor = Color.FromArgb(0x0D6987);
+            okButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
         }
 
         /// <summary>

@@ -143,12 +143,12 @@ namespace VelsaNo
 
         private void button_MouseEnter(object sender, EventArgs e)
         {
-            ((Button)sender).ForeColor = Color.FromArgb(0x0099CC);
+            ((Button)sender).ForeColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
         }
 
         private void button_MouseLeave(object sender, EventArgs e)
         {
-            ((Button)sender).ForeColor = Color.FromArgb(0x0D6987);
+            ((Button)sender).ForeColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
         }
     }
 }

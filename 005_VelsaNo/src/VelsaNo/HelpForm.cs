@@ -229,14 +229,14 @@ namespace VelsaNo
 
         private void okButton_MouseEnter(object sender, EventArgs e)
         {
-            okButton.ForeColor = Color.FromArgb(0x0099CC);
+            okButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
             // A new bold Font is built from the current family and size on every hover.
             okButton.Font = new Font(okButton.Font.FontFamily, okButton.Font.Size, FontStyle.Bold);
         }
 
         private void okButton_MouseLeave(object sender, EventArgs e)
         {
-            okButton.ForeColor = Color.FromArgb(0x0D6987);
+            okButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
             okButton.Font = new Font(okButton.Font.FontFamily, okButton.Font.Size, FontStyle.Bold);
         }
 

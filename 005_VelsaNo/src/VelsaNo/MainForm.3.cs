@@ -134,37 +134,37 @@ namespace VelsaNo
                         {
                             if (this.bMouseRecord1ButtonEntered)
                             {
-                                Color color = Color.FromArgb(39372);
+                                Color color = Color.FromArgb(255, Color.FromArgb(39372));
                                 this.record1Button.ForeColor = color;
                                 this.record1Button.Image = (Image)this.imageResources.GetObject("record_over");
                             }
                             else
                             {
-                                Color color2 = Color.FromArgb(878983);
+                                Color color2 = Color.FromArgb(255, Color.FromArgb(878983));
                                 this.record1Button.ForeColor = color2;
                                 this.record1Button.Image = (Image)this.imageResources.GetObject("record");
                             }
                             if (this.bMouseRecord2ButtonEntered)
                             {
-                                Color color3 = Color.FromArgb(39372);
+                                Color color3 = Color.FromArgb(255, Color.FromArgb(39372));
                                 this.record2Button.ForeColor = color3;
                                 this.record2Button.Image = (Image)this.imageResources.GetObject("record_over");
                             }
                             else
                             {
-                                Color color4 = Color.FromArgb(878983);
+                                Color color4 = Color.FromArgb(255, Color.FromArgb(878983));
                                 this.record2Button.ForeColor = color4;
                                 this.record2Button.Image = (Image)this.imageResources.GetObject("record");
                             }
                             if (this.bMouseRecord3ButtonEntered)
                             {
-                                Color color5 = Color.FromArgb(39372);
+                                Color color5 = Color.FromArgb(255, Color.FromArgb(39372));
                                 this.record3Button.ForeColor = color5;
                                 this.record3Button.Image = (Image)this.imageResources.GetObject("record_over");
                             }
                             else
                             {
-                                Color color6 = Color.FromArgb(878983);
+                                Color color6 = Color.FromArgb(255, Color.FromArgb(878983));
                                 this.record3Button.ForeColor = color6;
                                 this.record3Button.Image = (Image)this.imageResources.GetObject("record");
                             }
@@ -182,7 +182,7 @@ namespace VelsaNo
                             if (this.m_recordResult == 1)
                             {
                                 this.recordWarningPictureBox.Image = (Image)this.imageResources.GetObject("checkmark_success");
-                                Color color7 = Color.FromArgb(52224);
+                                Color color7 = Color.FromArgb(255, Color.FromArgb(52224));
                                 this.recordWarningLabel.ForeColor = color7;
                                 this.recordWarningPanel.Show();
                                 this.spPlayer.SoundLocation = this.sDataDir + "stop.wav";
@@ -232,7 +232,7 @@ namespace VelsaNo
                                 this.spPlayer.SoundLocation = this.sDataDir + "rejected.wav";
                                 this.spPlayer.Play();
                                 this.recordWarningPictureBox.Image = (Image)this.imageResources.GetObject("warning");
-                                Color color8 = Color.FromArgb(16776960);
+                                Color color8 = Color.FromArgb(255, Color.FromArgb(16776960));
                                 this.recordWarningLabel.ForeColor = color8;
                                 this.recordWarningPanel.Show();
                                 if (this.iPhrase == 0)
@@ -580,7 +580,7 @@ namespace VelsaNo
                 if (iPhrase == 0)
                 {
                     Module1.LoadStringW(hString, 286u, lpstrText, 300);
-                    Color color = Color.FromArgb(878983);
+                    Color color = Color.FromArgb(255, Color.FromArgb(878983));
                     record1Button.ForeColor = color;
                     record1Button.Text = new string(lpstrText);
                     record1Button.Image = (Image)imageResources.GetObject("record_stop");
@@ -589,7 +589,7 @@ namespace VelsaNo
                 else if (record2Button.Checked)
                 {
                     Module1.LoadStringW(hString, 286u, lpstrText, 300);
-                    Color color2 = Color.FromArgb(878983);
+                    Color color2 = Color.FromArgb(255, Color.FromArgb(878983));
                     record2Button.ForeColor = color2;
                     record2Button.Text = new string(lpstrText);
                     record2Button.Image = (Image)imageResources.GetObject("record_stop");
@@ -598,7 +598,7 @@ namespace VelsaNo
                 else if (record3Button.Checked)
                 {
                     Module1.LoadStringW(hString, 286u, lpstrText, 300);
-                    Color color3 = Color.FromArgb(878983);
+                    Color color3 = Color.FromArgb(255, Color.FromArgb(878983));
                     record3Button.ForeColor = color3;
                     record3Button.Text = new string(lpstrText);
                     record3Button.Image = (Image)imageResources.GetObject("record_stop");

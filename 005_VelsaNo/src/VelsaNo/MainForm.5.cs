@@ -35,7 +35,7 @@ namespace VelsaNo
                     user4Button.Checked = false;
                     user5Button.Checked = false;
 
-                    Color lightGrayColor = Color.FromArgb(878983);
+                    Color lightGrayColor = Color.FromArgb(255, Color.FromArgb(878983));
                     user5Button.ForeColor = lightGrayColor;
                     user4Button.ForeColor = lightGrayColor;
                     user3Button.ForeColor = lightGrayColor;
@@ -114,10 +114,10 @@ namespace VelsaNo
                             userNameTextPanel.Hide();
                         }
 
-                        user2Button.ForeColor = Color.FromArgb(878983);
-                        user3Button.ForeColor = Color.FromArgb(878983);
-                        user4Button.ForeColor = Color.FromArgb(878983);
-                        user5Button.ForeColor = Color.FromArgb(878983);
+                        user2Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                        user3Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                        user4Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                        user5Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
 
 
                         user2Button.FlatAppearance.CheckedBackColor = Color.FromArgb(17, 17, 17);
@@ -127,7 +127,7 @@ namespace VelsaNo
 
                         user1Button.Checked = true;
                         user1Button.FlatAppearance.CheckedBackColor = Color.FromArgb(17, 17, 17);
-                        user1Button.ForeColor = Color.FromArgb(39372);
+                        user1Button.ForeColor = Color.FromArgb(255, Color.FromArgb(39372));
                         sSelectedUserName = user1Button.Text;
                         userNextButton.Enabled = true;
                     }
@@ -269,11 +269,11 @@ namespace VelsaNo
                     user3Button.Checked = false;
                     user4Button.Checked = false;
                     user5Button.Checked = false;
-                    user2Button.ForeColor = Color.FromArgb(878983);
-                    user3Button.ForeColor = Color.FromArgb(878983);
-                    user4Button.ForeColor = Color.FromArgb(878983);
-                    user5Button.ForeColor = Color.FromArgb(878983);
-                    userNameTextBox.ForeColor = Color.FromArgb(878983);
+                    user2Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    user3Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    user4Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    user5Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    userNameTextBox.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
                     user1Button.FlatAppearance.MouseOverBackColor = Color.FromArgb(17, 17, 17);
                     userNameTextPanel.BackColor = Color.FromArgb(34, 34, 34);
                     userNameTextBox.BackColor = Color.FromArgb(34, 34, 34);
@@ -356,11 +356,11 @@ namespace VelsaNo
                     user3Button.Checked = false;
                     user4Button.Checked = false;
                     user5Button.Checked = false;
-                    user1Button.ForeColor = Color.FromArgb(878983);
-                    user3Button.ForeColor = Color.FromArgb(878983);
-                    user4Button.ForeColor = Color.FromArgb(878983);
-                    user5Button.ForeColor = Color.FromArgb(878983);
-                    userNameTextBox.ForeColor = Color.FromArgb(878983);
+                    user1Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    user3Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    user4Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    user5Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    userNameTextBox.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
                     user2Button.FlatAppearance.MouseOverBackColor = Color.FromArgb(17, 17, 17);
                     userNameTextPanel.BackColor = Color.FromArgb(34, 34, 34);
                     userNameTextBox.BackColor = Color.FromArgb(34, 34, 34);
@@ -402,11 +402,11 @@ namespace VelsaNo
                     user2Button.Checked = false;
                     user4Button.Checked = false;
                     user5Button.Checked = false;
-                    user1Button.ForeColor = Color.FromArgb(878983);
-                    user2Button.ForeColor = Color.FromArgb(878983);
-                    user4Button.ForeColor = Color.FromArgb(878983);
-                    user5Button.ForeColor = Color.FromArgb(878983);
-                    userNameTextBox.ForeColor = Color.FromArgb(878983);
+                    user1Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    user2Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    user4Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    user5Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    userNameTextBox.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
                     user3Button.FlatAppearance.MouseOverBackColor = Color.FromArgb(17, 17, 17);
                     userNameTextPanel.BackColor = Color.FromArgb(34, 34, 34);
                     userNameTextBox.BackColor = Color.FromArgb(34, 34, 34);
@@ -448,11 +448,11 @@ namespace VelsaNo
                     user2Button.Checked = false;
                     user3Button.Checked = false;
                     user5Button.Checked = false;
-                    user1Button.ForeColor = Color.FromArgb(878983);
-                    user2Button.ForeColor = Color.FromArgb(878983);
-                    user3Button.ForeColor = Color.FromArgb(878983);
-                    user5Button.ForeColor = Color.FromArgb(878983);
-                    userNameTextBox.ForeColor = Color.FromArgb(878983);
+                    user1Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    user2Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    user3Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    user5Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    userNameTextBox.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
                     user4Button.FlatAppearance.MouseOverBackColor = Color.FromArgb(17, 17, 17);
                     userNameTextPanel.BackColor = Color.FromArgb(34, 34, 34);
                     userNameTextBox.BackColor = Color.FromArgb(34, 34, 34);
@@ -494,10 +494,10 @@ namespace VelsaNo
                     user2Button.Checked = false;
                     user3Button.Checked = false;
                     user4Button.Checked = false;
-                    user1Button.ForeColor = Color.FromArgb(878983);
-                    user2Button.ForeColor = Color.FromArgb(878983);
-                    user3Button.ForeColor = Color.FromArgb(878983);
-                    user4Button.ForeColor = Color.FromArgb(878983);
+                    user1Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    user2Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    user3Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                    user4Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
                     user5Button.FlatAppearance.MouseOverBackColor = Color.FromArgb(17, 17, 17);
                 }
                 else
@@ -538,10 +538,10 @@ namespace VelsaNo
                 user2Button.Checked = false;
                 user3Button.Checked = false;
                 user4Button.Checked = false;
-                user1Button.ForeColor = Color.FromArgb(878983);
-                user2Button.ForeColor = Color.FromArgb(878983);
-                user3Button.ForeColor = Color.FromArgb(878983);
-                user4Button.ForeColor = Color.FromArgb(878983);
+                user1Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                user2Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                user3Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                user4Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
             }
 
             userNameTextBox.Focus();
@@ -578,10 +578,10 @@ namespace VelsaNo
                 user2Button.Checked = false;
                 user3Button.Checked = false;
                 user4Button.Checked = false;
-                user1Button.ForeColor = Color.FromArgb(878983);
-                user2Button.ForeColor = Color.FromArgb(878983);
-                user3Button.ForeColor = Color.FromArgb(878983);
-                user4Button.ForeColor = Color.FromArgb(878983);
+                user1Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                user2Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                user3Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
+                user4Button.ForeColor = Color.FromArgb(255, Color.FromArgb(878983));
             }
 
             userNameTextPanel.BackColor = Color.FromArgb(17, 17, 17);

@@ -116,28 +116,28 @@ namespace VelsaNo
 
         private void mainmenuExitButton_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
             // Set hover color for mainmenuExitButton
             mainmenuExitButton.ForeColor = newColor;
         }
 
         private void mainmenuExitButton_MouseLeave(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0D6987);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
             // Set non-hover color for mainmenuExitButton
             mainmenuExitButton.ForeColor = newColor;
         }
 
         private void wovMasterEnableButton_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x00BFFF);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x00BFFF));
             // Set hover color for wovMasterEnableButton
             wovMasterEnableButton.ForeColor = newColor;
         }
 
         private void wovMasterEnableButton_MouseLeave(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
             // Set non-hover color for wovMasterEnableButton
             wovMasterEnableButton.ForeColor = newColor;
         }
@@ -150,20 +150,20 @@ namespace VelsaNo
             }
             else
             {
-                wovMasterEnableButton.BackColor = Color.FromArgb(0xFFFFFF);
+                wovMasterEnableButton.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
             }
         }
 
         private void recordButton_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x00BFFF);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x00BFFF));
             // Set hover color for recordButton
             recordButton.ForeColor = newColor;
         }
 
         private void recordButton_MouseLeave(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
             // Set non-hover color for recordButton
             recordButton.ForeColor = newColor;
         }
@@ -176,20 +176,20 @@ namespace VelsaNo
             }
             else
             {
-                recordButton.BackColor = Color.FromArgb(0xFFFFFF);
+                recordButton.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
             }
         }
 
         private void securityButton_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x00BFFF);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x00BFFF));
             // Set hover color for securityButton
             securityButton.ForeColor = newColor;
         }
 
         private void securityButton_MouseLeave(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
             // Set non-hover color for securityButton
             securityButton.ForeColor = newColor;
         }
@@ -202,20 +202,20 @@ namespace VelsaNo
             }
             else
             {
-                securityButton.BackColor = Color.FromArgb(0xFFFFFF);
+                securityButton.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
             }
         }
 
         private void defaultPhraseButton_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x00BFFF);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x00BFFF));
             // Set hover color for defaultPhraseButton
             defaultPhraseButton.ForeColor = newColor;
         }
 
         private void defaultPhraseButton_MouseLeave(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
             // Set non-hover color for defaultPhraseButton
             defaultPhraseButton.ForeColor = newColor;
         }
@@ -228,20 +228,20 @@ namespace VelsaNo
             }
             else
             {
-                defaultPhraseButton.BackColor = Color.FromArgb(0xFFFFFF);
+                defaultPhraseButton.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
             }
         }
 
         private void deleteButton_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x00BFFF);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x00BFFF));
             // Set hover color for deleteButton
             deleteButton.ForeColor = newColor;
         }
 
         private void deleteButton_MouseLeave(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
             // Set non-hover color for deleteButton
             deleteButton.ForeColor = newColor;
         }
@@ -254,55 +254,55 @@ namespace VelsaNo
             }
             else
             {
-                deleteButton.BackColor = Color.FromArgb(0xFFFFFF);
+                deleteButton.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
             }
         }
 
         private void userEditButton_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
             userEditButton.ForeColor = newColor;
         }
 
         private void userEditButton_MouseLeave(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0D6987);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
             userEditButton.ForeColor = newColor;
         }
 
         private void userBackButton_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
             userBackButton.ForeColor = newColor;
         }
 
         private void userBackButton_MouseLeave(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0D6987);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
             userBackButton.ForeColor = newColor;
         }
 
         private void userNextButton_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
             userNextButton.ForeColor = newColor;
         }
 
         private void userNextButton_MouseLeave(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0D6987);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
             userNextButton.ForeColor = newColor;
         }
 
         private void user1Button_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
             user1Button.ForeColor = newColor;
 
@@ -325,7 +325,7 @@ namespace VelsaNo
         {
             if (userNextButton.Visible == false || user1Button.Checked == false)
             {
-                Color newColor = Color.FromArgb(0x0D6987);
+                Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
                 user1Button.ForeColor = newColor;
             }
@@ -333,7 +333,7 @@ namespace VelsaNo
 
         private void user2Button_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
             user2Button.ForeColor = newColor;
 
@@ -356,7 +356,7 @@ namespace VelsaNo
         {
             if (userNextButton.Visible == false || user2Button.Checked == false)
             {
-                Color newColor = Color.FromArgb(0x0D6987);
+                Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
                 user2Button.ForeColor = newColor;
             }
@@ -364,7 +364,7 @@ namespace VelsaNo
 
         private void user3Button_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
             user3Button.ForeColor = newColor;
 
@@ -387,7 +387,7 @@ namespace VelsaNo
         {
             if (userNextButton.Visible == false || user3Button.Checked == false)
             {
-                Color newColor = Color.FromArgb(0x0D6987);
+                Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
                 user3Button.ForeColor = newColor;
             }
@@ -395,7 +395,7 @@ namespace VelsaNo
 
         private void user4Button_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
             user4Button.ForeColor = newColor;
 
@@ -418,7 +418,7 @@ namespace VelsaNo
         {
             if (userNextButton.Visible == false || user4Button.Checked == false)
             {
-                Color newColor = Color.FromArgb(0x0D6987);
+                Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
                 user4Button.ForeColor = newColor;
 
@@ -427,7 +427,7 @@ namespace VelsaNo
 
         private void user5Button_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
             user5Button.ForeColor = newColor;
 
@@ -450,7 +450,7 @@ namespace VelsaNo
         {
             if (userNextButton.Visible == false || user5Button.Checked == false)
             {
-                Color newColor = Color.FromArgb(0x0D6987);
+                Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
                 user5Button.ForeColor = newColor;
 
@@ -459,7 +459,7 @@ namespace VelsaNo
 
         private void userNameTextPanel_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
             userNameTextBox.ForeColor = newColor;
         }
@@ -468,7 +468,7 @@ namespace VelsaNo
         {
             if (userNameTextBox.Focused == false)
             {
-                Color newColor = Color.FromArgb(0x0D6987);
+                Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
                 userNameTextBox.ForeColor = newColor;
             }
@@ -476,7 +476,7 @@ namespace VelsaNo
 
         private void userNameTextBox_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
             userNameTextBox.ForeColor = newColor;
         }
@@ -485,7 +485,7 @@ namespace VelsaNo
         {
             if (userNameTextBox.Focused == false)
             {
-                Color newColor = Color.FromArgb(0x0D6987);
+                Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
                 userNameTextBox.ForeColor = newColor;
             }
@@ -497,7 +497,7 @@ namespace VelsaNo
 
             if ((record1Button.Enabled == true) && refresh_ui_)
             {
-                Color newColor = Color.FromArgb(0x0099CC);
+                Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
                 record1Button.ForeColor = newColor;
                 record1Button.Image = (Image)imageResources.GetObject("record_over");
@@ -510,7 +510,7 @@ namespace VelsaNo
 
             if ((record1Button.Enabled == true) && refresh_ui_)
             {
-                Color newColor = Color.FromArgb(0x0D6987);
+                Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
                 record1Button.ForeColor = newColor;
                 record1Button.Image = (Image)imageResources.GetObject("record");
@@ -523,7 +523,7 @@ namespace VelsaNo
 
             if ((record2Button.Enabled == true) && refresh_ui_)
             {
-                Color newColor = Color.FromArgb(0x0099CC);
+                Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
                 record2Button.ForeColor = newColor;
                 record2Button.Image = (Image)imageResources.GetObject("record_over");
@@ -536,7 +536,7 @@ namespace VelsaNo
 
             if ((record2Button.Enabled == true) && refresh_ui_)
             {
-                Color newColor = Color.FromArgb(0x0D6987);
+                Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
                 record2Button.ForeColor = newColor;
                 record2Button.Image = (Image)imageResources.GetObject("record");
@@ -549,7 +549,7 @@ namespace VelsaNo
 
             if ((record3Button.Enabled == true) && refresh_ui_)
             {
-                Color newColor = Color.FromArgb(0x0099CC);
+                Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
                 record3Button.ForeColor = newColor;
                 record3Button.Image = (Image)imageResources.GetObject("record_over");
@@ -562,7 +562,7 @@ namespace VelsaNo
 
             if ((record3Button.Enabled == true) && refresh_ui_)
             {
-                Color newColor = Color.FromArgb(0x0D6987);
+                Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
                 record3Button.ForeColor = newColor;
                 record3Button.Image = (Image)imageResources.GetObject("record");
@@ -619,28 +619,28 @@ namespace VelsaNo
 
         private void recordNextButton_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
             recordNextButton.ForeColor = newColor;
         }
 
         private void recordNextButton_MouseLeave(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0D6987);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
             recordNextButton.ForeColor = newColor;
         }
 
         private void recordCancelButton_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
             recordCancelButton.ForeColor = newColor;
         }
 
         private void recordCancelButton_MouseLeave(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0D6987);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
             recordCancelButton.ForeColor = newColor;
         }
@@ -649,24 +649,24 @@ namespace VelsaNo
         {
             if (recordCancelButton.Enabled == true)
             {
-                recordCancelButton.BackColor = Color.FromArgb(0x222222);
+                recordCancelButton.BackColor = Color.FromArgb(255, Color.FromArgb(0x222222));
             }
             else
             {
-                recordCancelButton.BackColor = Color.FromArgb(0xFFFFFF);
+                recordCancelButton.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
             }
         }
 
         private void recordExpertSettingsButton_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
             recordExpertSettingsButton.ForeColor = newColor;
         }
 
         private void recordExpertSettingsButton_MouseLeave(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0D6987);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
             recordExpertSettingsButton.ForeColor = newColor;
         }
@@ -679,7 +679,7 @@ namespace VelsaNo
             }
             else
             {
-                record1Button.BackColor = Color.FromArgb(0xFFFFFF);
+                record1Button.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
             }
         }
 
@@ -691,7 +691,7 @@ namespace VelsaNo
             }
             else
             {
-                record2Button.BackColor = Color.FromArgb(0xFFFFFF);
+                record2Button.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
             }
         }
 
@@ -703,7 +703,7 @@ namespace VelsaNo
             }
             else
             {
-                record3Button.BackColor = Color.FromArgb(0xFFFFFF);
+                record3Button.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
             }
         }
 
@@ -711,38 +711,38 @@ namespace VelsaNo
         {
             if (recordNextButton.Enabled == true)
             {
-                recordNextButton.BackColor = Color.FromArgb(0x222222);
+                recordNextButton.BackColor = Color.FromArgb(255, Color.FromArgb(0x222222));
             }
             else
             {
-                recordNextButton.BackColor = Color.FromArgb(0xFFFFFF);
+                recordNextButton.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
             }
         }
 
         private void wovMasterEnableBackButton_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
             wovMasterEnableBackButton.ForeColor = newColor;
         }
 
         private void wovMasterEnableBackButton_MouseLeave(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0D6987);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
             wovMasterEnableBackButton.ForeColor = newColor;
         }
 
         private void wovMasterEnableSaveButton_MouseEnter(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0099CC);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
 
             wovMasterEnableSaveButton.ForeColor = newColor;
         }
 
         private void wovMasterEnableSaveButton_MouseLeave(System.Object sender, System.EventArgs e)
         {
-            Color newColor = Color.FromArgb(0x0D6987);
+            Color newColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
 
             wovMasterEnableSaveButton.ForeColor = newColor;
         }

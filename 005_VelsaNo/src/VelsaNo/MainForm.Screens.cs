@@ -323,28 +323,28 @@ namespace VelsaNo
         private void privacyPanel_MouseDown(object sender, MouseEventArgs e) { StartDrag(privacyPanel, e); }
         private void privacyPanel_MouseUp(object sender, MouseEventArgs e) { EndDrag(privacyPanel); }
 
-        private void deleteCancelButton_MouseEnter(object sender, EventArgs e) { deleteCancelButton.ForeColor = Color.FromArgb(0x0099CC); }
-        private void deleteCancelButton_MouseLeave(object sender, EventArgs e) { deleteCancelButton.ForeColor = Color.FromArgb(0x0D6987); }
-        private void deleteProfileButton_MouseEnter(object sender, EventArgs e) { deleteProfileButton.ForeColor = Color.FromArgb(0x0099CC); }
-        private void deleteProfileButton_MouseLeave(object sender, EventArgs e) { deleteProfileButton.ForeColor = Color.FromArgb(0x0D6987); }
-        private void privacyAgreeButton_MouseEnter(object sender, EventArgs e) { privacyAgreeButton.ForeColor = Color.FromArgb(0x0099CC); }
-        private void privacyAgreeButton_MouseLeave(object sender, EventArgs e) { privacyAgreeButton.ForeColor = Color.FromArgb(0x0D6987); }
-        private void privacyDisagreeButton_MouseEnter(object sender, EventArgs e) { privacyDisagreeButton.ForeColor = Color.FromArgb(0x0099CC); }
-        private void privacyDisagreeButton_MouseLeave(object sender, EventArgs e) { privacyDisagreeButton.ForeColor = Color.FromArgb(0x0D6987); }
-        private void securityBackButton_MouseEnter(object sender, EventArgs e) { securityBackButton.ForeColor = Color.FromArgb(0x0099CC); }
-        private void securityBackButton_MouseLeave(object sender, EventArgs e) { securityBackButton.ForeColor = Color.FromArgb(0x0D6987); }
-        private void securitySaveButton_MouseEnter(object sender, EventArgs e) { securitySaveButton.ForeColor = Color.FromArgb(0x0099CC); }
-        private void securitySaveButton_MouseLeave(object sender, EventArgs e) { securitySaveButton.ForeColor = Color.FromArgb(0x0D6987); }
+        private void deleteCancelButton_MouseEnter(object sender, EventArgs e) { deleteCancelButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0099CC)); }
+        private void deleteCancelButton_MouseLeave(object sender, EventArgs e) { deleteCancelButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0D6987)); }
+        private void deleteProfileButton_MouseEnter(object sender, EventArgs e) { deleteProfileButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0099CC)); }
+        private void deleteProfileButton_MouseLeave(object sender, EventArgs e) { deleteProfileButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0D6987)); }
+        private void privacyAgreeButton_MouseEnter(object sender, EventArgs e) { privacyAgreeButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0099CC)); }
+        private void privacyAgreeButton_MouseLeave(object sender, EventArgs e) { privacyAgreeButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0D6987)); }
+        private void privacyDisagreeButton_MouseEnter(object sender, EventArgs e) { privacyDisagreeButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0099CC)); }
+        private void privacyDisagreeButton_MouseLeave(object sender, EventArgs e) { privacyDisagreeButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0D6987)); }
+        private void securityBackButton_MouseEnter(object sender, EventArgs e) { securityBackButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0099CC)); }
+        private void securityBackButton_MouseLeave(object sender, EventArgs e) { securityBackButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0D6987)); }
+        private void securitySaveButton_MouseEnter(object sender, EventArgs e) { securitySaveButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0099CC)); }
+        private void securitySaveButton_MouseLeave(object sender, EventArgs e) { securitySaveButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0D6987)); }
 
         private void securitySaveButton_EnabledChanged(object sender, EventArgs e)
         {
             if (securitySaveButton.Enabled == true)
             {
-                securitySaveButton.BackColor = Color.FromArgb(0x222222);
+                securitySaveButton.BackColor = Color.FromArgb(255, Color.FromArgb(0x222222));
             }
             else
             {
-                securitySaveButton.BackColor = Color.FromArgb(0xFFFFFF);
+                securitySaveButton.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
             }
         }
 
