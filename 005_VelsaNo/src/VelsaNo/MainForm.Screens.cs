@@ -145,6 +145,7 @@ namespace VelsaNo
             mainmenupaneltitleLabel.Location = new Point((int)iSpace, Below(mainmenutitleLabel, iSpace / 3));
             mainmenuMainLabel.Location = new Point((int)iSpace, Below(mainmenupaneltitleLabel, iSpace));
             mainmenuCurrentLabel.Location = new Point((int)iSpace, Below(mainmenuMainLabel, iSpace));
+            mainmenuCurrentLabel.Width = mainmenuMainLabel.Width; // room for the users' names
             recordButton.Location = new Point((int)iSpace, Below(mainmenuCurrentLabel, iSpace));
             securityButton.Location = new Point((int)iSpace, Below(recordButton, iSpace / 3));
             defaultPhraseButton.Location = new Point((int)iSpace, Below(securityButton, iSpace / 3));
@@ -176,6 +177,7 @@ namespace VelsaNo
             recordSubheadingLabel.Location = new Point((int)iSpace, Below(recordpaneltitleLabel, iSpace));
             recordMainLabel.Location = new Point((int)iSpace, Below(recordSubheadingLabel, iSpace / 3));
             recordAskLabel.Location = new Point((int)iSpace, Below(recordMainLabel, iSpace / 3));
+            recordAskLabel.Width = recordMainLabel.Width; // the whole request on one line
             record1Button.Location = new Point((int)iSpace, Below(recordAskLabel, iSpace));
             record2Button.Location = new Point((int)iSpace, Below(record1Button, iSpace / 3));
             record3Button.Location = new Point((int)iSpace, Below(record2Button, iSpace / 3));
@@ -223,6 +225,7 @@ namespace VelsaNo
             securityQuietLabel.Location = new Point(volumeX, levelY);
             securityEnoughLabel.Location = new Point(volumeX + (securityVolumePictureBox.Width - securityEnoughLabel.Width) / 2, levelY);
             securityLoudLabel.Location = new Point(volumeX + securityVolumePictureBox.Width - securityLoudLabel.Width, levelY);
+            securityLoudLabel.Height = securityQuietLabel.Height; // the Designer's height is 0
             int resultY = Math.Max(Below(securityTryButton, iSpace / 3), Below(securityQuietLabel, iSpace / 3));
             securitySpeakLabel.Location = new Point((int)iSpace, resultY);
             securityTestSuccessLabel.Location = new Point((int)iSpace, resultY);
@@ -254,6 +257,7 @@ namespace VelsaNo
             deleteHelpButton.Location = new Point(RightAligned(deleteHelpButton), (int)iSpace);
             deletepaneltitleLabel.Location = new Point((int)iSpace, Below(deletetitleLabel, iSpace / 3));
             deleteMainLabel.Location = new Point((int)iSpace, Below(deletepaneltitleLabel, iSpace));
+            deleteMainLabel.Width = mainmenuMainLabel.Width; // the whole text on one line
             deleteMicrophoneSelectComboBox.Location = new Point((int)iSpace, Below(deleteMainLabel, iSpace));
             deleteCancelButton.Location = new Point((int)iSpace, Below(deleteMicrophoneSelectComboBox, iSpace));
             deleteProfileButton.Location = new Point(RightAligned(deleteProfileButton), deleteCancelButton.Location.Y);
