@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.ServiceProcess;
-using System.Threading;
 using ElvaLin;
 using ParameterServer;
 using Xunit;
@@ -46,9 +45,7 @@ namespace Tests.ParameterService
         /// <summary>Waits until the framework's last System.Network value is the given one.</summary>
         bool waitFor(uint value)
         {
-            Func<bool> applied = () => entries().Last(e => e.Contains("Criterion System.Network")) == criterion(value);
-            for (int i = 0; i < 100 && !applied(); i++) Thread.Sleep(50);
-            return applied();
+            return CyteTiaTests.CyteTiaHost.WaitFor(() => entries().Last(e => e.Contains("Criterion System.Network")) == criterion(value));
         }
 
         [Fact]
