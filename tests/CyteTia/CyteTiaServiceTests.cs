@@ -204,7 +204,7 @@ namespace CyteTiaTests
             Assert.True(Control.Instance.IsScriptTrusted);
             CyteTiaHost.Chmod("777", m_host.Script);                      // anyone may now rewrite it
             Assert.True(CyteTiaHost.WaitFor(() => !Control.Instance.IsScriptTrusted));
-            Assert.False(StreamAndNotificationReader.Instance.CallScriptOnWup);
+            Assert.True(CyteTiaHost.WaitFor(() => !StreamAndNotificationReader.Instance.CallScriptOnWup));   // cleared after the log entry
             Assert.Equal(1, m_device.SpeakWakePhrase());
             Thread.Sleep(500);
             Assert.False(File.Exists(m_host.Marker));

@@ -150,7 +150,7 @@ namespace VelsaNo
             }
             else
             {
-                wovMasterEnableButton.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
+                wovMasterEnableButton.BackColor = Color.FromArgb(0xFFFFFF);
             }
         }
 
@@ -176,7 +176,7 @@ namespace VelsaNo
             }
             else
             {
-                recordButton.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
+                recordButton.BackColor = Color.FromArgb(0xFFFFFF);
             }
         }
 
@@ -202,7 +202,7 @@ namespace VelsaNo
             }
             else
             {
-                securityButton.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
+                securityButton.BackColor = Color.FromArgb(0xFFFFFF);
             }
         }
 
@@ -228,7 +228,7 @@ namespace VelsaNo
             }
             else
             {
-                defaultPhraseButton.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
+                defaultPhraseButton.BackColor = Color.FromArgb(0xFFFFFF);
             }
         }
 
@@ -254,7 +254,7 @@ namespace VelsaNo
             }
             else
             {
-                deleteButton.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
+                deleteButton.BackColor = Color.FromArgb(0xFFFFFF);
             }
         }
 
@@ -649,11 +649,11 @@ namespace VelsaNo
         {
             if (recordCancelButton.Enabled == true)
             {
-                recordCancelButton.BackColor = Color.FromArgb(255, Color.FromArgb(0x222222));
+                recordCancelButton.BackColor = Color.FromArgb(0x222222);
             }
             else
             {
-                recordCancelButton.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
+                recordCancelButton.BackColor = Color.FromArgb(0xFFFFFF);
             }
         }
 
@@ -679,7 +679,7 @@ namespace VelsaNo
             }
             else
             {
-                record1Button.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
+                record1Button.BackColor = Color.FromArgb(0xFFFFFF);
             }
         }
 
@@ -691,7 +691,7 @@ namespace VelsaNo
             }
             else
             {
-                record2Button.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
+                record2Button.BackColor = Color.FromArgb(0xFFFFFF);
             }
         }
 
@@ -703,7 +703,7 @@ namespace VelsaNo
             }
             else
             {
-                record3Button.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
+                record3Button.BackColor = Color.FromArgb(0xFFFFFF);
             }
         }
 
@@ -711,11 +711,11 @@ namespace VelsaNo
         {
             if (recordNextButton.Enabled == true)
             {
-                recordNextButton.BackColor = Color.FromArgb(255, Color.FromArgb(0x222222));
+                recordNextButton.BackColor = Color.FromArgb(0x222222);
             }
             else
             {
-                recordNextButton.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
+                recordNextButton.BackColor = Color.FromArgb(0xFFFFFF);
             }
         }
 

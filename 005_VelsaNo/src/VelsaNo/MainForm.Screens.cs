@@ -344,11 +344,11 @@ namespace VelsaNo
         {
             if (securitySaveButton.Enabled == true)
             {
-                securitySaveButton.BackColor = Color.FromArgb(255, Color.FromArgb(0x222222));
+                securitySaveButton.BackColor = Color.FromArgb(0x222222);
             }
             else
             {
-                securitySaveButton.BackColor = Color.FromArgb(255, Color.FromArgb(0xFFFFFF));
+                securitySaveButton.BackColor = Color.FromArgb(0xFFFFFF);
             }
         }
 
