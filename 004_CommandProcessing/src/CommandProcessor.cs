@@ -173,8 +173,8 @@ namespace CommandProcessing
 					}
 					else
 					{
-						// Let the exception go, it will terminate the thread, for async operations.
-						throw;
+						// An async command has no caller to take its exception: it is dropped, so the
+						// thread lives on and the later commands still run.
 					}
 				}
 				// Allow other threads to continue.

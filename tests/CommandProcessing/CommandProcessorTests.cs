@@ -55,6 +55,12 @@ namespace Tests.CommandProcessing
                 ran = false;
                 processor.ProcessSync(() => ran = true);
                 Assert.True(ran);
+
+                // and an asynchronous one.
+                var done = new ManualResetEventSlim();
+                processor.ProcessAsync(() => { throw new InvalidOperationException("async boom"); });
+                processor.ProcessAsync(done.Set);
+                Assert.True(done.Wait(5000));
             }
         }
 
