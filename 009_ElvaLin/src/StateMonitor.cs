@@ -167,7 +167,7 @@ namespace ElvaLin
             {
                 // Setting the flag before OnMonitorStart lets the derived class report changes
                 // during startup; if OnMonitorStart throws or returns an out-of-range value, the
-                // flag stays true.
+                // flag is cleared again, so the monitor can be started once more.
                 if (mIsStarted)
                 {
                     throw new InvalidOperationException("State monitor already started.");
@@ -176,8 +176,16 @@ namespace ElvaLin
                 // Turn state to Idle
                 mIsStarted = true;
 
-                // Try to start monitoring and gets initial current state value, may throw exception
-                CurrentStateValue = OnMonitorStart();
+                try
+                {
+                    // Try to start monitoring and gets initial current state value, may throw exception
+                    CurrentStateValue = OnMonitorStart();
+                }
+                catch
+                {
+                    mIsStarted = false;
+                    throw;
+                }
             }
         }
 

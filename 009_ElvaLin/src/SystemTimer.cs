@@ -141,9 +141,11 @@ namespace ElvaLin
         {
             // Timers.Timer raises Elapsed on a thread-pool thread, so subscribers run off the
             // caller's thread.
-            if (mEvent != null)
+            // Read once, so a subscriber leaving on another thread cannot null it between check and call.
+            EventHandler handler = mEvent;
+            if (handler != null)
             {
-                mEvent(this, e);
+                handler(this, e);
             }
         }
         	

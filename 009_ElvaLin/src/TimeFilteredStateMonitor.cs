@@ -128,6 +128,9 @@ namespace ElvaLin
         /// <param name="args"></param>
         private void onTimerExpiration(object source, EventArgs args)
         {
+            // The pending value is applied once: the timer would elapse again every interval.
+            mResponsivenessTimer.Stop();
+
             // Save state usingd the private method (which is time filtering capable)
             base.SetCurrentStateValue(mPendingValue);
         }

@@ -78,6 +78,10 @@ namespace Tests.ElvaLin
             var observer = new Observer();
             var bad = new Monitor("Bad", observer) { Initial = 3 };
             Assert.Throws<ArgumentOutOfRangeException>(() => bad.Start());
+            Assert.False(bad.Started);
+            bad.Initial = 2;
+            bad.Start();
+            Assert.Equal(2u, bad.CurrentStateValue);
 
             var monitor = new Monitor("M", observer);
             monitor.Start();
@@ -155,6 +159,7 @@ namespace Tests.ElvaLin
             timer.Fire();
             Assert.Equal(1u, monitor.CurrentStateValue);
             Assert.Equal(new[] { "F=1" }, observer.Seen);
+            Assert.False(timer.Enabled);
             monitor.Dispose();
         }
 
