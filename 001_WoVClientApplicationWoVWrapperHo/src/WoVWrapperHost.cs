@@ -40,6 +40,9 @@ namespace WoVClientApplication.WoVWrapperHost
                 currentDomain.UnhandledException += new UnhandledExceptionEventHandler(ErrorHandler);
 
                 string uri = "net.tcp://localhost:" + Convert.ToString(args[0]);
+                // Listened for on the loopback address alone, so only this machine's programs reach the API
+                // and its terminate control; they still call it at localhost.
+                Uri listenUri = new Uri("net.tcp://127.0.0.1:" + Convert.ToString(args[0]));
 
                 NetTcpBinding netTcpBinding = new NetTcpBinding(SecurityMode.None);
                 netTcpBinding.SendTimeout = TimeSpan.MaxValue;
@@ -53,8 +56,8 @@ namespace WoVClientApplication.WoVWrapperHost
                 {
                     using (ServiceHost host = new ServiceHost(typeof(WoVServiceApiWrapper), new Uri(uri)))
                     {
-                        host.AddServiceEndpoint(typeof(IWoVServiceApiWrapper), netTcpBinding, uri);
-                        host.AddServiceEndpoint(typeof(IWoVServiceManager), netTcpBinding, uri);
+                        host.AddServiceEndpoint(typeof(IWoVServiceApiWrapper), netTcpBinding, uri, listenUri);
+                        host.AddServiceEndpoint(typeof(IWoVServiceManager), netTcpBinding, uri, listenUri);
 
                         IWoVServiceManager manager;
 

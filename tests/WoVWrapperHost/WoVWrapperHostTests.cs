@@ -135,6 +135,10 @@ namespace Tests.WoVWrapperHost
                 var status = api.WoVStopStreamingSession();
                 Assert.Equal(IntelWoVErrorCodes.WOV_ERROR_STREAM_SESSION_NOT_STARTED, status.Status);
                 Assert.Equal("IntelWovInterfaceNamespace::Stop(True)", status.Message);
+                // Only this machine reaches it: the port is listened on at the loopback address alone.
+                var listeners = System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Where(e => e.Port == host.Port);
+                Assert.NotEmpty(listeners);
+                Assert.All(listeners, e => Assert.True(IPAddress.IsLoopback(e.Address), e.ToString()));
             }
         }
     }
