@@ -52,7 +52,11 @@ namespace WoVClientApplicationLib
             }
 
             if ( _streamCreated )
+            {
+                // Cleared, so a second Dispose does not close the closed interface again.
+                _streamCreated = false;
                 Module1.IntelWoVClntApp__CloseWoVStreamingInterface();
+            }
         }
 
         public unsafe void WoVUnregisterNotificationHandle()
