@@ -118,12 +118,14 @@ namespace InstallerHelper
                 psi.RedirectStandardOutput = true;
 
                 Process process = Process.Start(psi);
+                // Read before the wait: a tool that fills the pipe would block and never exit.
+                string output = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
                 if (process.ExitCode != 0)
                 {
                     Record record = new Microsoft.Deployment.WindowsInstaller.Record();
                     record.FormatString = string.Format("Failed to install Intel(R) Wake on Voice service!");
-                    session.Log("Service installation error! Error code: " + process.ExitCode + "\nOutput: " + process.StandardOutput.ReadToEnd());
+                    session.Log("Service installation error! Error code: " + process.ExitCode + "\nOutput: " + output);
                     result = ActionResult.Failure;
                     session.Message(InstallMessage.Warning, record);
                     RegistryKey intAudSrv = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Services\\CyteTia", RegistryKeyPermissionCheck.ReadSubTree);
@@ -132,13 +134,15 @@ namespace InstallerHelper
                         intAudSrv.Close();
                         Thread.Sleep(1000);
                         psi.Arguments = " /u \"" + servicePath + "\"";
+                        // Its output is not read, so it goes to the installer's own output: a full pipe would block it.
+                        psi.RedirectStandardOutput = false;
                         if (!Process.Start(psi).WaitForExit(2000))
                             Registry.LocalMachine.DeleteSubKeyTree("SYSTEM\\CurrentControlSet\\Services\\CyteTia", false);
                     }
                 }
                 else
                 {
-                    session.Log("InstallUtil output: " + process.StandardOutput.ReadToEnd());
+                    session.Log("InstallUtil output: " + output);
                     string serviceName = Path.GetFileNameWithoutExtension(servicePath);
                     Thread.Sleep(1000);
                     ServiceController scIntelAudSrv = new ServiceController(serviceName);
@@ -183,16 +187,18 @@ namespace InstallerHelper
                 psi.RedirectStandardOutput = true;
 
                 Process process = Process.Start(psi);
+                // Read before the wait: a tool that fills the pipe would block and never exit.
+                string output = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
                 if (process.ExitCode != 0)
                 {
                     Record record = new Microsoft.Deployment.WindowsInstaller.Record();
                     record.FormatString = string.Format("Failed to remove Intel(R) Wake on Voice service!");
-                    session.Log("Service removal error! Error code: " + process.ExitCode + "\nOutput: " + process.StandardOutput.ReadToEnd());
+                    session.Log("Service removal error! Error code: " + process.ExitCode + "\nOutput: " + output);
                     session.Message(InstallMessage.Warning, record);
                 }
                 else
-                    session.Log("InstallUtil output: " + process.StandardOutput.ReadToEnd());
+                    session.Log("InstallUtil output: " + output);
             }
             catch (Exception e)
             {

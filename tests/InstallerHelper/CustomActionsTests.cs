@@ -186,6 +186,30 @@ namespace Tests.InstallerHelper
             Assert.DoesNotContain("[Warning]", output.ToString());
         }
 
+        // An installer that writes more than a pipe holds, as verbose install logging easily does.
+        [System.ComponentModel.RunInstaller(true)]
+        public class VerboseInstaller : System.Configuration.Install.Installer
+        {
+            public override void Install(System.Collections.IDictionary stateSaver) { Console.Write(new string('v', 200000)); base.Install(stateSaver); }
+            public override void Uninstall(System.Collections.IDictionary savedState) { Console.Write(new string('v', 200000)); base.Uninstall(savedState); }
+        }
+
+        [Fact]
+        public void InstallAndUninstallWoVService_ReadAllOfAVerboseInstallUtilOutput()
+        {
+            // This test assembly, with its libraries beside it, relative to the working directory as in ServicePath.
+            string cwd = Environment.CurrentDirectory.TrimEnd('/') + "/";
+            string path = Uri.UnescapeDataString(new Uri(cwd).MakeRelativeUri(new Uri(typeof(VerboseInstaller).Assembly.CodeBase)).ToString());
+            var run = System.Threading.Tasks.Task.Run(() =>
+            {
+                CustomActions.InstallWoVService(NewSession("WoVServicePath=" + path, "PREVIOUSVERSIONSINSTALLED=", "WoVServiceName=" + serviceName));
+                CustomActions.UninstallWoVService(NewSession("WoVServicePath=" + path));
+            });
+
+            Assert.True(run.Wait(60000), "installutil blocked on its full output pipe");
+            Assert.Equal(2, output.ToString().Split('\n').Count(l => l.Contains(new string('v', 200000))));
+        }
+
         [Fact]
         public void UninstallWoVService_WarnsButSucceedsOnACriticalError()
         {
