@@ -643,21 +643,17 @@ namespace CyteTia
         }
 
         /// <summary>
-        /// A write or attribute change alone does not revoke trust; trust and CallScriptOnWup are
-        /// cleared only when the stored path lookup now returns an empty string or throws.
+        /// Any write or attribute change revokes trust and clears CallScriptOnWup, as the other
+        /// file events do.
         /// </summary>
         private void OnChanged(object source, FileSystemEventArgs e)
         {
             try
             {
                 String message = "Detected initialStartupCmd script change.";
-                String scriptFile = WOVRegistryControler.GetTheInitialStartupCmdScriptFilepath();
-                if (scriptFile == "")
-                {
-                    IsScriptTrusted = false;
-                    CyteTia.StreamAndNotificationReader.Instance.CallScriptOnWup = false;
-                    message += " Script can no longer be trusted.";
-                }
+                IsScriptTrusted = false;
+                CyteTia.StreamAndNotificationReader.Instance.CallScriptOnWup = false;
+                message += " Script can no longer be trusted.";
                 LogMessage(message, EventLogEntryType.Information);
             }
             catch(System.Exception)

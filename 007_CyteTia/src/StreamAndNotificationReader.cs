@@ -879,6 +879,12 @@ namespace CyteTia
                     }
                     else if (ind == m_clientChangesInd)
                     {
+                        // The previous array is no longer waited on, so the PP DLL events that
+                        // AddPpDllEvent replaced can be closed now.
+                        EventWaitHandle replaced;
+                        while (m_replacedPpDllConfigEvents.TryDequeue(out replaced))
+                            replaced.Close();
+
                         // Rebuilds the array as the four fixed handles, then the client handles,
                         // then the PP DLL config event last if one exists. Example: two clients
                         // and a config event give 4 + 2 + 1 = 7 handles, with the config event at
@@ -1000,6 +1006,9 @@ namespace CyteTia
                 // client wake-up.
                 if (m_areNotificationsEnabled)
                 {
+                    // Taken in DestroyStream's order (removal, then event type), since the script
+                    // path below destroys the script stream while the timer may destroy a stream.
+                    lock (m_syncClientRemovalWithEvent)
                     lock (m_syncEventTypeObject)
                     {
                         // The shared status becomes SUCCESS, which the next EventQuery returns.
@@ -1257,24 +1266,16 @@ namespace CyteTia
                 Control.Instance.LogMessage("Opened an existing PP DLL event.", EventLogEntryType.Information);
             }
 
-            // The previous event is closed only when it refers to a different native handle, so
-            // re-adding the same event keeps it; if closing throws, the newly opened event is
-            // closed and the previous one stays installed.
-            try
-            {
-                // DISPOSE EXISTING
-                if (m_ppDllConfigEvent != null && m_ppDllConfigEvent.SafeWaitHandle.DangerousGetHandle() != notificationEvent.SafeWaitHandle.DangerousGetHandle())
-                    m_ppDllConfigEvent.Close();
-            }            
-            catch (Exception)
-            {
-                // ROLLBACK
-                notificationEvent.Close();
-                throw;
-            }
+            // The previous event is given up only when it refers to a different native handle, so
+            // re-adding the same event keeps it. ThreadRun's wait array may still hold it, so it
+            // is queued for ThreadRun to close at its next rebuild instead of being closed here.
+            EventWaitHandle previous = m_ppDllConfigEvent;
 
             // APPLY                        
             m_ppDllConfigEvent = notificationEvent;
+            // DISPOSE EXISTING
+            if (previous != null && previous.SafeWaitHandle.DangerousGetHandle() != notificationEvent.SafeWaitHandle.DangerousGetHandle())
+                m_replacedPpDllConfigEvents.Enqueue(previous);
             // The new event joins the wait array at the next rebuild, and only while clients
             // exist; this signal triggers that rebuild.
             m_clientChangesEvent.Set();       
@@ -1470,8 +1471,16 @@ namespace CyteTia
                 // CLEAN MANAGED RESOURCES
                 if (_disposing)
                 {
+                    // Runs before the events are closed, so Stop can still signal the exit event,
+                    // and before the listener is disposed, since it still calls
+                    // m_listener.LCloseAllSessions.
+                    CloseFileHandles();
+
                     if (m_ppDllConfigEvent != null)
                         m_ppDllConfigEvent.Close();
+                    EventWaitHandle replaced;
+                    while (m_replacedPpDllConfigEvents.TryDequeue(out replaced))
+                        replaced.Close();
 
                     if (m_removePhantomStreamsTomer != null)
                     {
@@ -1504,10 +1513,6 @@ namespace CyteTia
                         m_ppModuleEvent.Close();
                         m_ppModuleEvent = null;
                     }
-
-                    // Runs after the events are closed and before the listener is disposed, since
-                    // it still calls m_listener.LCloseAllSessions.
-                    CloseFileHandles();
 
                     // A disposed reader stops being the singleton, so a later start builds a new one.
                     lock (m_syncObj)
@@ -1542,6 +1547,11 @@ namespace CyteTia
         private AutoResetEvent m_controlEvent = new AutoResetEvent(false);
         private AutoResetEvent m_ppModuleEvent = new AutoResetEvent(false);
         private EventWaitHandle m_ppDllConfigEvent = null;
+        /// <summary>
+        /// PP DLL events replaced by AddPpDllEvent; ThreadRun closes them before it rebuilds its
+        /// wait array, Dispose closes any left.
+        /// </summary>
+        private ConcurrentQueue<EventWaitHandle> m_replacedPpDllConfigEvents = new ConcurrentQueue<EventWaitHandle>();
         /// <summary>
         /// Created as a field initializer so the constructor can query the power mode; only Dispose
         /// sets it to null, which CloseFileHandles checks.

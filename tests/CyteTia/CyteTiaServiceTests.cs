@@ -356,6 +356,34 @@ namespace CyteTiaTests
         }
 
         [Fact]
+        public void ATrustedScriptWhoseContentsChangeIsNoLongerTrusted()
+        {
+            m_host.WriteSettings(_enable: true, _useScript: true);
+            m_host.Start();
+            Assert.True(Control.Instance.IsScriptTrusted);
+            File.AppendAllText(m_host.Script, "echo changed\n");              // same owner and mode
+            Assert.True(CyteTiaHost.WaitFor(() => !Control.Instance.IsScriptTrusted));
+        }
+
+        [Fact]
+        public void ReplacingThePpDllEventKeepsTheLoopRunning()
+        {
+            m_host.Start();
+            var client = CyteTiaHost.Activate<ICalrinoClientProxy>(CyteTiaHost.ClientClsid);
+            uint pid = (uint)Process.GetCurrentProcess().Id;
+            Assert.Equal(E.WOV_SUCCESS, Query(client, pid));
+            Assert.Equal(E.WOV_SUCCESS, (E)client.CPCreateStream(pid, "s", Raw, 1));
+            for (int i = 0; i < 50; i++)
+            {
+                Assert.Equal(1, m_device.SpeakWakePhrase());                // the loop opens the stream and reads it
+                StreamAndNotificationReader.Instance.AddPpDllEvent(@"Global\CyteTiaTestsPp" + i % 2);
+                Assert.Equal(E.WOV_SUCCESS, (E)client.CPStop(pid, true));
+            }
+            Thread.Sleep(200);
+            Assert.True(Control.Instance.IsReaderThreadAlive());
+        }
+
+        [Fact]
         public void AScriptOthersMayWriteIsNeverTrusted()
         {
             m_host.WriteScript("757");
