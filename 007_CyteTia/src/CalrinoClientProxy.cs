@@ -254,7 +254,7 @@ namespace CyteTia
                     if (!ksStatus)
                     {
                         Control.Instance.LogMessage("WoV device is not active!", EventLogEntryType.Error);
-                        res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_NOT_READY;
+                        return (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_NOT_READY;
                     }
 
                     bool queryReportedPp;
@@ -498,7 +498,7 @@ namespace CyteTia
                         if (!ksStatus)
                         {
                             Control.Instance.LogMessage("WoV device is not active!", EventLogEntryType.Error);
-                            res = (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_NOT_READY;
+                            return (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_NOT_READY;
                         }
 
                         StreamAndNotificationReader.Instance.DestroyStream(_callerPid, true);

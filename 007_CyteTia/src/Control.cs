@@ -554,6 +554,7 @@ namespace CyteTia
                     StreamAndNotificationReader.Instance.PassOrientationData(val, false, reading.PitchDegrees, reading.RollDegrees);
                     // The handler is attached after the first reading is sent, so the reader gets
                     // a value even if no change ever fires.
+                    m_inclinometer.ReadingChanged -= new TypedEventHandler<Inclinometer, InclinometerReadingChangedEventArgs>(InclinometerChanged);
                     m_inclinometer.ReadingChanged += new TypedEventHandler<Inclinometer, InclinometerReadingChangedEventArgs>(InclinometerChanged);
                 }
                 else
@@ -574,6 +575,7 @@ namespace CyteTia
                     }
 
                     LogMessage("Registering for simple orientation changes.", System.Diagnostics.EventLogEntryType.Information);
+                    m_simpleSensor.OrientationChanged -= new TypedEventHandler<SimpleOrientationSensor, SimpleOrientationSensorOrientationChangedEventArgs>(SimpleOrientationChanged);
                     m_simpleSensor.OrientationChanged += new TypedEventHandler<SimpleOrientationSensor, SimpleOrientationSensorOrientationChangedEventArgs>(SimpleOrientationChanged);
                 }
             }
@@ -582,7 +584,8 @@ namespace CyteTia
         /// <summary>
         /// Tears down driver communication, ignoring errors, drops the inclinometer and the script
         /// watcher, then starts a fresh device watcher thread so setup repeats when a capable
-        /// device appears. BeginWovConfiguration calls this when the driver connection is lost.
+        /// device appears; on the watcher thread itself none is started, since that watcher keeps
+        /// waiting. BeginWovConfiguration calls this when the driver connection is lost.
         /// </summary>
         public void DisableWOVfeature()
         {
@@ -605,8 +608,11 @@ namespace CyteTia
             LogMessage("Now awaiting for WOV sensory device enable.", EventLogEntryType.Information);
             try
             {
-                Control.m_deviceAddedWatcher = new Thread(DeviceWatcherThread);
-                Control.m_deviceAddedWatcher.Start();
+                if (Thread.CurrentThread != Control.m_deviceAddedWatcher)
+                {
+                    Control.m_deviceAddedWatcher = new Thread(DeviceWatcherThread);
+                    Control.m_deviceAddedWatcher.Start();
+                }
             }
             catch (System.Exception)
             {

@@ -112,9 +112,14 @@ namespace CyteTia
             m_notificationEvent = new EventWaitHandle(false, EventResetMode.AutoReset, m_notificationEventName, out eventCreationSuccessful, security);
 
             // Construction stops unless this call created the event itself, so a second owner of
-            // the name is refused.
+            // the name is refused; the opened event, the default events and the listener are
+            // released first.
             if (!eventCreationSuccessful)
             {
+                m_notificationEvent.Close();
+                m_controlEvent.Close();
+                m_ppModuleEvent.Close();
+                m_listener.Dispose();
                 throw new Exception();
             }
                         

@@ -52,8 +52,14 @@ namespace CyteTia
                 String errMsg = "CoIntializeSecurity failed with error code 0x" + result.ToString("X");
 
                 // At this point the log has no Source assigned; the Source is only set in OnStart,
-                // so this write may fail before the exception is thrown.
-                m_eventLog.WriteEntry(errMsg);
+                // so this write may fail; that failure must not hide the exception below.
+                try
+                {
+                    m_eventLog.WriteEntry(errMsg);
+                }
+                catch (Exception)
+                {
+                }
 
                 throw new ApplicationException(errMsg);
             }
