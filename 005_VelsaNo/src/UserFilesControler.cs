@@ -46,16 +46,16 @@ public class UserFilesControler
         if (!Directory.Exists(saveDir + micName))
         {
             Directory.CreateDirectory(saveDir + micName);
-            DirectorySecurity ds = Directory.GetAccessControl(saveDir + micName);
+            DirectorySecurity ds = AccessControlCalls.GetAccessControl(new DirectoryInfo(saveDir + micName));
             ds.AddAccessRule(new FileSystemAccessRule("Everyone", FileSystemRights.FullControl, AccessControlType.Allow));
-            Directory.SetAccessControl(saveDir + micName, ds);
+            AccessControlCalls.SetAccessControl(new DirectoryInfo(saveDir + micName), ds);
         }
         if (!Directory.Exists(saveDir + micName + "\\" + userName))
         {
             Directory.CreateDirectory(saveDir + micName + "\\" + userName);
-            DirectorySecurity ds = Directory.GetAccessControl(saveDir + micName + "\\" + userName);
+            DirectorySecurity ds = AccessControlCalls.GetAccessControl(new DirectoryInfo(saveDir + micName + "\\" + userName));
             ds.AddAccessRule(new FileSystemAccessRule("Everyone", FileSystemRights.FullControl, AccessControlType.Allow));
-            Directory.SetAccessControl(saveDir + micName + "\\" + userName, ds);
+            AccessControlCalls.SetAccessControl(new DirectoryInfo(saveDir + micName + "\\" + userName), ds);
         }
     }
 }

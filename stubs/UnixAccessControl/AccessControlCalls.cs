@@ -1,10 +1,12 @@
 /*
- * Stand-in for the file and registry ACL reads (FileInfo.GetAccessControl,
- * RegistryKey.GetAccessControl) that Mono lacks. It builds the access rules from the Unix owner,
- * group and mode of the file, or of the directory that holds the registry key in Mono's registry:
- * owner root maps to BUILTIN\Administrators, other users and groups to S-1-22-1-uid / S-1-22-2-gid,
- * everyone else to Everyone. Read bits give read rights, write bits write and delete rights, and
- * the owner may also change permissions and take ownership.
+ * Stand-in for the file, directory and registry ACL reads (FileInfo.GetAccessControl,
+ * Directory.GetAccessControl, RegistryKey.GetAccessControl) and the directory ACL write
+ * (Directory.SetAccessControl) that Mono lacks. It builds the access rules from the Unix owner,
+ * group and mode of the file or directory, or of the directory that holds the registry key in
+ * Mono's registry: owner root maps to BUILTIN\Administrators, other users and groups to
+ * S-1-22-1-uid / S-1-22-2-gid, everyone else to Everyone. Read bits give read rights, write bits
+ * write and delete rights, and the owner may also change permissions and take ownership. A write
+ * sets the mode back from the allow rules of those three; rules of other accounts have no place in it.
  */
 using System;
 using System.IO;
@@ -30,6 +32,41 @@ public static class AccessControlCalls
                 security.AddAccessRule(new FileSystemAccessRule(entry.Sid, rights, AccessControlType.Allow));
         }
         return security;
+    }
+
+    public static DirectorySecurity GetAccessControl(DirectoryInfo _dir)
+    {
+        var security = new DirectorySecurity();
+        foreach (var entry in Entries(new UnixDirectoryInfo(_dir.FullName)))
+        {
+            FileSystemRights rights = 0;
+            if (entry.Read) rights |= FileSystemRights.Read;
+            if (entry.Write) rights |= FileSystemRights.Write | FileSystemRights.Delete;
+            if (entry.Execute) rights |= FileSystemRights.ExecuteFile;
+            if (entry.Owner) rights |= FileSystemRights.ChangePermissions | FileSystemRights.TakeOwnership;
+            if (rights != 0)
+                security.AddAccessRule(new FileSystemAccessRule(entry.Sid, rights, AccessControlType.Allow));
+        }
+        return security;
+    }
+
+    public static void SetAccessControl(DirectoryInfo _dir, DirectorySecurity _security)
+    {
+        var unix = new UnixDirectoryInfo(_dir.FullName);
+        int mode = 0;
+        foreach (FileSystemAccessRule rule in _security.GetAccessRules(true, true, typeof(SecurityIdentifier)))
+        {
+            var sid = (SecurityIdentifier)rule.IdentityReference;
+            int shift = sid == UserSid(unix.OwnerUserId) ? 6 : sid == GroupSid(unix.OwnerGroupId) ? 3
+                : sid.IsWellKnown(WellKnownSidType.WorldSid) ? 0 : -1;
+            if (rule.AccessControlType != AccessControlType.Allow || shift < 0)
+                continue;
+            FileSystemRights r = rule.FileSystemRights;
+            int bits = ((r & FileSystemRights.ReadData) != 0 ? 4 : 0) | ((r & FileSystemRights.WriteData) != 0 ? 2 : 0)
+                | ((r & FileSystemRights.ExecuteFile) != 0 ? 1 : 0);
+            mode |= bits << shift;
+        }
+        unix.FileAccessPermissions = (FileAccessPermissions)mode;
     }
 
     public static RegistrySecurity GetAccessControl(RegistryKey _key)
