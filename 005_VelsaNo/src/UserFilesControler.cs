@@ -47,14 +47,14 @@ public class UserFilesControler
         {
             Directory.CreateDirectory(saveDir + micName);
             DirectorySecurity ds = AccessControlCalls.GetAccessControl(new DirectoryInfo(saveDir + micName));
-            ds.AddAccessRule(new FileSystemAccessRule("Everyone", FileSystemRights.FullControl, AccessControlType.Allow));
+            ds.AddAccessRule(new FileSystemAccessRule("Everyone", FileSystemRights.ReadAndExecute, AccessControlType.Allow));
             AccessControlCalls.SetAccessControl(new DirectoryInfo(saveDir + micName), ds);
         }
         if (!Directory.Exists(saveDir + micName + "\\" + userName))
         {
             Directory.CreateDirectory(saveDir + micName + "\\" + userName);
             DirectorySecurity ds = AccessControlCalls.GetAccessControl(new DirectoryInfo(saveDir + micName + "\\" + userName));
-            ds.AddAccessRule(new FileSystemAccessRule("Everyone", FileSystemRights.FullControl, AccessControlType.Allow));
+            ds.AddAccessRule(new FileSystemAccessRule("Everyone", FileSystemRights.ReadAndExecute, AccessControlType.Allow));
             AccessControlCalls.SetAccessControl(new DirectoryInfo(saveDir + micName + "\\" + userName), ds);
         }
     }

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Security.AccessControl;
+using System.Security.Principal;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Tests.VelsaNo;
@@ -393,6 +395,18 @@ namespace Tests.VelsaNoJobs
                 w.WaitFor(() => w.Get<Control>("mainmenuPanel").Visible);
                 Assert.Equal(Path.Combine(SaveDir(w), "Other Mic", "Alice", "recog.raw"), Config("userRecogObjPath"));
             }
+        }
+
+        // The folders are made with the code's backslash path (a folder name holding it, without MONO_IOMAP).
+        [Fact]
+        public void AUsersNewFoldersAreNotWritableByEveryone()
+        {
+            string save = Path.Combine(Path.GetTempPath(), "velsano-dirs-" + Guid.NewGuid().ToString("N")) + "/";
+            UserFilesControler.CreateMissingDirs(save, Mic, "Alice");
+            foreach (string dir in new[] { save + Mic, save + Mic + "\\Alice" })
+                foreach (FileSystemAccessRule rule in AccessControlCalls.GetAccessControl(new DirectoryInfo(dir)).GetAccessRules(true, true, typeof(SecurityIdentifier)))
+                    Assert.False(rule.IdentityReference.Value == "S-1-1-0" && (rule.FileSystemRights & FileSystemRights.WriteData) != 0, dir);
+            Directory.Delete(save, true);
         }
 
         // A text of the UI string module (UIStrings.txt beside VelsaNo.exe)
