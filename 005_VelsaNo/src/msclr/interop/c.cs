@@ -72,10 +72,11 @@ namespace msclr.interop
 
         private void free_native_resource () //throw()
         {
-            // Skips the free when nothing was allocated.
+            // Skips the free when nothing was allocated or the block is already freed.
             if (_ip != IntPtr.Zero)
             {
                 Marshal.FreeHGlobal(_ip);
+                _ip = IntPtr.Zero;
             }
         }
         /// Destructor
