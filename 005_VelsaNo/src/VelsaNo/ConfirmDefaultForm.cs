@@ -194,6 +194,8 @@ namespace VelsaNo
                 string message = new string(messageBuffer);
                 Module1.LoadStringW(hString, 386u, captionBuffer, 100);
                 MessageBox.Show(message, new string(captionBuffer), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                Module1.bjb(messageBuffer);
+                Module1.bjb(captionBuffer);
                 // Abort replaces the button's OK result, so the caller can tell the reset did not
                 // complete.
                 DialogResult = DialogResult.Abort;

@@ -168,6 +168,7 @@ namespace VelsaNo
 
             Module1.LoadStringW(hString, 359u, buffer, 8000);
             okButton.Text = new string(buffer);
+            Module1.bjb(buffer);
 
             // The heading is autosized, so a long localized heading can exceed the space between
             // margins. With width 520 and margin 30 the limit is 460, and a 500-wide heading makes
@@ -230,14 +231,19 @@ namespace VelsaNo
         private void okButton_MouseEnter(object sender, EventArgs e)
         {
             okButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0099CC));
-            // A new bold Font is built from the current family and size on every hover.
+            // A new bold Font is built from the current family and size on every hover; the old one
+            // is disposed.
+            Font oldFont = okButton.Font;
             okButton.Font = new Font(okButton.Font.FontFamily, okButton.Font.Size, FontStyle.Bold);
+            oldFont.Dispose();
         }
 
         private void okButton_MouseLeave(object sender, EventArgs e)
         {
             okButton.ForeColor = Color.FromArgb(255, Color.FromArgb(0x0D6987));
+            Font oldFont = okButton.Font;
             okButton.Font = new Font(okButton.Font.FontFamily, okButton.Font.Size, FontStyle.Bold);
+            oldFont.Dispose();
         }
 
         private void HelpForm_MouseDown(object sender, MouseEventArgs e)

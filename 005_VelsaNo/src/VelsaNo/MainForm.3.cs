@@ -552,9 +552,15 @@ namespace VelsaNo
 
             int sessionId2 = sessionId;
             fileStream = new FileStream(programDataSaveDir + "audio_data_" + m_microphoneName + "_" + sSelectedUserName + "_" + sessionId2 + ".wav", FileMode.Create);
-            stream.CopyTo(fileStream);
-            fileStream.Flush();
-            fileStream.Close();
+            try
+            {
+                stream.CopyTo(fileStream);
+                fileStream.Flush();
+            }
+            finally
+            {
+                fileStream.Close();
+            }
         }
 
         private unsafe void ActivateRecordPanel()

@@ -191,6 +191,9 @@ namespace VelsaNo
                         Module1.LoadStringW(hString, 386, lpstrText, 300);
                         title = new string(lpstrText);
                         MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        // The user stays on this page, so its text box handlers go back on.
+                        userNameTextBox.GotFocus += userNameTextBox_GotFocus;
+                        userNameTextBox.LostFocus += userNameTextBox_LostFocus;
                         return;
                     }
                     else
@@ -289,6 +292,7 @@ namespace VelsaNo
                 Opacity = 0.8;
                 ConfirmDeleteForm confirmDeleteForm = new ConfirmDeleteForm(user1Button.Text);
                 DialogResult diagResult = confirmDeleteForm.ShowDialog(this);
+                confirmDeleteForm.Dispose();
                 if (diagResult == DialogResult.OK)
                 {
                     DeleteUser(user1Button.Text, false);
@@ -376,6 +380,7 @@ namespace VelsaNo
                 Opacity = 0.8;
                 ConfirmDeleteForm confirmDeleteForm = new ConfirmDeleteForm(user2Button.Text);
                 DialogResult diagResult = confirmDeleteForm.ShowDialog(this);
+                confirmDeleteForm.Dispose();
                 if (diagResult == DialogResult.OK)
                 {
                     DeleteUser(user2Button.Text, false);
@@ -422,6 +427,7 @@ namespace VelsaNo
                 Opacity = 0.8;
                 ConfirmDeleteForm confirmDeleteForm = new ConfirmDeleteForm(user3Button.Text);
                 DialogResult diagResult = confirmDeleteForm.ShowDialog(this);
+                confirmDeleteForm.Dispose();
                 if (diagResult == DialogResult.OK)
                 {
                     DeleteUser(user3Button.Text, false);
@@ -468,6 +474,7 @@ namespace VelsaNo
                 Opacity = 0.8;
                 ConfirmDeleteForm confirmDeleteForm = new ConfirmDeleteForm(user4Button.Text);
                 DialogResult diagResult = confirmDeleteForm.ShowDialog(this);
+                confirmDeleteForm.Dispose();
                 if (diagResult == DialogResult.OK)
                 {
                     DeleteUser(user4Button.Text, false);
@@ -511,6 +518,7 @@ namespace VelsaNo
                 Opacity = 0.8;
                 ConfirmDeleteForm confirmDeleteForm = new ConfirmDeleteForm(user5Button.Text);
                 DialogResult diagResult = confirmDeleteForm.ShowDialog(this);
+                confirmDeleteForm.Dispose();
                 if (diagResult == DialogResult.OK)
                 {
                     DeleteUser(user5Button.Text, false);
@@ -804,6 +812,7 @@ namespace VelsaNo
                 this.Opacity = 0.8;
                 HelpForm helpForm = new HelpForm(2);
                 helpForm.ShowDialog(this);
+                helpForm.Dispose();
                 this.Opacity = 1;
             }
             catch (Exception exc)

@@ -521,6 +521,7 @@ namespace VelsaNo
                 this.Opacity = 0.8;
                 hf = new HelpForm(4);
                 hf.ShowDialog(this);
+                hf.Dispose();
                 this.Opacity = 1.0;
             }
             catch (Exception e2) {
@@ -569,6 +570,7 @@ namespace VelsaNo
                 form = new ConfirmDefaultForm();
 
                 result = form.ShowDialog(this);
+                form.Dispose();
                 if (result == DialogResult.OK) {
                     arrIds     = new string[5];
                     arrPhrases = new string[5, 2];
