@@ -19,34 +19,15 @@ public static class AccessControlCalls
 {
     public static FileSecurity GetAccessControl(FileInfo _file)
     {
-        var unix = new UnixFileInfo(_file.FullName);
         var security = new FileSecurity();
-        foreach (var entry in Entries(unix))
-        {
-            FileSystemRights rights = 0;
-            if (entry.Read) rights |= FileSystemRights.Read;
-            if (entry.Write) rights |= FileSystemRights.Write | FileSystemRights.Delete;
-            if (entry.Execute) rights |= FileSystemRights.ExecuteFile;
-            if (entry.Owner) rights |= FileSystemRights.ChangePermissions | FileSystemRights.TakeOwnership;
-            if (rights != 0)
-                security.AddAccessRule(new FileSystemAccessRule(entry.Sid, rights, AccessControlType.Allow));
-        }
+        AddRules(security, new UnixFileInfo(_file.FullName));
         return security;
     }
 
     public static DirectorySecurity GetAccessControl(DirectoryInfo _dir)
     {
         var security = new DirectorySecurity();
-        foreach (var entry in Entries(new UnixDirectoryInfo(_dir.FullName)))
-        {
-            FileSystemRights rights = 0;
-            if (entry.Read) rights |= FileSystemRights.Read;
-            if (entry.Write) rights |= FileSystemRights.Write | FileSystemRights.Delete;
-            if (entry.Execute) rights |= FileSystemRights.ExecuteFile;
-            if (entry.Owner) rights |= FileSystemRights.ChangePermissions | FileSystemRights.TakeOwnership;
-            if (rights != 0)
-                security.AddAccessRule(new FileSystemAccessRule(entry.Sid, rights, AccessControlType.Allow));
-        }
+        AddRules(security, new UnixDirectoryInfo(_dir.FullName));
         return security;
     }
 
@@ -89,6 +70,20 @@ public static class AccessControlCalls
     {
         public SecurityIdentifier Sid;
         public bool Read, Write, Execute, Owner;
+    }
+
+    private static void AddRules(FileSystemSecurity _security, UnixFileSystemInfo _info)
+    {
+        foreach (var entry in Entries(_info))
+        {
+            FileSystemRights rights = 0;
+            if (entry.Read) rights |= FileSystemRights.Read;
+            if (entry.Write) rights |= FileSystemRights.Write | FileSystemRights.Delete;
+            if (entry.Execute) rights |= FileSystemRights.ExecuteFile;
+            if (entry.Owner) rights |= FileSystemRights.ChangePermissions | FileSystemRights.TakeOwnership;
+            if (rights != 0)
+                _security.AddAccessRule(new FileSystemAccessRule(entry.Sid, rights, AccessControlType.Allow));
+        }
     }
 
     private static Entry[] Entries(UnixFileSystemInfo _info)
