@@ -67,6 +67,11 @@ namespace Tests.InstallerHelper
         {
             string file = Path.Combine(dir, serviceName + ".exe");
             File.Copy(typeof(CyteTia.WovService).Assembly.Location, file);
+            return Relative(file);
+        }
+
+        static string Relative(string file)
+        {
             string cwd = Environment.CurrentDirectory.TrimEnd('/') + "/";
             return Uri.UnescapeDataString(new Uri(cwd).MakeRelativeUri(new Uri(file)).ToString());
         }
@@ -197,9 +202,8 @@ namespace Tests.InstallerHelper
         [Fact]
         public void InstallAndUninstallWoVService_ReadAllOfAVerboseInstallUtilOutput()
         {
-            // This test assembly, with its libraries beside it, relative to the working directory as in ServicePath.
-            string cwd = Environment.CurrentDirectory.TrimEnd('/') + "/";
-            string path = Uri.UnescapeDataString(new Uri(cwd).MakeRelativeUri(new Uri(typeof(VerboseInstaller).Assembly.CodeBase)).ToString());
+            // This test assembly, with its libraries beside it.
+            string path = Relative(new Uri(typeof(VerboseInstaller).Assembly.CodeBase).LocalPath);
             var run = System.Threading.Tasks.Task.Run(() =>
             {
                 CustomActions.InstallWoVService(NewSession("WoVServicePath=" + path, "PREVIOUSVERSIONSINSTALLED=", "WoVServiceName=" + serviceName));
