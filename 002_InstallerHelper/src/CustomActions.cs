@@ -35,7 +35,6 @@ namespace InstallerHelper
                 session.Log("Language code: " + languageCode);
                 int iTh = 0;
                 string kwPath = "";
-                string drPath = "";
                 string thrs = "";
                 string modelsPath = programDataDir + "\\models\\" + languageCode;
                 if (!Directory.Exists(modelsPath))
@@ -56,7 +55,6 @@ namespace InstallerHelper
                     throw new Exception("Missing default threashold!");
                 if (!File.Exists(dataReservedFilePath))
                     throw new Exception("File " + dataReservedFilePath + " does not exits!");
-                drPath = dataReservedFilePath;
                 session.Log("Default key phrase file path: " + kwPath);
                 session.Log("Default threashold file path: " + thrs);
                 string sth = File.ReadAllText(thrs);
@@ -70,7 +68,7 @@ namespace InstallerHelper
                         subKey.SetValue("intelKPDSensitivityHPAL", iTh, RegistryValueKind.DWord);
                         subKey.SetValue("userSVSensitivity", System.Int32.MaxValue, RegistryValueKind.DWord);
                         subKey.SetValue("userSVSensitivityHPAL", System.Int32.MaxValue, RegistryValueKind.DWord);
-                        subKey.SetValue("intelDataReservedObjPath", drPath);
+                        subKey.SetValue("intelDataReservedObjPath", dataReservedFilePath);
                         subKey.SetValue("intelDataBlobObjPath", kwPath);
                     }
                 }
@@ -94,8 +92,7 @@ namespace InstallerHelper
             dTh = Math.Abs(dTh);
             int iTh1 = (int)(dTh);
             int iTh2 = (int)((dTh - iTh1) * 256);
-            int iTh = sign * ((iTh1 << 8) + iTh2);
-            return iTh;
+            return sign * ((iTh1 << 8) + iTh2);
         }
 
         [CustomAction]
