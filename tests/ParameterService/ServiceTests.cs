@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.ServiceProcess;
 using ElvaLin;
@@ -68,9 +70,28 @@ namespace Tests.ParameterService
                 network.GetType().GetMethod("onAvailabilityChanged", Hidden).Invoke(network, new object[] { null, null });
                 Assert.True(waitFor(value));
 
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
                 typeof(ServiceBase).GetMethod("OnStop", Hidden).Invoke(service, null);
                 Assert.False(set.IsStarted);
                 Assert.Equal("Intel.ParameterService: Service stopped.", entries().Last());
+
+                // Stop leaves nothing behind that closes or reads a socket opened after it under the same descriptor number.
+                using (var client = new TcpClient())
+                {
+                    client.Connect((IPEndPoint)listener.LocalEndpoint);
+                    using (var accepted = listener.AcceptTcpClient())
+                    {
+                        var read = client.GetStream().ReadAsync(new byte[1], 0, 1);
+                        accepted.GetStream().WriteByte(1);
+                        Assert.True(read.Wait(5000));
+                        GC.Collect();
+                        GC.WaitForPendingFinalizers();
+                        accepted.GetStream().WriteByte(2);
+                        Assert.Equal(2, client.GetStream().ReadByte());
+                    }
+                }
+                listener.Stop();
             }
         }
     }

@@ -26,6 +26,17 @@ namespace IntelSystemStateMonitor
             private const string source = "SystemStateMonitor";
             private ILogger mLogger;
 
+            /// <summary>
+            /// Mono closes its netlink socket's descriptor when the last availability handler is
+            /// removed, but leaves the socket's own handle and pending receive on that number, so
+            /// they later close or read whatever the process opens under it next. A handler that
+            /// stays keeps the socket open, so Stop's removal never is the last.
+            /// </summary>
+            static NetworkAvailabilityMonitor()
+            {
+                NetworkChange.NetworkAvailabilityChanged += delegate { };
+            }
+
             public NetworkAvailabilityMonitor(IStateObserver observer, ILogger logger)
                 : base("Network", new[] { "Disconnected", "Connected" }, observer)
             {
