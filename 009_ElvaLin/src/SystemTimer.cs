@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using System.Timers;
 
 namespace ElvaLin
@@ -14,7 +13,6 @@ namespace ElvaLin
     public class SystemTimer
         : AbstractTimer
     {
-        private EventHandler mEvent = null;
         private bool mDisposed = false;
         /// <summary>
         /// Created together with the wrapper and released in Dispose, so the wrapper owns it.
@@ -28,7 +26,7 @@ namespace ElvaLin
             : base()
         {
             // One handler is attached for the whole lifetime; subscribers are kept separately in
-            // mEvent, so they can change without touching the wrapped timer.
+            // Elapsed, so they can change without touching the wrapped timer.
             mTimer.Elapsed += new ElapsedEventHandler(onElapsed);
         }
         /// <summary>
@@ -74,37 +72,7 @@ namespace ElvaLin
 		/// Event raised when the timer has expired.
 		/// </summary>
 		/// <value>The elapsed.</value>
-		public override event EventHandler Elapsed
-		{
-			add
-			{
-				// Lock-free add: the new delegate is only stored if mEvent still holds the
-				// snapshot read; otherwise the loop retries with the fresh value.
-				EventHandler _handler = mEvent;
-				EventHandler _newHandler;
-				do
-				{
-					_newHandler = _handler;
-					EventHandler _delegate = (EventHandler) Delegate.Combine(_newHandler, value);
-					_handler = Interlocked.CompareExchange (ref mEvent, _delegate, _newHandler);
-				}
-				while (_handler != _newHandler);
-			}
-			remove
-			{
-				// Same compare-and-swap retry loop as add, so concurrent unsubscribes are not
-				// lost.
-				EventHandler _handler = mEvent;
-				EventHandler _newHandler;
-				do
-				{
-					_newHandler = _handler;
-					EventHandler _delegate = (EventHandler) Delegate.Remove (_newHandler, value);
-					_handler = Interlocked.CompareExchange (ref mEvent, _delegate, _newHandler);
-				}
-				while (_handler != _newHandler);
-			}
-		}
+		public override event EventHandler Elapsed;
 
         /// <summary>
         /// Starts the timer.
@@ -142,7 +110,7 @@ namespace ElvaLin
             // Timers.Timer raises Elapsed on a thread-pool thread, so subscribers run off the
             // caller's thread.
             // Read once, so a subscriber leaving on another thread cannot null it between check and call.
-            EventHandler handler = mEvent;
+            EventHandler handler = Elapsed;
             if (handler != null)
             {
                 handler(this, e);
