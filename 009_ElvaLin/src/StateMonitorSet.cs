@@ -249,15 +249,15 @@ namespace ElvaLin
         }
 
         /// <summary>
-        /// Implementation of Dispose(Boolean _Disposing).
+        /// Implementation of Dispose(Boolean disposing).
         /// </summary>
-        /// <param name="_disposing">If set to <c>true</c> disposing.</param>
-        protected virtual void Dispose(Boolean _disposing)
+        /// <param name="disposing">If set to <c>true</c> disposing.</param>
+        protected virtual void Dispose(Boolean disposing)
         {
             if (mDisposed == false)
             {
                 // When disposing, stop the monitoring and dispose all state monitors.
-                if (_disposing == true)
+                if (disposing == true)
                 {
                     // Monitors are stopped before being disposed; Stop does nothing if the set was
                     // never started.

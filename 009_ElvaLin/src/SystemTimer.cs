@@ -118,7 +118,7 @@ namespace ElvaLin
         }
         	
         /// <summary>
-        /// Implementation of Dispose(Boolean _Disposing).
+        /// Implementation of Dispose(Boolean disposing).
         /// </summary>
         /// <param name="disposing">If set to <c>true</c> disposing.</param>
         protected override void Dispose(Boolean disposing)
