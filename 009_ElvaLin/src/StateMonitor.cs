@@ -55,7 +55,7 @@ namespace ElvaLin
             {
                 // Does not check whether the monitor is started; before the first Start it returns
                 // the label at index 0.
-                return mPossibleStatesNames[(Int32)mCurrentStateValue];
+                return mPossibleStatesNames[mCurrentStateValue];
             }
         }
 
@@ -271,7 +271,7 @@ namespace ElvaLin
             for (UInt32 value = 0; value < NbPossibleStateValues; value++)
             {
                 // Ordinal, case-sensitive match; the first matching index wins if labels repeat.
-                if (mPossibleStatesNames[(Int32)value] == literal)
+                if (mPossibleStatesNames[value] == literal)
                 {
                     return (Int32)value;
                 }

@@ -11,7 +11,7 @@ namespace ElvaLin
         /// Default hold-back delay in milliseconds: a new value must stay unchanged for this long
         /// before it is reported.
         /// </summary>
-        private const double mDefaultResponsivenessMs = 200f;
+        private const double mDefaultResponsivenessMs = 200;
         private AbstractTimer mResponsivenessTimer;
        	/// <summary>
        	/// The last differing value reported by the derived class, applied when the timer fires.
