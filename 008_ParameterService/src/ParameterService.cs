@@ -119,11 +119,11 @@ namespace ParameterService
                 logger = new EventLogger(mSystemEventLog);
             }
 
-            List<StateMonitorSet> stateMonitors = new List<StateMonitorSet>();
-            stateMonitors.Add(new SystemStateMonitorSet(logger));
+            List<StateMonitorSet> stateMonitorSets = new List<StateMonitorSet>();
+            stateMonitorSets.Add(new SystemStateMonitorSet(logger));
 
             Config config = new Config(configFile, 
-                stateMonitors,
+                stateMonitorSets,
                 needPfwConfigurationKeyPath, logger,
                 translateVerbosity(mLogVerbosity));
             // mServer is assigned last, so if any earlier step throws, the service still counts as
