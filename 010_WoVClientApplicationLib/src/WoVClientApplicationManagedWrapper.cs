@@ -14,7 +14,7 @@ namespace WoVClientApplicationLib
     public class WoVClientApplicationManagedWrapper : IDisposable
     {
         private unsafe void** waitHandles;
-        private int GetBufferTimeInterval;
+        private int _bufferTimeInterval;
         /// <summary>
         /// Volatile, so a loop on another thread sees a cleared flag at once instead of a cached
         /// value.
@@ -34,7 +34,7 @@ namespace WoVClientApplicationLib
         /// </summary>
         public unsafe WoVClientApplicationManagedWrapper(int bufferTimeInterval)
         {
-            GetBufferTimeInterval = bufferTimeInterval;
+            _bufferTimeInterval = bufferTimeInterval;
             waitHandles = (void**)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(long)).ToPointer();
             *(long*)waitHandles = Module1.CreateEventW(false, false);
         }
@@ -64,7 +64,7 @@ namespace WoVClientApplicationLib
             _whileLoopRunning = false;
             // Waits one buffer interval plus 100 so a running loop can see the cleared flag before
             // the first wait handle is signalled.
-            Module1.Sleep((uint)(GetBufferTimeInterval + 100));
+            Module1.Sleep((uint)(_bufferTimeInterval + 100));
             Module1.SetEvent(*(long*)waitHandles);
         }
 
@@ -75,7 +75,7 @@ namespace WoVClientApplicationLib
         public void WoVStopStreamingSession()
         {
             _whileLoopRunning = false;
-            Module1.Sleep((uint)(GetBufferTimeInterval + 100));
+            Module1.Sleep((uint)(_bufferTimeInterval + 100));
             _streamStarted = false;
 
             // With _singleEvent true this passes 0 and the message reads Stop(False); otherwise it
