@@ -85,7 +85,7 @@ namespace WoVClientApplicationLib
             // cannot cause a null invocation.
             var handler = OnWoVStatusRecived;
             if (handler != null)
-                handler(this, new StatusNotificationEventArgs((IntelWoVErrorCodes)stopStreamStatus, string.Format("IntelWovInterfaceNamespace::Stop({0})", _singleEvent ? false.ToString() : true.ToString())));
+                handler(this, new StatusNotificationEventArgs((IntelWoVErrorCodes)stopStreamStatus, string.Format("IntelWovInterfaceNamespace::Stop({0})", !_singleEvent)));
         }
 
         protected virtual void Dispose(bool disposing)
