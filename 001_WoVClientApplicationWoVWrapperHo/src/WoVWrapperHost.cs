@@ -50,7 +50,7 @@ namespace WoVClientApplication.WoVWrapperHost
                 netTcpBinding.OpenTimeout = TimeSpan.MaxValue;
                 netTcpBinding.CloseTimeout = TimeSpan.MaxValue;
                 netTcpBinding.MaxBufferSize = Int32.MaxValue;
-                netTcpBinding.MaxReceivedMessageSize = 2147483647L;
+                netTcpBinding.MaxReceivedMessageSize = Int32.MaxValue;
 
                 try
                 {
