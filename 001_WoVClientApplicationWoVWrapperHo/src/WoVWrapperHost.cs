@@ -39,10 +39,10 @@ namespace WoVClientApplication.WoVWrapperHost
                 AppDomain currentDomain = AppDomain.CurrentDomain;
                 currentDomain.UnhandledException += new UnhandledExceptionEventHandler(ErrorHandler);
 
-                string uri = "net.tcp://localhost:" + Convert.ToString(args[0]);
+                string uri = "net.tcp://localhost:" + args[0];
                 // Listened for on the loopback address alone, so only this machine's programs reach the API
                 // and its terminate control; they still call it at localhost.
-                Uri listenUri = new Uri("net.tcp://127.0.0.1:" + Convert.ToString(args[0]));
+                Uri listenUri = new Uri("net.tcp://127.0.0.1:" + args[0]);
 
                 NetTcpBinding netTcpBinding = new NetTcpBinding(SecurityMode.None);
                 netTcpBinding.SendTimeout = TimeSpan.MaxValue;
