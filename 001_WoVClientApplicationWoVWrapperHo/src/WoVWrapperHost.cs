@@ -36,8 +36,7 @@ namespace WoVClientApplication.WoVWrapperHost
                 }
 
                 // Add listener for unhandled exceptions in the CLR.
-                AppDomain currentDomain = AppDomain.CurrentDomain;
-                currentDomain.UnhandledException += new UnhandledExceptionEventHandler(ErrorHandler);
+                AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(ErrorHandler);
 
                 string uri = "net.tcp://localhost:" + args[0];
                 // Listened for on the loopback address alone, so only this machine's programs reach the API
