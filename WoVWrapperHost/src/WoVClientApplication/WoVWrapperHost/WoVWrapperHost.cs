@@ -36,13 +36,12 @@ namespace WoVClientApplication.WoVWrapperHost
                 }
 
                 // Add listener for unhandled exceptions in the CLR.
-                AppDomain currentDomain = AppDomain.CurrentDomain;
-                currentDomain.UnhandledException += new UnhandledExceptionEventHandler(ErrorHandler);
+                AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(ErrorHandler);
 
-                string uri = "net.tcp://localhost:" + Convert.ToString(args[0]);
+                string uri = "net.tcp://localhost:" + args[0];
                 // Listened for on the loopback address alone, so only this machine's programs reach the API
                 // and its terminate control; they still call it at localhost.
-                Uri listenUri = new Uri("net.tcp://127.0.0.1:" + Convert.ToString(args[0]));
+                Uri listenUri = new Uri("net.tcp://127.0.0.1:" + args[0]);
 
                 NetTcpBinding netTcpBinding = new NetTcpBinding(SecurityMode.None);
                 netTcpBinding.SendTimeout = TimeSpan.MaxValue;
@@ -50,7 +49,7 @@ namespace WoVClientApplication.WoVWrapperHost
                 netTcpBinding.OpenTimeout = TimeSpan.MaxValue;
                 netTcpBinding.CloseTimeout = TimeSpan.MaxValue;
                 netTcpBinding.MaxBufferSize = Int32.MaxValue;
-                netTcpBinding.MaxReceivedMessageSize = 2147483647L;
+                netTcpBinding.MaxReceivedMessageSize = Int32.MaxValue;
 
                 try
                 {
