@@ -186,16 +186,16 @@ namespace VelsaNo
                 IntelEventLogger.Instance.LogException("Switching to default failed! Inner message: " + ex.ToString());
                 // Each size is twice the character limit later passed to LoadStringW (600 for 300,
                 // 200 for 100), which is one two-byte UTF-16 char each.
-                char* messageBuffer = (char*)Module1.bjf(600ul);
-                char* captionBuffer = (char*)Module1.bjf(200ul);
+                char* messageBuffer = (char*)Module1.operator_new(600ul);
+                char* captionBuffer = (char*)Module1.operator_new(200ul);
                 Module1.LoadStringW(hString, 388u, messageBuffer, 300);
                 // new string(char*) reads up to the first null, which LoadStringW writes after the
                 // text.
                 string message = new string(messageBuffer);
                 Module1.LoadStringW(hString, 386u, captionBuffer, 100);
                 MessageBox.Show(message, new string(captionBuffer), MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                Module1.bjb(messageBuffer);
-                Module1.bjb(captionBuffer);
+                Module1.operator_delete(messageBuffer);
+                Module1.operator_delete(captionBuffer);
                 // Abort replaces the button's OK result, so the caller can tell the reset did not
                 // complete.
                 DialogResult = DialogResult.Abort;

@@ -92,7 +92,7 @@ namespace VelsaNo
 
         private unsafe void ConfirmDeleteForm_Load(object sender, EventArgs e)
         {
-            char* buffer = (char*)Module1.bjf(600ul);
+            char* buffer = (char*)Module1.operator_new(600ul);
             try
             {
                 Module1.LoadStringW(hString, 425u, buffer, 300);
@@ -120,7 +120,7 @@ namespace VelsaNo
             }
             finally
             {
-                Module1.bjb(buffer);
+                Module1.operator_delete(buffer);
             }
         }
 

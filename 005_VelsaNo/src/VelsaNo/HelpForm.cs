@@ -147,7 +147,7 @@ namespace VelsaNo
             int margin = helpHeadingLabel.Location.X;
             // One buffer is reused for every load; 16000 covers the 8000-char cap at two bytes per
             // char.
-            char* buffer = (char*)Module1.bjf(16000ul);
+            char* buffer = (char*)Module1.operator_new(16000ul);
 
             Module1.LoadStringW(hString, 351u, buffer, 8000);
             Text = new string(buffer);
@@ -168,7 +168,7 @@ namespace VelsaNo
 
             Module1.LoadStringW(hString, 359u, buffer, 8000);
             okButton.Text = new string(buffer);
-            Module1.bjb(buffer);
+            Module1.operator_delete(buffer);
 
             // The heading is autosized, so a long localized heading can exceed the space between
             // margins. With width 520 and margin 30 the limit is 460, and a 500-wide heading makes

@@ -17,8 +17,8 @@ namespace VelsaNo
             _mainform = this;
             string programDir = ProgramDir();
             hString = LoadStringModule();
-            lpstrText = (char*)Module1.bjf(600ul);
-            lpstrError = (char*)Module1.bjf(300ul);
+            lpstrText = (char*)Module1.operator_new(600ul);
+            lpstrError = (char*)Module1.operator_new(300ul);
             sDataDir = Path.Combine(programDir, "data") + Path.DirectorySeparatorChar;
             programDataSaveDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
                 "Intel", "Intel(R) Wake on Voice Setup", "save") + Path.DirectorySeparatorChar;

@@ -70,12 +70,12 @@ namespace VelsaNo
         }
 
         // operator new / operator delete of the C runtime
-        internal static void* bjf(ulong size)
+        internal static void* operator_new(ulong size)
         {
             return CRuntime.malloc(size);
         }
 
-        internal static void bjb(void* p)
+        internal static void operator_delete(void* p)
         {
             CRuntime.free(p);
         }

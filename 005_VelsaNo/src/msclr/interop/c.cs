@@ -1,6 +1,6 @@
 /*
  * Wraps native memory so it can be released through Dispose. One class releases a raw pointer by
- * passing it to Module1.bjb. The other copies a managed string into unmanaged UTF-16 memory and
+ * passing it to Module1.operator_delete. The other copies a managed string into unmanaged UTF-16 memory and
  * writes its address into a pointer the caller supplies. In both classes, explicit and
  * non-explicit disposal reach the same release step.
  */
@@ -24,7 +24,7 @@ namespace msclr.interop
 
         private void free_native_resource() 
         {
-            Module1.bjb(_ptr);
+            Module1.operator_delete(_ptr);
         }
 
         /* Destructor */
