@@ -497,36 +497,36 @@ namespace VelsaNo
         private void InitUsersInManaged()
         {
             string[] keyPhrases = null;
-            int num;
-            string text;
-            string text2;
-            string[,] array = null;
-            text2 = null;
-            text = null;
-            int num2;
-            string text3 = null;
+            int i;
+            string recogPath;
+            string modelsDir;
+            string[,] files = null;
+            modelsDir = null;
+            recogPath = null;
+            int count;
+            string searchPath = null;
             keyPhrases = modelsController.GetKeyPhrasesList();
-            array = null;
+            files = null;
             if (keyPhrases != null)
             {
-                for (num = 0; num < keyPhrases.Length; num++)
+                for (i = 0; i < keyPhrases.Length; i++)
                 {
-                    text2 = "";
-                    text = "";
-                    text3 = "";
-                    modelsController.GetUserModelsPaths(keyPhrases[num], ref text2, ref text, ref text3);
-                    if (!Directory.Exists(text2))
+                    modelsDir = "";
+                    recogPath = "";
+                    searchPath = "";
+                    modelsController.GetUserModelsPaths(keyPhrases[i], ref modelsDir, ref recogPath, ref searchPath);
+                    if (!Directory.Exists(modelsDir))
                     {
-                        modelsController.DeleteKeyPhraseModels(keyPhrases[num]);
+                        modelsController.DeleteKeyPhraseModels(keyPhrases[i]);
                     }
-                    else if (!File.Exists(text))
+                    else if (!File.Exists(recogPath))
                     {
-                        modelsController.DeleteKeyPhraseModels(keyPhrases[num]);
+                        modelsController.DeleteKeyPhraseModels(keyPhrases[i]);
                     }
                 }
             }
-            num2 = modelsController.GetKeyPhrasesFiles(ref keyPhrases, ref array);
-            recognitionLib.InitUsers(num2, array, keyPhrases);
+            count = modelsController.GetKeyPhrasesFiles(ref keyPhrases, ref files);
+            recognitionLib.InitUsers(count, files, keyPhrases);
         }
 
         private void WriteWaveDataToStream(Stream stream, uint data_size, byte[] byteArray, int sessionId)

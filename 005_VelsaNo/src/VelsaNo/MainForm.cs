@@ -92,7 +92,7 @@ namespace VelsaNo
         private bool bMouseRecord2ButtonEntered;
         private bool bMouseRecord3ButtonEntered;
 
-        private void bme()
+        private void DisposeComponents()
         {
             if (components != null)
             {

@@ -40,9 +40,9 @@ namespace msclr.interop
         /// <summary>
         /// Only a true argument runs cleanup; false does nothing.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 this.cleanup();
             }
