@@ -85,9 +85,9 @@ namespace VelsaNo
             privacyPanel.Hide();
 
             int iWidth = Width;
-            if ((float)iWidth < securitypaneltitleLabel.Width + iSpace * 2.0f)
+            if (iWidth < securitypaneltitleLabel.Width + iSpace * 2.0f)
             {
-                iWidth = (int)((float)securitypaneltitleLabel.Width + iSpace * 2.0f);
+                iWidth = (int)(securitypaneltitleLabel.Width + iSpace * 2.0f);
             }
             Size = new Size(iWidth, Height);
 

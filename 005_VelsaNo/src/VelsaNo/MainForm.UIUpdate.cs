@@ -41,40 +41,40 @@ namespace VelsaNo
                             {
                                 break;
                             }
-                            double num2 = (double)(float)((float)Screen.PrimaryScreen.WorkingArea.Height * 0.95) / (double)(float)this.Height;
+                            double num2 = (float)(Screen.PrimaryScreen.WorkingArea.Height * 0.95) / (double)this.Height;
                             this.ResizeFont(this.Controls, (float)num2);
                             this.Resizes(this.Controls, (float)num2);
-                            this.iSpace = (float)((double)this.iSpace * num2);
+                            this.iSpace = (float)(this.iSpace * num2);
                             Size size = new Size((int)(this.Width * num2), (int)(this.Height * num2));
                             this.Size = size;
                             this.mainmenuPanelElementsLocationArrange();
                             this.recordPanelElementsLocationArrange();
                             this.securityPanelElementsLocationArrange();
                             int num3;
-                            if ((double)(float)(this.mainmenuExitButton.Location.Y + this.mainmenuExitButton.Height) + (double)this.iSpace > (double)(float)(this.recordNextButton.Location.Y + this.recordNextButton.Height) + (double)this.iSpace)
+                            if (this.mainmenuExitButton.Location.Y + this.mainmenuExitButton.Height + (double)this.iSpace > this.recordNextButton.Location.Y + this.recordNextButton.Height + (double)this.iSpace)
                             {
-                                num3 = (int)((double)(float)(this.mainmenuExitButton.Location.Y + this.mainmenuExitButton.Height) + (double)this.iSpace);
+                                num3 = (int)(this.mainmenuExitButton.Location.Y + this.mainmenuExitButton.Height + (double)this.iSpace);
                             }
                             else
                             {
-                                num3 = (int)((double)(float)(this.recordNextButton.Location.Y + this.recordNextButton.Height) + (double)this.iSpace);
+                                num3 = (int)(this.recordNextButton.Location.Y + this.recordNextButton.Height + (double)this.iSpace);
                             }
                             int num4;
-                            if ((double)(float)num3 > (double)(float)(this.securityBackButton.Location.Y + this.securityBackButton.Height) + (double)this.iSpace)
+                            if (num3 > this.securityBackButton.Location.Y + this.securityBackButton.Height + (double)this.iSpace)
                             {
-                                num4 = (int)((double)(float)num3);
+                                num4 = num3;
                             }
                             else
                             {
-                                num4 = (int)((double)(float)(this.securityBackButton.Location.Y + this.securityBackButton.Height) + (double)this.iSpace);
+                                num4 = (int)(this.securityBackButton.Location.Y + this.securityBackButton.Height + (double)this.iSpace);
                             }
                             Size size2 = new Size(this.Width, num4);
                             this.Size = size2;
                         }
-                        int num5 = (int)((float)this.mainmenuMainLabel.Width + this.iSpace * 2f);
-                        if ((float)num5 < (float)this.securitypaneltitleLabel.Width + this.iSpace * 2f)
+                        int num5 = (int)(this.mainmenuMainLabel.Width + this.iSpace * 2f);
+                        if (num5 < this.securitypaneltitleLabel.Width + this.iSpace * 2f)
                         {
-                            num5 = (int)((float)this.securitypaneltitleLabel.Width + this.iSpace * 2f);
+                            num5 = (int)(this.securitypaneltitleLabel.Width + this.iSpace * 2f);
                         }
                         Size size3 = new Size(num5, this.Height);
                         this.Size = size3;
@@ -85,46 +85,46 @@ namespace VelsaNo
                         this.wovMasterEnablePanelElementsLocationArrange();
                         this.deletePanelElementsLocationArrange();
                         int num6;
-                        if ((double)(float)(this.mainmenuExitButton.Location.Y + this.mainmenuExitButton.Height) + (double)this.iSpace > (double)(float)(this.recordNextButton.Location.Y + this.recordNextButton.Height) + (double)this.iSpace)
+                        if (this.mainmenuExitButton.Location.Y + this.mainmenuExitButton.Height + (double)this.iSpace > this.recordNextButton.Location.Y + this.recordNextButton.Height + (double)this.iSpace)
                         {
-                            num6 = (int)((double)(float)(this.mainmenuExitButton.Location.Y + this.mainmenuExitButton.Height) + (double)this.iSpace);
+                            num6 = (int)(this.mainmenuExitButton.Location.Y + this.mainmenuExitButton.Height + (double)this.iSpace);
                         }
                         else
                         {
-                            num6 = (int)((double)(float)(this.recordNextButton.Location.Y + this.recordNextButton.Height) + (double)this.iSpace);
+                            num6 = (int)(this.recordNextButton.Location.Y + this.recordNextButton.Height + (double)this.iSpace);
                         }
                         int num7;
-                        if ((double)(float)num6 > (double)(float)(this.securityBackButton.Location.Y + this.securityBackButton.Height) + (double)this.iSpace)
+                        if (num6 > this.securityBackButton.Location.Y + this.securityBackButton.Height + (double)this.iSpace)
                         {
-                            num7 = (int)((double)(float)num6);
+                            num7 = num6;
                         }
                         else
                         {
-                            num7 = (int)((double)(float)(this.securityBackButton.Location.Y + this.securityBackButton.Height) + (double)this.iSpace);
+                            num7 = (int)(this.securityBackButton.Location.Y + this.securityBackButton.Height + (double)this.iSpace);
                         }
                         Size size4 = new Size(this.Width, num7);
                         this.Size = size4;
-                        Point point = new Point((int)((double)this.iSpace), (int)((double)(float)(this.Height - this.mainmenuExitButton.Height) - (double)this.iSpace));
+                        Point point = new Point((int)this.iSpace, (int)(this.Height - this.mainmenuExitButton.Height - (double)this.iSpace));
                         this.mainmenuExitButton.Location = point;
-                        Point point2 = new Point((int)((double)(float)(this.Width - this.userNextButton.Width) - (double)this.iSpace), (int)((double)(float)(this.Height - this.userNextButton.Height) - (double)this.iSpace));
+                        Point point2 = new Point((int)(this.Width - this.userNextButton.Width - (double)this.iSpace), (int)(this.Height - this.userNextButton.Height - (double)this.iSpace));
                         this.userNextButton.Location = point2;
-                        Point point3 = new Point((int)((double)this.iSpace), (int)((double)(float)(this.Height - this.userBackButton.Height) - (double)this.iSpace));
+                        Point point3 = new Point((int)this.iSpace, (int)(this.Height - this.userBackButton.Height - (double)this.iSpace));
                         this.userBackButton.Location = point3;
-                        Point point4 = new Point((int)((double)(float)(this.Width - this.recordNextButton.Width) - (double)this.iSpace), (int)((double)(float)(this.Height - this.recordNextButton.Height) - (double)this.iSpace));
+                        Point point4 = new Point((int)(this.Width - this.recordNextButton.Width - (double)this.iSpace), (int)(this.Height - this.recordNextButton.Height - (double)this.iSpace));
                         this.recordNextButton.Location = point4;
-                        Point point5 = new Point((int)((double)this.iSpace), (int)((double)this.recordNextButton.Location.Y));
+                        Point point5 = new Point((int)this.iSpace, this.recordNextButton.Location.Y);
                         this.recordCancelButton.Location = point5;
-                        Point point6 = new Point((int)((double)(float)(this.Width - this.securitySaveButton.Width) - (double)this.iSpace), (int)((double)(float)(this.Height - this.securitySaveButton.Height) - (double)this.iSpace));
+                        Point point6 = new Point((int)(this.Width - this.securitySaveButton.Width - (double)this.iSpace), (int)(this.Height - this.securitySaveButton.Height - (double)this.iSpace));
                         this.securitySaveButton.Location = point6;
-                        Point point7 = new Point((int)((double)this.iSpace), (int)((double)this.securitySaveButton.Location.Y));
+                        Point point7 = new Point((int)this.iSpace, this.securitySaveButton.Location.Y);
                         this.securityBackButton.Location = point7;
-                        Point point8 = new Point((int)((double)(float)(this.Width - this.wovMasterEnableSaveButton.Width) - (double)this.iSpace), (int)((double)(float)(this.Height - this.wovMasterEnableSaveButton.Height) - (double)this.iSpace));
+                        Point point8 = new Point((int)(this.Width - this.wovMasterEnableSaveButton.Width - (double)this.iSpace), (int)(this.Height - this.wovMasterEnableSaveButton.Height - (double)this.iSpace));
                         this.wovMasterEnableSaveButton.Location = point8;
-                        Point point9 = new Point((int)((double)this.iSpace), (int)((double)this.wovMasterEnableSaveButton.Location.Y));
+                        Point point9 = new Point((int)this.iSpace, this.wovMasterEnableSaveButton.Location.Y);
                         this.wovMasterEnableBackButton.Location = point9;
-                        Point point10 = new Point((int)((double)(float)(this.Width - this.deleteProfileButton.Width) - (double)this.iSpace), (int)((double)(float)(this.Height - this.deleteProfileButton.Height) - (double)this.iSpace));
+                        Point point10 = new Point((int)(this.Width - this.deleteProfileButton.Width - (double)this.iSpace), (int)(this.Height - this.deleteProfileButton.Height - (double)this.iSpace));
                         this.deleteProfileButton.Location = point10;
-                        Point point11 = new Point((int)((double)this.iSpace), (int)((double)this.deleteProfileButton.Location.Y));
+                        Point point11 = new Point((int)this.iSpace, this.deleteProfileButton.Location.Y);
                         this.deleteCancelButton.Location = point11;
                         this.InitMainPage();
                     }
@@ -209,7 +209,7 @@ namespace VelsaNo
                                     Module1.LoadStringW(this.hString, 292u, this.lpstrText, 300);
                                     this.recordWarningLabel.Text = new string(this.lpstrText);
                                     this.fScore = this.recognitionLib.ReturnScore();
-                                    if ((double)this.fScore < 0.5)
+                                    if (this.fScore < 0.5)
                                     {
                                         this.recordCancelButton.Enabled = true;
                                         this.InitRecordElements();
@@ -345,14 +345,14 @@ namespace VelsaNo
                         this.recordEnoughLabel.Hide();
                         this.recordLoudLabel.Hide();
                         this.recordWarningPanel.Hide();
-                        if ((double)this.fScore < 0.7)
+                        if (this.fScore < 0.7)
                         {
                             Module1.LoadStringW(this.hString, 333u, this.lpstrText, 300);
                             this.recordPhraseScoreLabel.Text = new string(this.lpstrText);
                             Color yellow = Color.Yellow;
                             this.recordPhraseScoreLabel.ForeColor = yellow;
                         }
-                        else if ((double)this.fScore < 0.9)
+                        else if (this.fScore < 0.9)
                         {
                             Module1.LoadStringW(this.hString, 334u, this.lpstrText, 300);
                             this.recordPhraseScoreLabel.Text = new string(this.lpstrText);
@@ -366,7 +366,7 @@ namespace VelsaNo
                             Color color10 = Color.FromArgb(0, 204, 0);
                             this.recordPhraseScoreLabel.ForeColor = color10;
                         }
-                        this.recordPhraseScoreLabel.Location = new Point(this.recordPhraseAcceptedLabel.Location.X, (int)((float)(this.recordPhraseAcceptedLabel.Location.Y + this.recordPhraseAcceptedLabel.Height) + this.iSpace / 3f));
+                        this.recordPhraseScoreLabel.Location = new Point(this.recordPhraseAcceptedLabel.Location.X, (int)(this.recordPhraseAcceptedLabel.Location.Y + this.recordPhraseAcceptedLabel.Height + this.iSpace / 3f));
                         this.recordAskLabel.Text = "";
                         this.recordHear1Button.BackgroundImage = (Image)this.imageResources.GetObject("speaker_on");
                         this.recordHear2Button.BackgroundImage = (Image)this.imageResources.GetObject("speaker_on");
@@ -398,17 +398,17 @@ namespace VelsaNo
                             this.mainmenuMainLabel.Show();
                             this.mainmenuExitButton.Enabled = true;
                             this.mainmenuExitButton.Show();
-                            if ((double)this.Height > (double)Screen.PrimaryScreen.WorkingArea.Height * 0.95)
+                            if (this.Height > Screen.PrimaryScreen.WorkingArea.Height * 0.95)
                             {
-                                double num8 = (double)(float)(Screen.PrimaryScreen.WorkingArea.Height * 0.95) / (double)(float)this.Height;
+                                double num8 = (float)(Screen.PrimaryScreen.WorkingArea.Height * 0.95) / (double)this.Height;
                                 this.ResizeFont(this.Controls, (float)num8);
                                 this.Resizes(this.Controls, (float)num8);
-                                this.iSpace = (float)((double)this.iSpace * num8);
+                                this.iSpace = (float)(this.iSpace * num8);
                                 Size size5 = new Size((int)(this.Width * num8), (int)(this.Height * num8));
                                 this.Size = size5;
                             }
                             this.mainmenuPanelElementsLocationArrange();
-                            Point point12 = new Point((int)((double)this.iSpace), (int)((double)(float)(this.Height - this.mainmenuExitButton.Height) - (double)this.iSpace));
+                            Point point12 = new Point((int)this.iSpace, (int)(this.Height - this.mainmenuExitButton.Height - (double)this.iSpace));
                             this.mainmenuExitButton.Location = point12;
                             this.Controls.Clear();
                             this.Controls.Add(this.mainmenuPanel);
@@ -432,17 +432,17 @@ namespace VelsaNo
                     this.mainmenuMainLabel.Show();
                     this.mainmenuExitButton.Enabled = true;
                     this.mainmenuExitButton.Show();
-                    if ((double)this.Height > (double)Screen.PrimaryScreen.WorkingArea.Height * 0.95)
+                    if (this.Height > Screen.PrimaryScreen.WorkingArea.Height * 0.95)
                     {
-                        double num9 = (double)(float)(Screen.PrimaryScreen.WorkingArea.Height * 0.95) / (double)(float)this.Height;
+                        double num9 = (float)(Screen.PrimaryScreen.WorkingArea.Height * 0.95) / (double)this.Height;
                         this.ResizeFont(this.Controls, (float)num9);
                         this.Resizes(this.Controls, (float)num9);
-                        this.iSpace = (float)((double)this.iSpace * num9);
+                        this.iSpace = (float)(this.iSpace * num9);
                         Size size6 = new Size((int)(this.Width * num9), (int)(this.Height * num9));
                         this.Size = size6;
                     }
                     this.mainmenuPanelElementsLocationArrange();
-                    Point point13 = new Point((int)((double)this.iSpace), (int)((double)(float)(this.Height - this.mainmenuExitButton.Height) - (double)this.iSpace));
+                    Point point13 = new Point((int)this.iSpace, (int)(this.Height - this.mainmenuExitButton.Height - (double)this.iSpace));
                     this.mainmenuExitButton.Location = point13;
                     this.Controls.Clear();
                     this.Controls.Add(this.mainmenuPanel);
@@ -469,17 +469,17 @@ namespace VelsaNo
                     this.mainmenuMainLabel.Show();
                     this.mainmenuExitButton.Enabled = true;
                     this.mainmenuExitButton.Show();
-                    if ((double)this.Height > (double)Screen.PrimaryScreen.WorkingArea.Height * 0.95)
+                    if (this.Height > Screen.PrimaryScreen.WorkingArea.Height * 0.95)
                     {
-                        double num10 = (double)(float)(Screen.PrimaryScreen.WorkingArea.Height * 0.95) / (double)(float)this.Height;
+                        double num10 = (float)(Screen.PrimaryScreen.WorkingArea.Height * 0.95) / (double)this.Height;
                         this.ResizeFont(this.Controls, (float)num10);
                         this.Resizes(this.Controls, (float)num10);
-                        this.iSpace = (float)((double)this.iSpace * num10);
+                        this.iSpace = (float)(this.iSpace * num10);
                         Size size7 = new Size((int)(this.Width * num10), (int)(this.Height * num10));
                         this.Size = size7;
                     }
                     this.mainmenuPanelElementsLocationArrange();
-                    Point point14 = new Point((int)((double)this.iSpace), (int)((double)(float)(this.Height - this.mainmenuExitButton.Height) - (double)this.iSpace));
+                    Point point14 = new Point((int)this.iSpace, (int)(this.Height - this.mainmenuExitButton.Height - (double)this.iSpace));
                     this.mainmenuExitButton.Location = point14;
                     this.Controls.Clear();
                     this.Controls.Add(this.mainmenuPanel);
@@ -644,7 +644,7 @@ namespace VelsaNo
                     }
                     else
                     {
-                        control.Font = new Font(control.Font.FontFamily.Name, (float)((double)control.Font.Size * (double)scaleFactor), control.Font.Style);
+                        control.Font = new Font(control.Font.FontFamily.Name, (float)(control.Font.Size * (double)scaleFactor), control.Font.Style);
                     }
                 }
             }
@@ -675,18 +675,18 @@ namespace VelsaNo
                         this.Resizes(control.Controls, scaleFactor);
                         Size minimumSize = control.MinimumSize;
                         Size maximumSize = control.MaximumSize;
-                        control.MinimumSize = new Size((int)((double)(float)control.MinimumSize.Width * (double)scaleFactor), (int)((double)(float)minimumSize.Height * (double)scaleFactor));
-                        control.MaximumSize = new Size((int)((double)(float)control.MaximumSize.Width * (double)scaleFactor), (int)((double)(float)maximumSize.Height * (double)scaleFactor));
-                        Size size = new Size((int)((double)(float)control.Width * (double)scaleFactor), (int)((double)(float)control.Height * (double)scaleFactor));
+                        control.MinimumSize = new Size((int)(control.MinimumSize.Width * (double)scaleFactor), (int)(minimumSize.Height * (double)scaleFactor));
+                        control.MaximumSize = new Size((int)(control.MaximumSize.Width * (double)scaleFactor), (int)(maximumSize.Height * (double)scaleFactor));
+                        Size size = new Size((int)(control.Width * (double)scaleFactor), (int)(control.Height * (double)scaleFactor));
                         control.Size = size;
                     }
                     else
                     {
                         Size minimumSize2 = control.MinimumSize;
                         Size maximumSize2 = control.MaximumSize;
-                        control.MinimumSize = new Size((int)((double)(float)control.MinimumSize.Width * (double)scaleFactor), (int)((double)(float)minimumSize2.Height * (double)scaleFactor));
-                        control.MaximumSize = new Size((int)((double)(float)control.MaximumSize.Width * (double)scaleFactor), (int)((double)(float)maximumSize2.Height * (double)scaleFactor));
-                        Size size2 = new Size((int)((double)(float)control.Width * (double)scaleFactor), (int)((double)(float)control.Height * (double)scaleFactor));
+                        control.MinimumSize = new Size((int)(control.MinimumSize.Width * (double)scaleFactor), (int)(minimumSize2.Height * (double)scaleFactor));
+                        control.MaximumSize = new Size((int)(control.MaximumSize.Width * (double)scaleFactor), (int)(maximumSize2.Height * (double)scaleFactor));
+                        Size size2 = new Size((int)(control.Width * (double)scaleFactor), (int)(control.Height * (double)scaleFactor));
                         control.Size = size2;
                     }
                 }
