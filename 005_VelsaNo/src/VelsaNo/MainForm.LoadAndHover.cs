@@ -70,7 +70,7 @@ namespace VelsaNo
                 Module1.LoadStringW(hString, 386, lpstrError, 150);
                 MessageBox.Show(this, sErrorMsg, new String(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
 
-                UIUpdateFunc(false, -1);
+                UIUpdateFunc(false, (int)E_Page.E_EXIT);
             }
         }
 

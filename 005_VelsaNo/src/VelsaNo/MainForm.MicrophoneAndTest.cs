@@ -171,7 +171,7 @@ namespace VelsaNo
                     spPlayer.Play();
                 }
                 refresh_ui_ = true;
-                UIUpdateFunc(false, 3);
+                UIUpdateFunc(false, (int)E_Page.E_SECURITY);
             }
             catch (Exception ex)
             {
@@ -291,7 +291,7 @@ namespace VelsaNo
                     System.Windows.Forms.MessageBox.Show(this, sErrorMsg, new string(lpstrError),
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Set device state to disabled
-                    UIUpdateFunc(false, -1);
+                    UIUpdateFunc(false, (int)E_Page.E_EXIT);
                     mainThreadOn = false;
                 }
             }
@@ -320,7 +320,7 @@ namespace VelsaNo
                     System.Windows.Forms.MessageBox.Show(this, sErrorMsg, new string(lpstrError),
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Set device state to disabled
-                    UIUpdateFunc(false, -1);
+                    UIUpdateFunc(false, (int)E_Page.E_EXIT);
                     mainThreadOn = false;
                 }
                 else
@@ -351,7 +351,7 @@ namespace VelsaNo
                     System.Windows.Forms.MessageBox.Show(this, sErrorMsg, new string(lpstrError),
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Set device state to disabled
-                    UIUpdateFunc(false, -1);
+                    UIUpdateFunc(false, (int)E_Page.E_EXIT);
                     mainThreadOn = false;
                 }
             }

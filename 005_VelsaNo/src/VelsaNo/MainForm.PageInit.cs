@@ -227,7 +227,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg, new string(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    iRestart = (int)E_Page.E_MAINMENU;
+                    iRestart = (int)restart_mode_.kNoRestart;
                     Close();
                 }
             }
@@ -291,7 +291,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg, new string(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    iRestart = (int)E_Page.E_RECORD;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -331,7 +331,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg, new string(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    iRestart = (int)E_Page.E_RECORD;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -562,7 +562,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg, new string(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    iRestart = (int)E_Page.E_RECORD;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -640,7 +640,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     fid = Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg, new string(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    iRestart = (int)E_Page.E_RECORD;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }

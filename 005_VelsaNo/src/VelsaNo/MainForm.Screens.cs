@@ -64,7 +64,7 @@ namespace VelsaNo
                 sErrorMsg = new string(lpstrText);
                 Module1.LoadStringW(hString, 386, lpstrError, 150);
                 MessageBox.Show(sErrorMsg, new string(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
-                iRestart = 1;
+                iRestart = (int)restart_mode_.kRestartVRComponent;
                 Close();
             }
         }

@@ -30,7 +30,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -52,7 +52,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -74,7 +74,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -109,7 +109,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -135,7 +135,7 @@ namespace VelsaNo
                     sErrorMsg = sErrorMsg + new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     MessageBox.Show(this, sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -156,7 +156,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -187,7 +187,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -239,7 +239,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -278,7 +278,7 @@ namespace VelsaNo
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
 
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -314,7 +314,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -385,7 +385,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -425,7 +425,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -450,7 +450,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 } 
             }
@@ -478,7 +478,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -507,7 +507,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -531,7 +531,7 @@ namespace VelsaNo
                 sErrorMsg = new string(lpstrText);
                 Module1.LoadStringW(hString, 386, lpstrError, 150);
                 System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                iRestart = 1;
+                iRestart = (int)restart_mode_.kRestartVRComponent;
                 Close();
             }
         }
@@ -551,7 +551,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -578,7 +578,7 @@ namespace VelsaNo
                     InitMainPage();
                 }
                 else if (result == DialogResult.Abort) {
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
 
@@ -592,7 +592,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -614,7 +614,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -638,7 +638,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -670,7 +670,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -715,7 +715,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }

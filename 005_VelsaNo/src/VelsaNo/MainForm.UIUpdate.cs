@@ -32,7 +32,7 @@ namespace VelsaNo
                 }
                 else if (this.mainThreadOn)
                 {
-                    if (iFunc == 0)
+                    if (iFunc == (int)E_Page.E_MAINMENU)
                     {
                         while (true)
                         {
@@ -128,7 +128,7 @@ namespace VelsaNo
                         this.deleteCancelButton.Location = point11;
                         this.InitMainPage();
                     }
-                    else if (iFunc == 1)
+                    else if (iFunc == (int)E_Page.E_RECORD)
                     {
                         if (this.refresh_ui_)
                         {
@@ -179,7 +179,7 @@ namespace VelsaNo
                         }
                         if (!this.is_stream_running_)
                         {
-                            if (this.m_recordResult == 1)
+                            if (this.m_recordResult == (int)E_RecordResult.R_OK)
                             {
                                 this.recordWarningPictureBox.Image = (Image)this.imageResources.GetObject("checkmark_success");
                                 Color color7 = Color.FromArgb(255, Color.FromArgb(52224));
@@ -217,7 +217,7 @@ namespace VelsaNo
                                         Module1.LoadStringW(this.hString, 408u, this.lpstrText, 300);
                                         this.recordPhraseRejectedLabel.Text = new string(this.lpstrText);
                                         this.recordPhraseRejectedPanel.Show();
-                                        this.m_recordResult = 0;
+                                        this.m_recordResult = (int)E_RecordResult.R_NONE;
                                         return;
                                     }
                                     else
@@ -227,7 +227,7 @@ namespace VelsaNo
                                     }
                                 }
                             }
-                            else if (this.m_recordResult == 2)
+                            else if (this.m_recordResult == (int)E_RecordResult.R_TOO_QUIET)
                             {
                                 this.spPlayer.SoundLocation = this.sDataDir + "rejected.wav";
                                 this.spPlayer.Play();
@@ -254,7 +254,7 @@ namespace VelsaNo
                                     this.record2Button.Enabled = false;
                                 }
                             }
-                            else if (this.m_recordResult == 3)
+                            else if (this.m_recordResult == (int)E_RecordResult.R_STOPPED)
                             {
                                 if (this.RecordVoicePhrase1 && this.RecordVoicePhrase2 && this.RecordVoicePhrase3)
                                 {
@@ -282,12 +282,12 @@ namespace VelsaNo
                             }
                             if (this.RecordVoicePhrase1)
                             {
-                                if (!this.RecordVoicePhrase2 && this.m_recordResult == 1)
+                                if (!this.RecordVoicePhrase2 && this.m_recordResult == (int)E_RecordResult.R_OK)
                                 {
                                     Module1.LoadStringW(this.hString, 287u, this.lpstrText, 300);
                                     this.record1Button.Text = new string(this.lpstrText);
                                     this.record1Button.Enabled = true;
-                                    if (this.m_recordResult == 1)
+                                    if (this.m_recordResult == (int)E_RecordResult.R_OK)
                                     {
                                         this.record2Button.Enabled = true;
                                     }
@@ -300,12 +300,12 @@ namespace VelsaNo
                             }
                             if (this.RecordVoicePhrase2)
                             {
-                                if (!this.RecordVoicePhrase3 && this.m_recordResult == 1)
+                                if (!this.RecordVoicePhrase3 && this.m_recordResult == (int)E_RecordResult.R_OK)
                                 {
                                     Module1.LoadStringW(this.hString, 287u, this.lpstrText, 300);
                                     this.record2Button.Text = new string(this.lpstrText);
                                     this.record2Button.Enabled = true;
-                                    if (this.m_recordResult == 1)
+                                    if (this.m_recordResult == (int)E_RecordResult.R_OK)
                                     {
                                         this.record3Button.Enabled = true;
                                     }
@@ -320,7 +320,7 @@ namespace VelsaNo
                             {
                                 Module1.LoadStringW(this.hString, 287u, this.lpstrText, 300);
                                 this.record3Button.Text = new string(this.lpstrText);
-                                if (this.m_recordResult != 1)
+                                if (this.m_recordResult != (int)E_RecordResult.R_OK)
                                 {
                                     this.record3Button.Enabled = true;
                                 }
@@ -334,9 +334,9 @@ namespace VelsaNo
                             this.record2Button.Checked = false;
                             this.record3Button.Checked = false;
                         }
-                        this.m_recordResult = 0;
+                        this.m_recordResult = (int)E_RecordResult.R_NONE;
                     }
-                    else if (iFunc == 2)
+                    else if (iFunc == (int)E_Page.E_SCORE)
                     {
                         this.recordMicrophoneSelectComboBox.Enabled = true;
                         this.recordCancelButton.Enabled = true;
@@ -380,9 +380,9 @@ namespace VelsaNo
                         this.recordNextButton.Enabled = true;
                         this.recordPhraseAcceptedPanel.Show();
                     }
-                    else if (iFunc != 3)
+                    else if (iFunc != (int)E_Page.E_SECURITY)
                     {
-                        if (iFunc == -1)
+                        if (iFunc == (int)E_Page.E_EXIT)
                         {
                             this.userPanel.Hide();
                             this.recordPanel.Hide();
@@ -416,7 +416,7 @@ namespace VelsaNo
                         }
                     }
                 }
-                else if (iFunc == -1)
+                else if (iFunc == (int)E_Page.E_EXIT)
                 {
                     this.userPanel.Hide();
                     this.recordPanel.Hide();
@@ -621,7 +621,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 386u, lpstrError, 150);
                     MessageBox.Show(sErrorMsg, new string(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }

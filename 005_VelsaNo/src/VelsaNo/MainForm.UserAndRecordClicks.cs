@@ -164,7 +164,7 @@ namespace VelsaNo
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
 
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -220,7 +220,7 @@ namespace VelsaNo
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
 
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -253,7 +253,7 @@ namespace VelsaNo
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
 
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
 
@@ -299,7 +299,7 @@ namespace VelsaNo
                 }
                 else if (diagResult == DialogResult.Abort)
                 {
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
                 ShowUsersButtons();
@@ -387,7 +387,7 @@ namespace VelsaNo
                 }
                 else if (diagResult == DialogResult.Abort)
                 {
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
                 ShowUsersButtons();
@@ -434,7 +434,7 @@ namespace VelsaNo
                 }
                 else if (diagResult == DialogResult.Abort)
                 {
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
                 ShowUsersButtons();
@@ -481,7 +481,7 @@ namespace VelsaNo
                 }
                 else if (diagResult == DialogResult.Abort)
                 {
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
                 ShowUsersButtons();
@@ -525,7 +525,7 @@ namespace VelsaNo
                 }
                 else if (diagResult == DialogResult.Abort)
                 {
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
                 ShowUsersButtons();
@@ -648,7 +648,7 @@ namespace VelsaNo
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
 
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -696,7 +696,7 @@ namespace VelsaNo
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
 
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -747,7 +747,7 @@ namespace VelsaNo
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
 
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -797,7 +797,7 @@ namespace VelsaNo
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
 
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -829,7 +829,7 @@ namespace VelsaNo
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Error);
 
-                iRestart = 1;
+                iRestart = (int)restart_mode_.kRestartVRComponent;
                 Close();
             }
         }

@@ -1,6 +1,6 @@
 namespace VelsaNo
 {
-    // The pages UIUpdateFunc brings up (its iFunc), also the page a restart returns to.
+    // The pages UIUpdateFunc brings up (its iFunc).
     internal enum E_Page
     {
         E_EXIT = -1,
@@ -10,7 +10,7 @@ namespace VelsaNo
         E_SECURITY = 3
     }
 
-    // m_recordResult as UIUpdateFunc(1) reads it.
+    // m_recordResult as UIUpdateFunc(E_RECORD) reads it.
     internal enum E_RecordResult
     {
         R_NONE = 0,
