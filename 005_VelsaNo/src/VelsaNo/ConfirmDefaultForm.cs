@@ -188,11 +188,11 @@ namespace VelsaNo
                 // 200 for 100), which is one two-byte UTF-16 char each.
                 char* messageBuffer = (char*)Module1.operator_new(600ul);
                 char* captionBuffer = (char*)Module1.operator_new(200ul);
-                Module1.LoadStringW(hString, 388u, messageBuffer, 300);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, messageBuffer, 300);
                 // new string(char*) reads up to the first null, which LoadStringW writes after the
                 // text.
                 string message = new string(messageBuffer);
-                Module1.LoadStringW(hString, 386u, captionBuffer, 100);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, captionBuffer, 100);
                 MessageBox.Show(message, new string(captionBuffer), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Module1.operator_delete(messageBuffer);
                 Module1.operator_delete(captionBuffer);

@@ -111,9 +111,9 @@ namespace VelsaNo
             catch (Exception ex)
             {
                 IntelEventLogger.Instance.LogException("Loading the delete confirmation failed! Inner message: " + ex.ToString());
-                Module1.LoadStringW(hString, 388u, buffer, 300);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, buffer, 300);
                 string message = new string(buffer);
-                Module1.LoadStringW(hString, 386u, buffer, 100);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, buffer, 100);
                 MessageBox.Show(message, new string(buffer), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 DialogResult = DialogResult.Abort;
                 Close();

@@ -674,7 +674,7 @@ namespace VelsaNo
             this.recordNextButton.Name = "recordNextButton";
             this.recordNextButton.Size = new System.Drawing.Size(68, 38);
             this.recordNextButton.TabIndex = 10;
-            global::VelsaNo.Module1.LoadStringW(hString, (uint) 291, lpstrText, 300);
+            global::VelsaNo.Module1.LoadStringW(hString, (uint)Resource_properties.IDS_NEXT, lpstrText, 300);
             this.recordNextButton.Text = new string(lpstrText);
             this.recordNextButton.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.recordNextButton.UseVisualStyleBackColor = false;
@@ -1136,7 +1136,7 @@ namespace VelsaNo
             this.wovMasterEnableBackButton.Name = "wovMasterEnableBackButton";
             this.wovMasterEnableBackButton.Size = new System.Drawing.Size(62, 38);
             this.wovMasterEnableBackButton.TabIndex = 2;
-            global::VelsaNo.Module1.LoadStringW(hString, (uint) 327, lpstrText, 300);
+            global::VelsaNo.Module1.LoadStringW(hString, (uint)Resource_properties.IDS_BACK, lpstrText, 300);
             this.wovMasterEnableBackButton.Text = new string(lpstrText);
             this.wovMasterEnableBackButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.wovMasterEnableBackButton.UseVisualStyleBackColor = false;
@@ -1483,7 +1483,7 @@ namespace VelsaNo
             this.securityBackButton.Name = "securityBackButton";
             this.securityBackButton.Size = new System.Drawing.Size(62, 38);
             this.securityBackButton.TabIndex = 3;
-            global::VelsaNo.Module1.LoadStringW(hString, (uint) 327, lpstrText, 300);
+            global::VelsaNo.Module1.LoadStringW(hString, (uint)Resource_properties.IDS_BACK, lpstrText, 300);
             this.securityBackButton.Text = new string(lpstrText);
             this.securityBackButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.securityBackButton.UseVisualStyleBackColor = false;
@@ -2069,7 +2069,7 @@ namespace VelsaNo
             this.userBackButton.Name = "userBackButton";
             this.userBackButton.Size = new System.Drawing.Size(62, 38);
             this.userBackButton.TabIndex = 7;
-            global::VelsaNo.Module1.LoadStringW(hString, (uint) 327, lpstrText, 300);
+            global::VelsaNo.Module1.LoadStringW(hString, (uint)Resource_properties.IDS_BACK, lpstrText, 300);
             this.userBackButton.Text = new string(lpstrText);
             this.userBackButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.userBackButton.UseVisualStyleBackColor = false;
@@ -2094,7 +2094,7 @@ namespace VelsaNo
             this.userNextButton.Name = "userNextButton";
             this.userNextButton.Size = new System.Drawing.Size(68, 38);
             this.userNextButton.TabIndex = 8;
-            global::VelsaNo.Module1.LoadStringW(hString, (uint) 291, lpstrText, 300);
+            global::VelsaNo.Module1.LoadStringW(hString, (uint)Resource_properties.IDS_NEXT, lpstrText, 300);
             this.userNextButton.Text = new string(lpstrText);
             this.userNextButton.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.userNextButton.UseVisualStyleBackColor = false;

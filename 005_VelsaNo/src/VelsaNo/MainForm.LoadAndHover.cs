@@ -61,13 +61,13 @@ namespace VelsaNo
             {
                 IntelEventLogger.Instance.LogException("Loading main form failed! Inner message: " + ex.ToString());
 
-                Module1.LoadStringW(hString, 159, lpstrText, 300);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_ERROR, lpstrText, 300);
                 sErrorMsg = new String(lpstrText);
 
-                Module1.LoadStringW(hString, 164, lpstrText, 300);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR, lpstrText, 300);
                 sErrorMsg = sErrorMsg + " " + new String(lpstrText);
 
-                Module1.LoadStringW(hString, 386, lpstrError, 150);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                 MessageBox.Show(this, sErrorMsg, new String(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                 UIUpdateFunc(false, (int)E_Page.E_EXIT);

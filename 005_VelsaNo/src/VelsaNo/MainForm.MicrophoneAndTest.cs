@@ -183,9 +183,9 @@ namespace VelsaNo
                 // because there is no need to show this when the app is on closing
                 if (!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Set up restart flag for easy restart
                     iRestart = (int)restart_mode_.kRestartVRComponent;
@@ -205,7 +205,7 @@ namespace VelsaNo
 
             securityEnableButton.Enabled = true;
 
-            Module1.LoadStringW(hString, 324, lpstrText, 300);
+            Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TEST, lpstrText, 300);
             securityTryButton.Text = new string(lpstrText);
             securityTryButton.Image = (Image)imageResources.GetObject("mic");
             securitySpeakLabel.Hide();
@@ -254,7 +254,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 156, lpstrText, 300);
                     sErrorMsg += new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(this, sErrorMsg, new string(lpstrError),
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Set up restart flag for easy restart
@@ -282,12 +282,12 @@ namespace VelsaNo
                     IntelEventLogger.Instance.LogException("GetUsedMicrophoneName failed! " +
                     "Inner message: " + tempException.ToString());
 
-                    Module1.LoadStringW(hString, 159, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_ERROR, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 164, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR, lpstrText, 300);
                     // Adding space after error message
                     sErrorMsg += " " + new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(this, sErrorMsg, new string(lpstrError),
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Set device state to disabled
@@ -316,7 +316,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 156, lpstrText, 300);
                     sErrorMsg += new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(this, sErrorMsg, new string(lpstrError),
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Set device state to disabled
@@ -347,7 +347,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 156, lpstrText, 300);
                     sErrorMsg += new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(this, sErrorMsg, new string(lpstrError),
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                     // Set device state to disabled

@@ -60,9 +60,9 @@ namespace VelsaNo
             IntelEventLogger.Instance.LogException(where + " Inner message: " + ex.ToString());
             if (!bClosing)
             {
-                Module1.LoadStringW(hString, 388, lpstrText, 300);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                 sErrorMsg = new string(lpstrText);
-                Module1.LoadStringW(hString, 386, lpstrError, 150);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                 MessageBox.Show(sErrorMsg, new string(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 iRestart = (int)restart_mode_.kRestartVRComponent;
                 Close();
@@ -394,7 +394,7 @@ namespace VelsaNo
             {
                 return; // a listed user is chosen; the box shows its hint
             }
-            Module1.LoadStringW(hString, 416, lpstrText, 300);
+            Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CREATENEWPROFILE, lpstrText, 300);
             userNextButton.Enabled = !String.IsNullOrWhiteSpace(userNameTextBox.Text) &&
                 String.Compare(userNameTextBox.Text, new string(lpstrText)) != 0;
         }

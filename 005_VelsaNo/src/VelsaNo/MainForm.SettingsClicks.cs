@@ -26,9 +26,9 @@ namespace VelsaNo
                 IntelEventLogger.Instance.LogException("Playing first phrase error! Inner message: " + ex.ToString());
                 refresh_ui_ = true;
                 if (!bClosing) {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -48,9 +48,9 @@ namespace VelsaNo
                 IntelEventLogger.Instance.LogException("Playing second phrase error! Inner message: " + ex.ToString());
                 refresh_ui_ = true;
                 if (!bClosing) {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -70,9 +70,9 @@ namespace VelsaNo
                 IntelEventLogger.Instance.LogException("Playing third phrase error! Inner message: " + ex.ToString());
                 refresh_ui_ = true;
                 if (!bClosing) {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -105,9 +105,9 @@ namespace VelsaNo
                 ex = e2;
                 IntelEventLogger.Instance.LogException("Export setting error! Inner message: " + ex.ToString());
                 if (!bClosing) {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -133,7 +133,7 @@ namespace VelsaNo
                     sErrorMsg = new string(lpstrText);
                     Module1.LoadStringW(hString, 156, lpstrText, 300);
                     sErrorMsg = sErrorMsg + new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(this, sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -152,9 +152,9 @@ namespace VelsaNo
                 ex = e2;
                 IntelEventLogger.Instance.LogException("Record cancel failed! CalrinoWovSetupStatus: " + ex.ToString());
                 if (!bClosing) {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -183,9 +183,9 @@ namespace VelsaNo
                 IntelEventLogger.Instance.LogException("Record next failed! CalrinoWovSetupStatus: " + ex.ToString());
                 if (!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -213,7 +213,7 @@ namespace VelsaNo
                     securityQuietLabel.Show();
                     securityEnoughLabel.Show();
                     securityLoudLabel.Show();
-                    Module1.LoadStringW(hString, 331, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SENSITIVITY_TITLE_TEST_EX, lpstrText, 300);
                     securityTryButton.Text = new string(lpstrText);
                     securityTryButton.Image = (Image)imageResources.GetObject("test_stop");
                     securitySpeakLabel.Show();
@@ -235,9 +235,9 @@ namespace VelsaNo
                 IntelEventLogger.Instance.LogException("Failed to test user recognition! Inner message: " + ex.ToString());
                 if(!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -252,11 +252,11 @@ namespace VelsaNo
                 if (securityEnableButton.Checked == true) {
                     securityEnableButton.BackgroundImage = (Image)imageResources.GetObject("toggle_over_on");
                     securitySensitivityPanel.Show();
-                    Module1.LoadStringW(hString, 375, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CONFIGURE_ON, lpstrText, 300);
                     securityyesnoLabel.Text = new string(lpstrText);
-                    Module1.LoadStringW(hString, 117, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_MAIN3, lpstrText, 300);
                     securityMain2Label.Text = new string(lpstrText);
-                    Module1.LoadStringW(hString, 118, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_SECURITY_MAIN4, lpstrText, 300);
                     securityMain2Label.Text = securityMain2Label.Text + " " + new string(lpstrText);
                 }
                 else {
@@ -264,7 +264,7 @@ namespace VelsaNo
                     securitySensitivityPanel.Hide();
                     Module1.LoadStringW(hString, 323, lpstrText, 300);
                     securityMain2Label.Text = new string(lpstrText);
-                    Module1.LoadStringW(hString, 376, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CONFIGURE_OFF, lpstrText, 300);
                     securityyesnoLabel.Text = new string(lpstrText);
                 }
                 SecurityCheck();
@@ -273,9 +273,9 @@ namespace VelsaNo
                 ex = e2;
                 IntelEventLogger.Instance.LogException("Failed to turn on/off SV! Inner message: " + ex.ToString());
                 if (!bClosing) {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
 
                     iRestart = (int)restart_mode_.kRestartVRComponent;
@@ -309,10 +309,10 @@ namespace VelsaNo
                 ex = e2;
                 IntelEventLogger.Instance.LogException("Security back button flow failed! Inner message: " + ex.Message);
                 if (!bClosing) {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     IntelEventLogger.Instance.LogException("Security flow reversal failed!");
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -381,9 +381,9 @@ namespace VelsaNo
                 IntelEventLogger.Instance.LogException("Failed to save user data! Inner message: " + ex5.ToString());
                 testOnlyOneUser = false;
                 if (!bClosing) {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -421,9 +421,9 @@ namespace VelsaNo
                 ex = e2;
                 IntelEventLogger.Instance.LogException("Failed to switch sensitivity! Inner message: " + ex.ToString());
                 if (!bClosing) {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -446,9 +446,9 @@ namespace VelsaNo
                 IntelEventLogger.Instance.LogException("Failed to open detection test panel! Inner message: " + ex.ToString());
                 if(!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -474,9 +474,9 @@ namespace VelsaNo
                 IntelEventLogger.Instance.LogException("Failed to initialize the delete panel! Inner message: " + ex.ToString());
                 if(!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -503,9 +503,9 @@ namespace VelsaNo
                 ex = e2;
                 IntelEventLogger.Instance.LogException("Failed to delete profile! Inner message: " + ex.ToString());
                 if (!bClosing) {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -527,9 +527,9 @@ namespace VelsaNo
             catch (Exception e2) {
                 ex = e2;
                 IntelEventLogger.Instance.LogException("Failed to load the delete help! Inner message: " + ex.ToString());
-                Module1.LoadStringW(hString, 388, lpstrText, 300);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                 sErrorMsg = new string(lpstrText);
-                Module1.LoadStringW(hString, 386, lpstrError, 150);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                 System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                 iRestart = (int)restart_mode_.kRestartVRComponent;
                 Close();
@@ -547,9 +547,9 @@ namespace VelsaNo
                 ex = e2;
                 IntelEventLogger.Instance.LogException("Failed to cancel deletion! Inner message: " + ex.ToString());
                 if (!bClosing) {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -588,9 +588,9 @@ namespace VelsaNo
                 ex = e2;
                 IntelEventLogger.Instance.LogException("Failed to switch to a default phrase! Inner message: " + ex.ToString());
                 if (!bClosing) {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -610,9 +610,9 @@ namespace VelsaNo
                 IntelEventLogger.Instance.LogException("Failed to open the WoV enable panel! Inner message: " + ex.ToString());
                 if(!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -634,9 +634,9 @@ namespace VelsaNo
                 IntelEventLogger.Instance.LogException("WoV master enable back button failed! Inner message: " + ex.ToString());
                 if(!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -650,13 +650,13 @@ namespace VelsaNo
             Exception ex = null;
             try {
                 if (wovMasterEnableScriptButton.Checked) {
-                    Module1.LoadStringW(hString, 375, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CONFIGURE_ON, lpstrText, 300);
                     wovMasterEnableyesno2Label.Text = new string(lpstrText);
                     wovMasterEnableScriptButton.BackgroundImage = (Image)imageResources.GetObject("toggle_over_on");
                     bSpeechMasterYes = true;
                 }
                 else {
-                    Module1.LoadStringW(hString, 376, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CONFIGURE_OFF, lpstrText, 300);
                     wovMasterEnableyesno2Label.Text = new string(lpstrText);
                     wovMasterEnableScriptButton.BackgroundImage = (Image)imageResources.GetObject("toggle_over_off");
                     bSpeechMasterYes = false;
@@ -666,9 +666,9 @@ namespace VelsaNo
                 ex = e2;
                 IntelEventLogger.Instance.LogException("Handling script button click failed! Inner message: " + ex.ToString());
                 if (!bClosing) {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
@@ -681,16 +681,16 @@ namespace VelsaNo
             Exception ex = null;
             try {
                 if (wovMasterEnableServiceButton.Checked) {
-                    Module1.LoadStringW(hString, 375, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CONFIGURE_ON, lpstrText, 300);
                     wovMasterEnableyesno1Label.Text = new string(lpstrText);
                     wovMasterEnableServiceButton.BackgroundImage = (Image)imageResources.GetObject("toggle_over_on");
                     if (bSpeechMasterYes) {
-                        Module1.LoadStringW(hString, 375, lpstrText, 300);
+                        Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CONFIGURE_ON, lpstrText, 300);
                         wovMasterEnableScriptButton.BackgroundImage = (Image)imageResources.GetObject("toggle_normal_on");
                         wovMasterEnableScriptButton.Checked = true;
                     }
                     else {
-                        Module1.LoadStringW(hString, 376, lpstrText, 300);
+                        Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CONFIGURE_OFF, lpstrText, 300);
                         wovMasterEnableScriptButton.BackgroundImage = (Image)imageResources.GetObject("toggle_normal_off");
                         wovMasterEnableScriptButton.Checked = false;
                     }
@@ -698,7 +698,7 @@ namespace VelsaNo
                     wovMasterEnableyesno2Label.Text = new string(lpstrText);
                 }
                 else {
-                    Module1.LoadStringW(hString, 376, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CONFIGURE_OFF, lpstrText, 300);
                     wovMasterEnableyesno1Label.Text = new string(lpstrText);
                     wovMasterEnableServiceButton.BackgroundImage = (Image)imageResources.GetObject("toggle_over_off");
                     wovMasterEnableyesno2Label.Text = new string(lpstrText);
@@ -711,9 +711,9 @@ namespace VelsaNo
                 ex = e2;
                 IntelEventLogger.Instance.LogException("Failed to handle service button click! Inner message: " + ex.ToString());
                 if (!bClosing) {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     System.Windows.Forms.MessageBox.Show(sErrorMsg, new string(lpstrError), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();

@@ -484,11 +484,11 @@ namespace VelsaNo
                     this.Controls.Clear();
                     this.Controls.Add(this.mainmenuPanel);
                     this.mainmenuPanel.Show();
-                    Module1.LoadStringW(this.hString, 159u, this.lpstrText, 300);
+                    Module1.LoadStringW(this.hString, (uint)Resource_properties.IDS_ERROR, this.lpstrText, 300);
                     this.sErrorMsg = new string(this.lpstrText);
-                    Module1.LoadStringW(this.hString, 164u, this.lpstrText, 300);
+                    Module1.LoadStringW(this.hString, (uint)Resource_properties.IDS_INTERNAL_ERROR, this.lpstrText, 300);
                     this.sErrorMsg = this.sErrorMsg + " " + new string(this.lpstrText);
-                    Module1.LoadStringW(this.hString, 386u, this.lpstrError, 150);
+                    Module1.LoadStringW(this.hString, (uint)Resource_properties.IDS_TITLE_ERROR, this.lpstrError, 150);
                     MessageBox.Show(this.sErrorMsg, new string(this.lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
             }
@@ -617,9 +617,9 @@ namespace VelsaNo
                 IntelEventLogger.Instance.LogException("Failed to activate the recording panel! Inner message: " + ex.ToString());
                 if (!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388u, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
-                    Module1.LoadStringW(hString, 386u, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg, new string(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();

@@ -143,7 +143,7 @@ namespace VelsaNo
                     user4Button.Image = null;
                     user5Button.Image = null;
 
-                    Module1.LoadStringW(hString, 417, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_EDIT, lpstrText, 300);
                     userEditButton.Text = new string(lpstrText);
                 }
             }
@@ -155,10 +155,10 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
@@ -188,7 +188,7 @@ namespace VelsaNo
                         IntelEventLogger.Instance.LogException("User " + userNameTextBox.Text + " already exists");
                         Module1.LoadStringW(hString, 420, lpstrText, 300);
                         message = new string(lpstrText);
-                        Module1.LoadStringW(hString, 386, lpstrText, 300);
+                        Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrText, 300);
                         title = new string(lpstrText);
                         MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         // The user stays on this page, so its text box handlers go back on.
@@ -211,10 +211,10 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
@@ -244,10 +244,10 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
@@ -570,7 +570,7 @@ namespace VelsaNo
 
             sSelectedUserName = "";
 
-            Module1.LoadStringW(hString, 416, lpstrText, 300);
+            Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CREATENEWPROFILE, lpstrText, 300);
             sYourTextHere = new string(lpstrText);
             if (String.Compare(userNameTextBox.Text, sYourTextHere) == 0)
             {
@@ -614,12 +614,12 @@ namespace VelsaNo
         {
             if (String.IsNullOrEmpty(userNameTextBox.Text))
             {
-                Module1.LoadStringW(hString, 416, lpstrText, 300);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CREATENEWPROFILE, lpstrText, 300);
                 userNameTextBox.Text = new string(lpstrText);
             }
             else if (String.IsNullOrWhiteSpace(userNameTextBox.Text))
             {
-                Module1.LoadStringW(hString, 416, lpstrText, 300);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CREATENEWPROFILE, lpstrText, 300);
                 userNameTextBox.Text = new string(lpstrText);
             }
         }
@@ -639,10 +639,10 @@ namespace VelsaNo
                 if (!bClosing)
                 {
                     IntelEventLogger.Instance.LogException("Failed to record user! Inner message: " + exception.ToString());
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
@@ -687,10 +687,10 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
@@ -738,10 +738,10 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
@@ -788,10 +788,10 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
@@ -820,10 +820,10 @@ namespace VelsaNo
                 exception = exc;
                 IntelEventLogger.Instance.LogException("Failed to load the recording panel help! Inner message: " + exception.ToString());
 
-                Module1.LoadStringW(hString, 388, lpstrText, 300);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                 sErrorMsg = new string(lpstrText);
 
-                Module1.LoadStringW(hString, 386, lpstrError, 150);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                 MessageBox.Show(sErrorMsg,
                     new string(lpstrError),
                     MessageBoxButtons.OK,

@@ -25,7 +25,7 @@ namespace VelsaNo
         kRestartVRComponent = 1
     }
 
-    // The UI string module's ids (the same text loaded by number elsewhere keeps that number).
+    // The UI string module's ids.
     internal enum Resource_properties : uint
     {
         IDS_TITLE = 201,
