@@ -322,9 +322,9 @@ namespace VelsaNo
 
         private unsafe void securitySaveButton_Click(object sender, EventArgs e)
         {
-            string sGMMpath = null;
-            string sConfigpath = null;
-            string hr = null;
+            string sModelsDir = null;
+            string sRecogPath = null;
+            string sSearchPath = null;
             Exception ex3 = null;
             Exception ex4 = null;
             Exception ex5 = null;
@@ -336,21 +336,21 @@ namespace VelsaNo
                 GetUsedMicrophoneName();
                 // ADD USER
                 if (sSelectedUserName.Length > 0) {
-                    modelsController.GetUserModelsPaths(sSelectedUserName, ref sGMMpath, ref sConfigpath, ref hr);
-                    if (string.IsNullOrEmpty(sGMMpath)) {
+                    modelsController.GetUserModelsPaths(sSelectedUserName, ref sModelsDir, ref sRecogPath, ref sSearchPath);
+                    if (string.IsNullOrEmpty(sModelsDir)) {
                         try {
                             modelsController.RegisterKeyPhrase(sSelectedUserName);
-                            modelsController.GetUserModelsPaths(sSelectedUserName, ref sGMMpath, ref sConfigpath, ref hr);
+                            modelsController.GetUserModelsPaths(sSelectedUserName, ref sModelsDir, ref sRecogPath, ref sSearchPath);
                         }
                         catch (Exception ex6) {
                             ex3 = ex6;
                             modelsController.DeleteKeyPhraseModels(sSelectedUserName);
                             throw ex3;
                         }
-                        recognitionLib.AddUser(sGMMpath);
+                        recognitionLib.AddUser(sModelsDir);
                     }
                     else {
-                        DeleteUser(sGMMpath, true);
+                        DeleteUser(sModelsDir, true);
                     }
                     try {
                         testOnlyOneUser = false;

@@ -550,8 +550,7 @@ namespace VelsaNo
             stream.Write(byteArray, 0, byteArray.Length);
             stream.Position = 0;
 
-            int sessionId2 = sessionId;
-            fileStream = new FileStream(programDataSaveDir + "audio_data_" + m_microphoneName + "_" + sSelectedUserName + "_" + sessionId2 + ".wav", FileMode.Create);
+            fileStream = new FileStream(programDataSaveDir + "audio_data_" + m_microphoneName + "_" + sSelectedUserName + "_" + sessionId + ".wav", FileMode.Create);
             try
             {
                 stream.CopyTo(fileStream);
