@@ -143,7 +143,7 @@ namespace VelsaNo
                     user4Button.Image = null;
                     user5Button.Image = null;
 
-                    Module1.LoadStringW(hString, 417, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_EDIT, lpstrText, 300);
                     userEditButton.Text = new string(lpstrText);
                 }
             }
@@ -155,16 +155,16 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
 
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -188,7 +188,7 @@ namespace VelsaNo
                         IntelEventLogger.Instance.LogException("User " + userNameTextBox.Text + " already exists");
                         Module1.LoadStringW(hString, 420, lpstrText, 300);
                         message = new string(lpstrText);
-                        Module1.LoadStringW(hString, 386, lpstrText, 300);
+                        Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrText, 300);
                         title = new string(lpstrText);
                         MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         // The user stays on this page, so its text box handlers go back on.
@@ -211,16 +211,16 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
 
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -244,16 +244,16 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
 
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
 
@@ -299,7 +299,7 @@ namespace VelsaNo
                 }
                 else if (diagResult == DialogResult.Abort)
                 {
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
                 ShowUsersButtons();
@@ -387,7 +387,7 @@ namespace VelsaNo
                 }
                 else if (diagResult == DialogResult.Abort)
                 {
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
                 ShowUsersButtons();
@@ -434,7 +434,7 @@ namespace VelsaNo
                 }
                 else if (diagResult == DialogResult.Abort)
                 {
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
                 ShowUsersButtons();
@@ -481,7 +481,7 @@ namespace VelsaNo
                 }
                 else if (diagResult == DialogResult.Abort)
                 {
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
                 ShowUsersButtons();
@@ -525,7 +525,7 @@ namespace VelsaNo
                 }
                 else if (diagResult == DialogResult.Abort)
                 {
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
                 ShowUsersButtons();
@@ -570,7 +570,7 @@ namespace VelsaNo
 
             sSelectedUserName = "";
 
-            Module1.LoadStringW(hString, 416, lpstrText, 300);
+            Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CREATENEWPROFILE, lpstrText, 300);
             sYourTextHere = new string(lpstrText);
             if (String.Compare(userNameTextBox.Text, sYourTextHere) == 0)
             {
@@ -614,12 +614,12 @@ namespace VelsaNo
         {
             if (String.IsNullOrEmpty(userNameTextBox.Text))
             {
-                Module1.LoadStringW(hString, 416, lpstrText, 300);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CREATENEWPROFILE, lpstrText, 300);
                 userNameTextBox.Text = new string(lpstrText);
             }
             else if (String.IsNullOrWhiteSpace(userNameTextBox.Text))
             {
-                Module1.LoadStringW(hString, 416, lpstrText, 300);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_CREATENEWPROFILE, lpstrText, 300);
                 userNameTextBox.Text = new string(lpstrText);
             }
         }
@@ -639,16 +639,16 @@ namespace VelsaNo
                 if (!bClosing)
                 {
                     IntelEventLogger.Instance.LogException("Failed to record user! Inner message: " + exception.ToString());
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
 
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -687,16 +687,16 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
 
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -738,16 +738,16 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
 
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -788,16 +788,16 @@ namespace VelsaNo
 
                 if (!bClosing)
                 {
-                    Module1.LoadStringW(hString, 388, lpstrText, 300);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                     sErrorMsg = new string(lpstrText);
 
-                    Module1.LoadStringW(hString, 386, lpstrError, 150);
+                    Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                     MessageBox.Show(sErrorMsg,
                         new string(lpstrError),
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
 
-                    iRestart = 1;
+                    iRestart = (int)restart_mode_.kRestartVRComponent;
                     Close();
                 }
             }
@@ -820,16 +820,16 @@ namespace VelsaNo
                 exception = exc;
                 IntelEventLogger.Instance.LogException("Failed to load the recording panel help! Inner message: " + exception.ToString());
 
-                Module1.LoadStringW(hString, 388, lpstrText, 300);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, lpstrText, 300);
                 sErrorMsg = new string(lpstrText);
 
-                Module1.LoadStringW(hString, 386, lpstrError, 150);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                 MessageBox.Show(sErrorMsg,
                     new string(lpstrError),
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Error);
 
-                iRestart = 1;
+                iRestart = (int)restart_mode_.kRestartVRComponent;
                 Close();
             }
         }

@@ -61,16 +61,16 @@ namespace VelsaNo
             {
                 IntelEventLogger.Instance.LogException("Loading main form failed! Inner message: " + ex.ToString());
 
-                Module1.LoadStringW(hString, 159, lpstrText, 300);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_ERROR, lpstrText, 300);
                 sErrorMsg = new String(lpstrText);
 
-                Module1.LoadStringW(hString, 164, lpstrText, 300);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR, lpstrText, 300);
                 sErrorMsg = sErrorMsg + " " + new String(lpstrText);
 
-                Module1.LoadStringW(hString, 386, lpstrError, 150);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, lpstrError, 150);
                 MessageBox.Show(this, sErrorMsg, new String(lpstrError), MessageBoxButtons.OK, MessageBoxIcon.Error);
 
-                UIUpdateFunc(false, -1);
+                UIUpdateFunc(false, (int)E_Page.E_EXIT);
             }
         }
 
@@ -85,9 +85,9 @@ namespace VelsaNo
             privacyPanel.Hide();
 
             int iWidth = Width;
-            if ((float)iWidth < securitypaneltitleLabel.Width + iSpace * 2.0f)
+            if (iWidth < securitypaneltitleLabel.Width + iSpace * 2.0f)
             {
-                iWidth = (int)((float)securitypaneltitleLabel.Width + iSpace * 2.0f);
+                iWidth = (int)(securitypaneltitleLabel.Width + iSpace * 2.0f);
             }
             Size = new Size(iWidth, Height);
 

@@ -1,6 +1,6 @@
 /*
  * Wraps native memory so it can be released through Dispose. One class releases a raw pointer by
- * passing it to Module1.bjb. The other copies a managed string into unmanaged UTF-16 memory and
+ * passing it to Module1.operator_delete. The other copies a managed string into unmanaged UTF-16 memory and
  * writes its address into a pointer the caller supplies. In both classes, explicit and
  * non-explicit disposal reach the same release step.
  */
@@ -24,14 +24,14 @@ namespace msclr.interop
 
         private void free_native_resource() 
         {
-            Module1.bjb(_ptr);
+            Module1.operator_delete(_ptr);
         }
 
         /* Destructor */
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if(A_0)
+            if(disposing)
             {
                 this.free_context_node();
             }
@@ -81,9 +81,9 @@ namespace msclr.interop
         }
         /// Destructor
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 this.free_context_node();
             }

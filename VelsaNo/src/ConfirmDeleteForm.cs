@@ -92,7 +92,7 @@ namespace VelsaNo
 
         private unsafe void ConfirmDeleteForm_Load(object sender, EventArgs e)
         {
-            char* buffer = (char*)Module1.bjf(600ul);
+            char* buffer = (char*)Module1.operator_new(600ul);
             try
             {
                 Module1.LoadStringW(hString, 425u, buffer, 300);
@@ -111,16 +111,16 @@ namespace VelsaNo
             catch (Exception ex)
             {
                 IntelEventLogger.Instance.LogException("Loading the delete confirmation failed! Inner message: " + ex.ToString());
-                Module1.LoadStringW(hString, 388u, buffer, 300);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_INTERNAL_ERROR2, buffer, 300);
                 string message = new string(buffer);
-                Module1.LoadStringW(hString, 386u, buffer, 100);
+                Module1.LoadStringW(hString, (uint)Resource_properties.IDS_TITLE_ERROR, buffer, 100);
                 MessageBox.Show(message, new string(buffer), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 DialogResult = DialogResult.Abort;
                 Close();
             }
             finally
             {
-                Module1.bjb(buffer);
+                Module1.operator_delete(buffer);
             }
         }
 
