@@ -1,6 +1,6 @@
 /*
  * The listener wrapper's calls: each forwards to the driver's native listener interface that
- * m_listner points to and turns a failing HRESULT into an exception.
+ * m_listener points to and turns a failing HRESULT into an exception.
  */
 using System;
 using System.Runtime.InteropServices;
@@ -11,7 +11,7 @@ public partial class IntelWovListenerWrapper
 	{
 		IIntelWovListener* listener;
 		Check(IIntelWovListener.Create(out listener));
-		m_listner = listener;
+		m_listener = listener;
 	}
 
 	~IntelWovListenerWrapper()
@@ -30,18 +30,18 @@ public partial class IntelWovListenerWrapper
 	{
 		get
 		{
-			if (m_listner == null)
+			if (m_listener == null)
 				throw new ObjectDisposedException(nameof(IntelWovListenerWrapper));
-			return m_listner;
+			return m_listener;
 		}
 	}
 
 	public unsafe void ReleaseListener()
 	{
-		if (m_listner != null)
+		if (m_listener != null)
 		{
-			m_listner->Release();
-			m_listner = null;
+			m_listener->Release();
+			m_listener = null;
 		}
 	}
 

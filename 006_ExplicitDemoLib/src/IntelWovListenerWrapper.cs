@@ -7,7 +7,7 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 public partial class IntelWovListenerWrapper : IDisposable
 {
-	private unsafe IIntelWovListener* m_listner;
+	private unsafe IIntelWovListener* m_listener;
 	private void Destroy()
 	{
 		ReleaseListener();
@@ -28,6 +28,6 @@ public partial class IntelWovListenerWrapper : IDisposable
 	{
 		Dispose(true);
 		// The finalizer is skipped after this explicit release.
-		GC.SuppressFinalize((object)this);
+		GC.SuppressFinalize(this);
 	}
 }

@@ -626,7 +626,7 @@ namespace CyteTia
         /// </summary>
         public bool InitializeKsControl()
         {
-            return m_control.InitilizeKsControl();
+            return m_control.InitializeKsControl();
         }
 
         /// <summary>

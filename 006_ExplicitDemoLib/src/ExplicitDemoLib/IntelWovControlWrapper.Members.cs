@@ -53,7 +53,7 @@ namespace ExplicitDemoLib
 		}
 
 		/// <summary>False when no audio endpoint supports wake on voice.</summary>
-		public unsafe bool InitilizeKsControl()
+		public unsafe bool InitializeKsControl()
 		{
 			return Check(Control->InitializeKsControl()) == 0;
 		}

@@ -30,7 +30,7 @@ namespace ExplicitDemoLib
 		{
 			Dispose(true);
 			// Stops the finalizer from running once the control has been released explicitly.
-			GC.SuppressFinalize((object)this);
+			GC.SuppressFinalize(this);
 		}
 	}
 }
