@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace CyteTia
 {
-    internal class CalrinoClientProxyFactory : ICalrinoClassFactory
+    internal class CalrinoClientProxyFactory : IClassFactory
     {
         public int CreateInstance([In] IntPtr _pUnkOuter, [In] ref System.Guid _riid, [Out] out IntPtr _ppvObject)
         {

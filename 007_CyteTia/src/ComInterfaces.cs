@@ -7,7 +7,7 @@ namespace CyteTia
     /// IClassFactory as the COM runtime calls it on the registered class objects.
     /// </summary>
     [ComVisible(true), InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("00000001-0000-0000-C000-000000000046")]
-    public interface ICalrinoClassFactory
+    public interface IClassFactory
     {
         [PreserveSig]
         int CreateInstance([In] IntPtr _pUnkOuter, [In] ref System.Guid _riid, [Out] out IntPtr _ppvObject);
