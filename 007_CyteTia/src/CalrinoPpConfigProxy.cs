@@ -25,7 +25,7 @@ namespace CyteTia
         {
             try
             {
-                var guid = new Guid("14A45F54-5C3D-495E-80DD-6D67DFCC1903").ToString("B");
+                var guid = new Guid(WovService.ApplicationId).ToString("B");
                 using (var classesRoot = Registry.ClassesRoot.OpenSubKey(@"CLSID\" + _type.GUID.ToString("B"), true))
                 {
                     using (var serverPathRoot = classesRoot.CreateSubKey("LocalServer32"))
@@ -54,7 +54,7 @@ namespace CyteTia
         {
             try
             {
-                Registry.ClassesRoot.DeleteSubKeyTree(@"AppID\" + (new Guid("14A45F54-5C3D-495E-80DD-6D67DFCC1903").ToString("B")), false);
+                Registry.ClassesRoot.DeleteSubKeyTree(@"AppID\" + (new Guid(WovService.ApplicationId).ToString("B")), false);
                 Registry.ClassesRoot.DeleteSubKeyTree(@"CLSID\" + _type.GUID.ToString("B"));
                 Registry.ClassesRoot.DeleteSubKeyTree(@"Interface\" + (new Guid(InterfaceId).ToString("B")));
             }

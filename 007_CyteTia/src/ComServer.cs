@@ -89,7 +89,7 @@ namespace CyteTia
             m_eventLog = _log;
 
             Guid gClientProxyCLSID = new Guid(CalrinoClientProxy.ClassId);
-            Guid gWovSetupProxyCLSID = new Guid("1E38E370-F556-4940-A0E8-20992793DAA0");
+            Guid gWovSetupProxyCLSID = new Guid(CalrinoWovSetupProxy.ClassId);
             Guid gPpConfigProxyCLSID = new Guid(CalrinoPpConfigProxy.ClassId);
 
             var factory = new CalrinoClientProxyFactory();
