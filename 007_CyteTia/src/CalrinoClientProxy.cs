@@ -313,7 +313,7 @@ namespace CyteTia
                     else
                     {
                         isPpStream = false;
-                        ksChannelCnt = (uint)(wovMMChannel + wovSetupChannel);
+                        ksChannelCnt = wovMMChannel + wovSetupChannel;
                     }
 
                     addFileResult =

@@ -526,7 +526,7 @@ namespace CyteTia
                         uint minReportIntervalMs = m_inclinometer.MinimumReportInterval;
                         // Uses the larger of the sensor minimum and 1000 ms: a minimum of 16 ms
                         // gives 1000 ms, a minimum of 2000 ms gives 2000 ms.
-                        m_inclinometer.ReportInterval = (uint)(minReportIntervalMs > Control.RaportingOrienantionChangesIntervalMs ? minReportIntervalMs : RaportingOrienantionChangesIntervalMs);
+                        m_inclinometer.ReportInterval = minReportIntervalMs > Control.RaportingOrienantionChangesIntervalMs ? minReportIntervalMs : RaportingOrienantionChangesIntervalMs;
                         LogMessage("Registering for inclinometer changes.", EventLogEntryType.Information);
                     }
                 }
@@ -542,7 +542,7 @@ namespace CyteTia
             if (m_simpleSensor == null)
             {
                 // Orientation -1 is passed when no usable sensor exists.
-                StreamAndNotificationReader.Instance.PassOrientationData((int)-1, true, 0.0f, 0.0f);
+                StreamAndNotificationReader.Instance.PassOrientationData(-1, true, 0.0f, 0.0f);
                 return;
             }
             else
@@ -945,7 +945,7 @@ namespace CyteTia
                     ArraySize = ArraySize < structIntelKsAudioMicArrayGeometry.usNumberOfMicrophones ? ArraySize : structIntelKsAudioMicArrayGeometry.usNumberOfMicrophones;
                     for (int j = 0; j < ArraySize; j++)
                     {
-                        _micArrayGeometry.KsMicCoord[j].usType = (ushort)structIntelKsAudioMicArrayGeometry.KsMicCoord[j].usType;
+                        _micArrayGeometry.KsMicCoord[j].usType = structIntelKsAudioMicArrayGeometry.KsMicCoord[j].usType;
                         _micArrayGeometry.KsMicCoord[j].wHorizontalAngle = structIntelKsAudioMicArrayGeometry.KsMicCoord[j].wHorizontalAngle;
                         _micArrayGeometry.KsMicCoord[j].wVerticalAngle = structIntelKsAudioMicArrayGeometry.KsMicCoord[j].wVerticalAngle;
                         _micArrayGeometry.KsMicCoord[j].wXCoord = structIntelKsAudioMicArrayGeometry.KsMicCoord[j].wXCoord;

@@ -567,11 +567,11 @@ namespace CyteTia
                 }
                 else
                 {
-                    // Last client gone: due time -1 disables the timer while keeping its period.
+                    // Last client gone: an infinite due time disables the timer while keeping its period.
                     if (m_clientsPids.Count == 0)
                     {
                         // NO MORE CLIENTS -> STOP TIMER
-                        m_removePhantomStreamsTomer.Change(-1, TimerPeriod);
+                        m_removePhantomStreamsTomer.Change(Timeout.Infinite, TimerPeriod);
                     }
                 }
             }
@@ -1211,9 +1211,8 @@ namespace CyteTia
                 {
                     // FORWARD DATA ONLY WHEN IT'S ON
                     bool bSendData;
-                    // The driver stream starts only after the listener stream exists; the literal
-                    // first argument has the same value as m_fakePid.
-                    Control.Instance.CreateKsStream(4, _micChannelsCount, _referenceChannelsCount, m_callScriptStreamMode, false, _ksMicCoordArrayLen, out bSendData);
+                    // The driver stream starts only after the listener stream exists.
+                    Control.Instance.CreateKsStream(m_fakePid, _micChannelsCount, _referenceChannelsCount, m_callScriptStreamMode, false, _ksMicCoordArrayLen, out bSendData);
                     Control.Instance.LogMessage("Now starting to listen for the key phrase.", EventLogEntryType.Information);
                 }
                 else
