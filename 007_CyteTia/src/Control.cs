@@ -81,7 +81,7 @@ namespace CyteTia
         /// Set only by Init: true when driver communication opened there, false when it failed and
         /// the device watcher was started instead.
         /// </summary>
-        private volatile bool m_ksCotrolActive = false;
+        private volatile bool m_ksControlActive = false;
         /// <summary>
         /// Static lock serializing configuration and stream calls to the driver;
         /// BeginWovConfiguration and CreateKsStream call other methods that take it again, which
@@ -128,10 +128,10 @@ namespace CyteTia
 
         public bool IsKsControlActive
         {
-            get { return m_ksCotrolActive; }
+            get { return m_ksControlActive; }
             private set 
             { 
-                m_ksCotrolActive = value; 
+                m_ksControlActive = value; 
             }
         }
 
@@ -526,7 +526,7 @@ namespace CyteTia
                         uint minReportIntervalMs = m_inclinometer.MinimumReportInterval;
                         // Uses the larger of the sensor minimum and 1000 ms: a minimum of 16 ms
                         // gives 1000 ms, a minimum of 2000 ms gives 2000 ms.
-                        m_inclinometer.ReportInterval = minReportIntervalMs > Control.RaportingOrienantionChangesIntervalMs ? minReportIntervalMs : RaportingOrienantionChangesIntervalMs;
+                        m_inclinometer.ReportInterval = minReportIntervalMs > Control.ReportingOrientationChangesIntervalMs ? minReportIntervalMs : ReportingOrientationChangesIntervalMs;
                         LogMessage("Registering for inclinometer changes.", EventLogEntryType.Information);
                     }
                 }
@@ -720,7 +720,7 @@ namespace CyteTia
         /// When enabled, it reads channel counts and creates the script stream; a lost driver here
         /// disables the feature, restarts device watching and rethrows.
         /// </summary>
-        public void BeginWovConfiguration(bool _isEnabled, bool _callScripOnWup)
+        public void BeginWovConfiguration(bool _isEnabled, bool _callScriptOnWup)
         {
             lock (m_syncCalls)
             {
@@ -734,7 +734,7 @@ namespace CyteTia
                 {
                     if (m_isScriptTrusted)
                     {
-                        CyteTia.StreamAndNotificationReader.Instance.CallScriptOnWup = _callScripOnWup;
+                        CyteTia.StreamAndNotificationReader.Instance.CallScriptOnWup = _callScriptOnWup;
                     }
                     else
                     {
@@ -1145,12 +1145,12 @@ namespace CyteTia
         }
 
         #region OrientationSensors
-        private const uint OrienantionChangesIntervalMs = 16u;
+        private const uint OrientationChangesIntervalMs = 16u;
         /// <summary>
         /// Minimum gap between simple-orientation reports, and the floor for the inclinometer
         /// report interval.
         /// </summary>
-        private const uint RaportingOrienantionChangesIntervalMs = 1000u;
+        private const uint ReportingOrientationChangesIntervalMs = 1000u;
 
         /// <summary>
         /// Time of the last simple-orientation report, compared with each event's timestamp to
@@ -1181,13 +1181,13 @@ namespace CyteTia
             try
             {
                 double timeDiff = args.Timestamp.Subtract(LastReadOffset).TotalMilliseconds;
-                if (timeDiff < Control.RaportingOrienantionChangesIntervalMs)
+                if (timeDiff < Control.ReportingOrientationChangesIntervalMs)
                 {
                     // Further changes while the timer runs are dropped; the delayed call reads the
                     // orientation current at that moment.
                     if (m_delaySimpleOrientationReport.Enabled == false)
                     {
-                        m_delaySimpleOrientationReport.Interval = Control.RaportingOrienantionChangesIntervalMs - timeDiff;
+                        m_delaySimpleOrientationReport.Interval = Control.ReportingOrientationChangesIntervalMs - timeDiff;
                         m_delaySimpleOrientationReport.Start();
                     }
                 }
