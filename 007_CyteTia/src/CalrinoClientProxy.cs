@@ -69,7 +69,7 @@ namespace CyteTia
         #endregion ComRegFuncs
 
         private ConcurrentDictionary<uint, bool> m_queryCallerPpModes = new ConcurrentDictionary<uint, bool>();
-        private ConcurrentDictionary<uint, RestartableStream> m_restarableStreams = new ConcurrentDictionary<uint, RestartableStream>();
+        private ConcurrentDictionary<uint, RestartableStream> m_restartableStreams = new ConcurrentDictionary<uint, RestartableStream>();
 
         public CalrinoClientProxy()
         {
@@ -209,7 +209,7 @@ namespace CyteTia
 
         private struct RestartableStream
         {
-            public bool IsPreproccesed;
+            public bool IsPreprocessed;
             public bool UsesPpDll;
             public eCalrinoSpeechModeWrapper StreamSpeechMode;
         };
@@ -353,9 +353,9 @@ namespace CyteTia
                         {
                             try
                             {
-                                m_restarableStreams[_callerPid] = new RestartableStream
+                                m_restartableStreams[_callerPid] = new RestartableStream
                                 {
-                                    IsPreproccesed = isPpStream,
+                                    IsPreprocessed = isPpStream,
                                     UsesPpDll = streamCreationPpUsage,
                                     StreamSpeechMode = mode
                                 };
@@ -422,7 +422,7 @@ namespace CyteTia
                 try
                 {
                     RestartableStream restartableStream;
-                    m_restarableStreams.TryRemove(_callerPid, out restartableStream);
+                    m_restartableStreams.TryRemove(_callerPid, out restartableStream);
                 }
                 catch {}
             }
@@ -475,7 +475,7 @@ namespace CyteTia
                     RestartableStream restartableStream;
                     if (_arm)
                     {
-                        if (!m_restarableStreams.TryGetValue(_callerPid, out restartableStream))
+                        if (!m_restartableStreams.TryGetValue(_callerPid, out restartableStream))
                         {
                             Control.Instance.LogMessage("Stream is not eligible to be restarted!", EventLogEntryType.Error);
                             return (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_ACCESS_DENIED;
@@ -509,7 +509,7 @@ namespace CyteTia
                             wovSetupChannel,
                             wovMMChannel,
                             restartableStream.StreamSpeechMode,
-                            restartableStream.IsPreproccesed,
+                            restartableStream.IsPreprocessed,
                             ksMicCoordArrayLen,
                             out streamCreationPpUsage);
 
@@ -524,7 +524,7 @@ namespace CyteTia
                     }
                     else
                     {
-                        m_restarableStreams.TryRemove(_callerPid, out restartableStream);
+                        m_restartableStreams.TryRemove(_callerPid, out restartableStream);
                     }
 
                 }
@@ -533,7 +533,7 @@ namespace CyteTia
                     try
                     {
                         RestartableStream restartableStream;
-                        m_restarableStreams.TryRemove(_callerPid, out restartableStream);
+                        m_restartableStreams.TryRemove(_callerPid, out restartableStream);
                     }
                     catch {}
                     Control.Instance.LogMessage("An error occurred while trying to recreate the stream.\n" + ex.Message, EventLogEntryType.Error);
