@@ -238,17 +238,17 @@ namespace CyteTia
 
                 if (Control.Instance.IsReaderThreadAlive())
                 {
-                    bool wovSetupChannelsEnabled;
-                    bool wovMMChannelEnabled;
-                    uint wovSetupChannel;
-                    uint wovMMChannel;
+                    bool areWovNotificationsEnabled;
+                    bool isPreprocessingEnabled;
+                    uint micChannelsCount;
+                    uint referenceChannelsCount;
                     uint ksMicCoordArrayLen;
 
                     var ksStatus = Control.Instance.GetKsStatus(
-                        out wovSetupChannelsEnabled,
-                        out wovMMChannelEnabled,
-                        out wovSetupChannel,
-                        out wovMMChannel,
+                        out areWovNotificationsEnabled,
+                        out isPreprocessingEnabled,
+                        out micChannelsCount,
+                        out referenceChannelsCount,
                         out ksMicCoordArrayLen);
 
                     if (!ksStatus)
@@ -297,7 +297,7 @@ namespace CyteTia
 
                     if (streamType == CalrinoWovTypes.eStreamType.ePreprocessed)
                     {
-                        if (queryReportedPp != wovMMChannelEnabled)
+                        if (queryReportedPp != isPreprocessingEnabled)
                         {
                             Control.Instance.LogMessage(
                                 "PP support has changed since the last check! Previously: " +
@@ -313,7 +313,7 @@ namespace CyteTia
                     else
                     {
                         isPpStream = false;
-                        ksChannelCnt = wovMMChannel + wovSetupChannel;
+                        ksChannelCnt = referenceChannelsCount + micChannelsCount;
                     }
 
                     addFileResult =
@@ -329,15 +329,15 @@ namespace CyteTia
                         bool streamCreationPpUsage;
                         Control.Instance.CreateKsStream(
                             _callerPid,
-                            wovSetupChannel,
-                            wovMMChannel,
+                            micChannelsCount,
+                            referenceChannelsCount,
                             mode,
                             isPpStream,
                             ksMicCoordArrayLen,
                             out streamCreationPpUsage);
 
                         if (streamType == CalrinoWovTypes.eStreamType.ePreprocessed
-                            && streamCreationPpUsage == wovMMChannelEnabled)
+                            && streamCreationPpUsage == isPreprocessingEnabled)
                         {
                             // Unsuccessful PP stream creation due to PP support change
                             StreamAndNotificationReader.Instance.DestroyStream(_callerPid, false);
@@ -482,17 +482,17 @@ namespace CyteTia
                         }
 
 
-                        bool wovSetupChannelsEnabled;
-                        bool wovMMChannelEnabled;
-                        uint wovSetupChannel;
-                        uint wovMMChannel;
+                        bool areWovNotificationsEnabled;
+                        bool isPreprocessingEnabled;
+                        uint micChannelsCount;
+                        uint referenceChannelsCount;
                         uint ksMicCoordArrayLen;
 
                         var ksStatus = Control.Instance.GetKsStatus(
-                            out wovSetupChannelsEnabled,
-                            out wovMMChannelEnabled,
-                            out wovSetupChannel,
-                            out wovMMChannel,
+                            out areWovNotificationsEnabled,
+                            out isPreprocessingEnabled,
+                            out micChannelsCount,
+                            out referenceChannelsCount,
                             out ksMicCoordArrayLen);
 
                         if (!ksStatus)
@@ -506,8 +506,8 @@ namespace CyteTia
                         bool streamCreationPpUsage;
                         Control.Instance.CreateKsStream(
                             _callerPid,
-                            wovSetupChannel,
-                            wovMMChannel,
+                            micChannelsCount,
+                            referenceChannelsCount,
                             restartableStream.StreamSpeechMode,
                             restartableStream.IsPreprocessed,
                             ksMicCoordArrayLen,
