@@ -169,7 +169,7 @@ namespace CyteTia
                 // Created with due time Infinite, so the timer stays idle until AddFile registers
                 // the first client; its state argument is the live m_clientsPids set, which
                 // CheckStatus reads on each tick.
-                m_removePhantomStreamsTomer = new Timer(cb, m_clientsPids, Timeout.Infinite, TimerPeriod);
+                m_removePhantomStreamsTimer = new Timer(cb, m_clientsPids, Timeout.Infinite, TimerPeriod);
 
                 Control.Instance.LogMessage("Stream and notification reader module has been successfully initialized\n", EventLogEntryType.Information);
             }
@@ -266,7 +266,7 @@ namespace CyteTia
         {
             get
             {
-                return m_callScriptOnWuP;
+                return m_callScriptOnWup;
             }
             set
             {
@@ -275,14 +275,14 @@ namespace CyteTia
                     // The script path is re-read from the registry on every set; with an empty
                     // path the feature is switched off whatever value is assigned, so
                     // HandleWovEvent and CreateWovScriptStream do not act on a missing script.
-                    m_initialStatupCmdScriptPath = WOVRegistryControler.GetTheInitialStartupCmdScriptFilepath();
-                    if (m_initialStatupCmdScriptPath != "")
+                    m_initialStartupCmdScriptPath = WOVRegistryControler.GetTheInitialStartupCmdScriptFilepath();
+                    if (m_initialStartupCmdScriptPath != "")
                     {
-                        m_callScriptOnWuP = value;
+                        m_callScriptOnWup = value;
                     }
                     else
                     {
-                        m_callScriptOnWuP = false;
+                        m_callScriptOnWup = false;
                     }
                 }
             }
@@ -488,7 +488,7 @@ namespace CyteTia
                             {
                                 // The first client starts the phantom-stream timer;
                                 // CloseFileHandle stops it again when the count returns to 0.
-                                m_removePhantomStreamsTomer.Change(TimerPeriod, TimerPeriod);
+                                m_removePhantomStreamsTimer.Change(TimerPeriod, TimerPeriod);
                             }
                         }
                     }
@@ -571,7 +571,7 @@ namespace CyteTia
                     if (m_clientsPids.Count == 0)
                     {
                         // NO MORE CLIENTS -> STOP TIMER
-                        m_removePhantomStreamsTomer.Change(Timeout.Infinite, TimerPeriod);
+                        m_removePhantomStreamsTimer.Change(Timeout.Infinite, TimerPeriod);
                     }
                 }
             }
@@ -1036,7 +1036,7 @@ namespace CyteTia
                             // lock already held here.
                             try
                             {
-                                HasDragonCalled = NativeCallProcessAsUser.CallProcessAsUserWrapper(m_initialStatupCmdScriptPath);
+                                HasDragonCalled = NativeCallProcessAsUser.CallProcessAsUserWrapper(m_initialStartupCmdScriptPath);
                             }
                             catch (Exception _ex)
                             {
@@ -1200,7 +1200,7 @@ namespace CyteTia
             // Does nothing unless CallScriptOnWup was enabled with a non-empty script path, nor
             // while the script stream or a client already holds the registration (a settings
             // save on a running service).
-            if (m_callScriptOnWuP && m_clientRegistredForNotifications == 0)
+            if (m_callScriptOnWup && m_clientRegistredForNotifications == 0)
             {
                 CalrinoWovTypes.eWovErrorCodes error = CalrinoWovTypes.eWovErrorCodes.WOV_SUCCESS;
                 // Registers m_fakePid as a raw-stream client with an empty file, one channel and
@@ -1486,9 +1486,9 @@ namespace CyteTia
                     while (m_replacedPpDllConfigEvents.TryDequeue(out replaced))
                         replaced.Close();
 
-                    if (m_removePhantomStreamsTomer != null)
+                    if (m_removePhantomStreamsTimer != null)
                     {
-                        m_removePhantomStreamsTomer.Dispose();
+                        m_removePhantomStreamsTimer.Dispose();
                     }
 
                     if (m_notificationEvent != null)
@@ -1586,9 +1586,9 @@ namespace CyteTia
         private ConcurrentDictionary<WaitHandle, uint> m_notificationsToClients = new ConcurrentDictionary<WaitHandle, uint>();
 
         // Script on WUP
-        private volatile bool m_callScriptOnWuP;
+        private volatile bool m_callScriptOnWup;
         private volatile bool m_dragonCalled;
-        private volatile string m_initialStatupCmdScriptPath = "";
+        private volatile string m_initialStartupCmdScriptPath = "";
         private volatile uint m_dragonPid;
 
         // Clients
@@ -1601,7 +1601,7 @@ namespace CyteTia
         private const int TimerPeriod = 120 * 1000; // 120s
 
         // Timer to remove phantom streams
-        Timer m_removePhantomStreamsTomer;
+        Timer m_removePhantomStreamsTimer;
 
         // Warning
         private const double PerformanceWarningLevel = 50;
