@@ -6,7 +6,7 @@
  * global notification event so the registered client calls EventQuery. DestroyStream stops the
  * driver stream and then CloseFileHandle removes the client, while a timer and ForceCheckStatus
  * drop streams of exited processes. m_clientsPids, m_notificationsToClients and
- * m_clientRegistredForNotifications form the shared client state, guarded by m_syncEventTypeObject
+ * m_clientRegisteredForNotifications form the shared client state, guarded by m_syncEventTypeObject
  * and m_syncClientRemovalWithEvent.
  */
 using System;
@@ -377,7 +377,7 @@ namespace CyteTia
         {
             // Grammar streams skip every check here; only other modes need notifications enabled
             // and must claim the single registration slot held in
-            // m_clientRegistredForNotifications.
+            // m_clientRegisteredForNotifications.
             if (_streamMode != eCalrinoSpeechModeWrapper.eCalrinoSpeechModeGrammar)
             {                                
                 if (!AreNotificationsEnabled)
@@ -390,11 +390,11 @@ namespace CyteTia
                 // allowed is of the m_fakePid script stream by a caller whose pid equals
                 // DragonPID. Example: registered 4, caller 1300 and DragonPID 1300 destroys the
                 // dummy stream and continues; registered 1500 returns WOV_ERROR_ANOTHER_CLIENT.
-                if (m_clientRegistredForNotifications > 0)
+                if (m_clientRegisteredForNotifications > 0)
                 {
                     // SOMEBODY ALREADY REGISTERED FOR NOTIFICATIONS
                     // CHECK IF CALLED BY DRAGON
-                    if (m_clientRegistredForNotifications == m_fakePid && _callerPid == DragonPID)
+                    if (m_clientRegisteredForNotifications == m_fakePid && _callerPid == DragonPID)
                     {
                         // IF RAW STREAM EXISTS DISABLE IT
                         try
@@ -480,7 +480,7 @@ namespace CyteTia
                             {
                                 // Only non-grammar clients take the registration that EventQuery
                                 // and the PP module path key on.
-                                m_clientRegistredForNotifications = _callerPid;
+                                m_clientRegisteredForNotifications = _callerPid;
                             }
 
                             // CHECK PEER CONNECTIONS
@@ -528,13 +528,13 @@ namespace CyteTia
         public void CloseFileHandle(uint _callerPid)
         {
             // SAME PID -> DISABLE NOTIFICATIONS
-            if (m_clientRegistredForNotifications == _callerPid)
+            if (m_clientRegisteredForNotifications == _callerPid)
             {
                 // Clearing the registration frees the slot for the next AddFile and discards a
                 // pending PP-change flag that was meant for this client.
                 lock (m_syncEventTypeObject) 
                 {
-                    m_clientRegistredForNotifications = 0; // RESET CLIENT FOR NOTIFICATIONS
+                    m_clientRegisteredForNotifications = 0; // RESET CLIENT FOR NOTIFICATIONS
                     m_ppModuleStatusChanged = false;
                 }
             }
@@ -702,11 +702,11 @@ namespace CyteTia
                     AreNotificationsEnabled = false;
 
                     // STOP/DESTROY STREAM
-                    if (m_clientRegistredForNotifications > 0)
+                    if (m_clientRegisteredForNotifications > 0)
                     {
                         // The flag is already cleared, so AddFile rejects new non-grammar streams;
                         // destroying the registered stream also clears the registration.
-                        DestroyStream(m_clientRegistredForNotifications, false);
+                        DestroyStream(m_clientRegisteredForNotifications, false);
                         // Wakes the waiting client; its EventQuery then finds its pid gone and,
                         // with notifications off, gets WOV_ERROR_NOTIFICATIONS_ARE_DISABLED.
                         m_notificationEvent.Set();
@@ -777,13 +777,13 @@ namespace CyteTia
                         // The registered client gets the shared status unchanged plus the one-shot
                         // PREPROCESSING_STATUS_CHANGED flag. Example: after a PP module event the first
                         // query returns the flag and the next one returns none.
-                        if (_callerPid == m_clientRegistredForNotifications)
+                        if (_callerPid == m_clientRegisteredForNotifications)
                         {
                             // JUST SHOW WHETHER PP MODULE HAS CHANGED STATE!
                             if (m_ppModuleStatusChanged)
                             {
                                 m_ppModuleStatusChanged = false;
-                                _bufferWarningFlags |= (uint)CalrinoWovTypes.eIntelWovBufferWarrningFlags.WOV_BUFFERFLAGS_PREPROCESSING_STATUS_CHANGED;
+                                _bufferWarningFlags |= (uint)CalrinoWovTypes.eIntelWovBufferWarningFlags.WOV_BUFFERFLAGS_PREPROCESSING_STATUS_CHANGED;
                             }
                         }
                         else
@@ -809,7 +809,7 @@ namespace CyteTia
                         // SET BUFFER WARNING FLAG
                         if (bBufferWarning)
                         {
-                            _bufferWarningFlags |= (uint)CalrinoWovTypes.eIntelWovBufferWarrningFlags.WOV_BUFFERFLAGS_DATA_DISCONTINUITY;
+                            _bufferWarningFlags |= (uint)CalrinoWovTypes.eIntelWovBufferWarningFlags.WOV_BUFFERFLAGS_DATA_DISCONTINUITY;
                         }
                     }
                 }
@@ -933,7 +933,7 @@ namespace CyteTia
                             Control.Instance.LogMessage("Detected PP module configuration change.", EventLogEntryType.Information);
 
                             // NOTIFY ONLY IF CLIENTS ARE AT PLACE TO REGISTER FOR NOTIFICATIONS
-                            if (m_clientRegistredForNotifications > 0)
+                            if (m_clientRegisteredForNotifications > 0)
                             {
                                 // The change is recorded only while a client is registered, so a
                                 // change with no client is dropped rather than reported later.
@@ -1068,7 +1068,7 @@ namespace CyteTia
                     }
 
                     // NOTIFY
-                    if (m_clientRegistredForNotifications > 0)
+                    if (m_clientRegisteredForNotifications > 0)
                     {
                         // Wakes the registered client whichever process triggered the event; with
                         // no registration nobody is signalled.
@@ -1200,7 +1200,7 @@ namespace CyteTia
             // Does nothing unless CallScriptOnWup was enabled with a non-empty script path, nor
             // while the script stream or a client already holds the registration (a settings
             // save on a running service).
-            if (m_callScriptOnWup && m_clientRegistredForNotifications == 0)
+            if (m_callScriptOnWup && m_clientRegisteredForNotifications == 0)
             {
                 CalrinoWovTypes.eWovErrorCodes error = CalrinoWovTypes.eWovErrorCodes.WOV_SUCCESS;
                 // Registers m_fakePid as a raw-stream client with an empty file, one channel and
@@ -1592,7 +1592,7 @@ namespace CyteTia
         private volatile uint m_dragonPid;
 
         // Clients
-        private volatile uint m_clientRegistredForNotifications;
+        private volatile uint m_clientRegisteredForNotifications;
         /// <summary>
         /// Pids with a live stream; it is also the timer's state object, so the timer and
         /// ForceCheckStatus inspect the same set.
