@@ -49,7 +49,7 @@ namespace CyteTia
         };
 
         // buffer flags
-        public enum eIntelWovBufferWarrningFlags: uint
+        public enum eIntelWovBufferWarningFlags: uint
         {
             WOV_BUFFERFLAGS_NONE                    = 0x00, // no warrings
             WOV_BUFFERFLAGS_DATA_DISCONTINUITY      = 0x01, // according to WASAPI flags: AUDCLNT_BUFFERFLAGS_DATA_DISCONTINUITY

@@ -274,7 +274,7 @@ namespace CyteTiaTests
                 m_device.ChangePpModuleConfiguration();
                 Assert.True(notification.WaitOne(5000));
                 Assert.Equal(E.WOV_ERROR_NO_NOTIFICATION, EventQuery(client, pid, out flags, out phrase));   // no wake-up yet
-                Assert.Equal((uint)CalrinoWovTypes.eIntelWovBufferWarrningFlags.WOV_BUFFERFLAGS_PREPROCESSING_STATUS_CHANGED, flags);
+                Assert.Equal((uint)CalrinoWovTypes.eIntelWovBufferWarningFlags.WOV_BUFFERFLAGS_PREPROCESSING_STATUS_CHANGED, flags);
                 EventQuery(client, pid, out flags, out phrase);
                 Assert.Equal(0u, flags);                                  // reported once
 
