@@ -48,14 +48,14 @@ namespace CyteTia
         private const String PpDllRegConfigurationNodeName = "ppDllConfigurationRegNodePath";
         private const String PpDllNameRegKey = "ppDllName";
 
-        private const String NunaceSoftwareRegNode = "Software\\Nuance\\Intel";
-        private const String NunaceSpeechPreprocessingKey = "SpeechPreprocessing";
-        private const String NunacePreprocessingVendorKey = "PreprocessingVendor";
+        private const String NuanceSoftwareRegNode = "Software\\Nuance\\Intel";
+        private const String NuanceSpeechPreprocessingKey = "SpeechPreprocessing";
+        private const String NuancePreprocessingVendorKey = "PreprocessingVendor";
         #endregion
 
         #region Members
 
-        private static List<SecurityIdentifier> m_allowedGoups = null;
+        private static List<SecurityIdentifier> m_allowedGroups = null;
 
         private static Object m_syncObj = new Object();
 
@@ -312,9 +312,9 @@ namespace CyteTia
                 try
                 {
 
-                    using (RegistryKey nuanceRegNode = Registry.LocalMachine.OpenSubKey(NunaceSoftwareRegNode, false))
+                    using (RegistryKey nuanceRegNode = Registry.LocalMachine.OpenSubKey(NuanceSoftwareRegNode, false))
                     {
-                        object regObj = nuanceRegNode.GetValue(NunaceSpeechPreprocessingKey);
+                        object regObj = nuanceRegNode.GetValue(NuanceSpeechPreprocessingKey);
 
                         if (regObj != null)
                         {
@@ -325,7 +325,7 @@ namespace CyteTia
                             Control.Instance.LogMessage("Missing the default speech preprocessing configuration!", EventLogEntryType.Warning);
                         }
 
-                        regObj = nuanceRegNode.GetValue(NunacePreprocessingVendorKey);
+                        regObj = nuanceRegNode.GetValue(NuancePreprocessingVendorKey);
 
                         if (regObj != null)
                         {
@@ -509,7 +509,7 @@ namespace CyteTia
                     {
                         // The list of allowed groups is built once and cached; later changes to
                         // the key's ACL are not seen until the list is empty again.
-                        if (m_allowedGoups == null || m_allowedGoups.Count == 0)
+                        if (m_allowedGroups == null || m_allowedGroups.Count == 0)
                         {
                             SetGroupsThatHaveAccessToRegistry();
                         }
@@ -527,7 +527,7 @@ namespace CyteTia
                             // Comparing with == relies on the rules having been requested as
                             // SecurityIdentifier above, because the comparison is made against
                             // SIDs.
-                            if (!m_allowedGoups.Any(x => x == identity))
+                            if (!m_allowedGroups.Any(x => x == identity))
                             {
                                 if (!authorizationDictionary.ContainsKey(identity))
                                 {
@@ -578,7 +578,7 @@ namespace CyteTia
         /// </summary>
         private static void SetGroupsThatHaveAccessToRegistry()
         {
-            m_allowedGoups = new List<SecurityIdentifier>();
+            m_allowedGroups = new List<SecurityIdentifier>();
             Dictionary<IdentityReference, RegistryRights[]> authorizationDictionary = new Dictionary<IdentityReference, RegistryRights[]>();
 
             RegistrySecurity apForPoliciesStore;
@@ -614,11 +614,11 @@ namespace CyteTia
                 RegistryRights allowDeniedRules = (rules2.Value[0] | rules2.Value[1]) ^ rules2.Value[1];
                 if ((allowDeniedRules & (ModifyRegRights)) > 0)
                 {
-                    m_allowedGoups.Add((SecurityIdentifier)rules2.Key);
+                    m_allowedGroups.Add((SecurityIdentifier)rules2.Key);
                 }
             }
 
-            if (m_allowedGoups.Count == 0)
+            if (m_allowedGroups.Count == 0)
             {
                 throw new ApplicationException("Couldn't check the user permissions.");
             }
