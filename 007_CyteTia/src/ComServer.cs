@@ -7,9 +7,9 @@ namespace CyteTia
     public class ComServer
     {
         // Have to keep a reference of COM objects that are registered as COM server.
-        private uint m_registredClientProxyComObject = 0;
-        private uint m_registredWovSetupProxyComObject = 0;
-        private uint m_registredPpConfigProxyComObject = 0;
+        private uint m_registeredClientProxyComObject = 0;
+        private uint m_registeredWovSetupProxyComObject = 0;
+        private uint m_registeredPpConfigProxyComObject = 0;
 
         private static volatile ComServer m_instance;
         private static EventLog m_eventLog = null;
@@ -105,7 +105,7 @@ namespace CyteTia
                 factory,
                 CLSCTX.LOCAL_SERVER,
                 REGCLS.MULTIPLEUSE | REGCLS.SUSPENDED,
-                out m_registredClientProxyComObject);
+                out m_registeredClientProxyComObject);
 
             if (hResult != 0)
             {
@@ -119,11 +119,11 @@ namespace CyteTia
                 wovSetupFactory,
                 CLSCTX.LOCAL_SERVER,
                 REGCLS.MULTIPLEUSE | REGCLS.SUSPENDED,
-                out m_registredWovSetupProxyComObject);
+                out m_registeredWovSetupProxyComObject);
 
             if (hResult != 0)
             {
-                ComNativeMethods.CoRevokeClassObject(m_registredClientProxyComObject);
+                ComNativeMethods.CoRevokeClassObject(m_registeredClientProxyComObject);
                 var errorMsg = "CoRegisterClassObject for WOV Setup proxy failed with error code 0x" + hResult.ToString("X");
                 m_eventLog.WriteEntry(errorMsg);
                 throw new ApplicationException(errorMsg);
@@ -134,12 +134,12 @@ namespace CyteTia
                 ppConfigFactory,
                 CLSCTX.LOCAL_SERVER,
                 REGCLS.MULTIPLEUSE | REGCLS.SUSPENDED,
-                out m_registredPpConfigProxyComObject);
+                out m_registeredPpConfigProxyComObject);
 
             if (hResult != 0)
             {
-                ComNativeMethods.CoRevokeClassObject(m_registredClientProxyComObject);
-                ComNativeMethods.CoRevokeClassObject(m_registredWovSetupProxyComObject);
+                ComNativeMethods.CoRevokeClassObject(m_registeredClientProxyComObject);
+                ComNativeMethods.CoRevokeClassObject(m_registeredWovSetupProxyComObject);
                 var errorMsg = "CoRegisterClassObject for PP Config proxy failed with error code 0x" + hResult.ToString("X");
                 m_eventLog.WriteEntry(errorMsg);
                 throw new ApplicationException(errorMsg);
@@ -149,14 +149,14 @@ namespace CyteTia
             hResult = ComNativeMethods.CoResumeClassObjects();
             if (hResult != 0)
             {
-                if (m_registredClientProxyComObject != 0)
-                    ComNativeMethods.CoRevokeClassObject(m_registredClientProxyComObject);
+                if (m_registeredClientProxyComObject != 0)
+                    ComNativeMethods.CoRevokeClassObject(m_registeredClientProxyComObject);
 
-                if (m_registredWovSetupProxyComObject != 0)
-                    ComNativeMethods.CoRevokeClassObject(m_registredWovSetupProxyComObject);
+                if (m_registeredWovSetupProxyComObject != 0)
+                    ComNativeMethods.CoRevokeClassObject(m_registeredWovSetupProxyComObject);
 
-                if (m_registredPpConfigProxyComObject != 0)
-                    ComNativeMethods.CoRevokeClassObject(m_registredPpConfigProxyComObject);
+                if (m_registeredPpConfigProxyComObject != 0)
+                    ComNativeMethods.CoRevokeClassObject(m_registeredPpConfigProxyComObject);
 
                 var errorMsg = "CoResumeClassObjects failed with error code 0x" + hResult.ToString("X");
                 m_eventLog.WriteEntry(errorMsg);
@@ -172,14 +172,14 @@ namespace CyteTia
 
         public void Close()
         {
-            if (m_registredClientProxyComObject != 0)
-                ComNativeMethods.CoRevokeClassObject(m_registredClientProxyComObject);
+            if (m_registeredClientProxyComObject != 0)
+                ComNativeMethods.CoRevokeClassObject(m_registeredClientProxyComObject);
 
-            if (m_registredWovSetupProxyComObject != 0)
-                ComNativeMethods.CoRevokeClassObject(m_registredWovSetupProxyComObject);
+            if (m_registeredWovSetupProxyComObject != 0)
+                ComNativeMethods.CoRevokeClassObject(m_registeredWovSetupProxyComObject);
 
-            if (m_registredPpConfigProxyComObject != 0)
-                ComNativeMethods.CoRevokeClassObject(m_registredPpConfigProxyComObject);
+            if (m_registeredPpConfigProxyComObject != 0)
+                ComNativeMethods.CoRevokeClassObject(m_registeredPpConfigProxyComObject);
 
             m_eventLog.WriteEntry("COM server is now closing.");
             m_isStarted = false;
