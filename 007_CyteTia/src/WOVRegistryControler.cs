@@ -547,12 +547,12 @@ namespace CyteTia
                             }
                         }
 
-                        foreach (var rules2 in authorizationDictionary)
+                        foreach (var identityRights in authorizationDictionary)
                         {
                             // This gives the allowed rights minus the denied ones. For example,
                             // with allow = WriteData|ReadData and deny = WriteData, the result is
                             // ReadData.
-                            FileSystemRights allowDeniedRules = (rules2.Value[0] | rules2.Value[1]) ^ rules2.Value[1];
+                            FileSystemRights allowDeniedRules = (identityRights.Value[0] | identityRights.Value[1]) ^ identityRights.Value[1];
 
                             if ((allowDeniedRules & ScriptDeniedRights) > 0)
                             {
@@ -581,12 +581,12 @@ namespace CyteTia
             m_allowedGroups = new List<SecurityIdentifier>();
             Dictionary<IdentityReference, RegistryRights[]> authorizationDictionary = new Dictionary<IdentityReference, RegistryRights[]>();
 
-            RegistrySecurity apForPoliciesStore;
+            RegistrySecurity settingsKeySecurity;
             using (RegistryKey settingsRegNode = Registry.LocalMachine.OpenSubKey(SettingsNodePath, false))
             {
-                apForPoliciesStore = AccessControlCalls.GetAccessControl(settingsRegNode);
+                settingsKeySecurity = AccessControlCalls.GetAccessControl(settingsRegNode);
             }
-            var rules = apForPoliciesStore.GetAccessRules(true, true, typeof(SecurityIdentifier));
+            var rules = settingsKeySecurity.GetAccessRules(true, true, typeof(SecurityIdentifier));
 
             //user rights 0 -allow, 1-deny
             foreach (RegistryAccessRule rule in rules)
@@ -609,12 +609,12 @@ namespace CyteTia
                 }
             }
 
-            foreach (var rules2 in authorizationDictionary)
+            foreach (var identityRights in authorizationDictionary)
             {
-                RegistryRights allowDeniedRules = (rules2.Value[0] | rules2.Value[1]) ^ rules2.Value[1];
+                RegistryRights allowDeniedRules = (identityRights.Value[0] | identityRights.Value[1]) ^ identityRights.Value[1];
                 if ((allowDeniedRules & (ModifyRegRights)) > 0)
                 {
-                    m_allowedGroups.Add((SecurityIdentifier)rules2.Key);
+                    m_allowedGroups.Add((SecurityIdentifier)identityRights.Key);
                 }
             }
 
