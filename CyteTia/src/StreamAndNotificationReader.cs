@@ -6,7 +6,7 @@
  * global notification event so the registered client calls EventQuery. DestroyStream stops the
  * driver stream and then CloseFileHandle removes the client, while a timer and ForceCheckStatus
  * drop streams of exited processes. m_clientsPids, m_notificationsToClients and
- * m_clientRegistredForNotifications form the shared client state, guarded by m_syncEventTypeObject
+ * m_clientRegisteredForNotifications form the shared client state, guarded by m_syncEventTypeObject
  * and m_syncClientRemovalWithEvent.
  */
 using System;
@@ -169,7 +169,7 @@ namespace CyteTia
                 // Created with due time Infinite, so the timer stays idle until AddFile registers
                 // the first client; its state argument is the live m_clientsPids set, which
                 // CheckStatus reads on each tick.
-                m_removePhantomStreamsTomer = new Timer(cb, m_clientsPids, Timeout.Infinite, TimerPeriod);
+                m_removePhantomStreamsTimer = new Timer(cb, m_clientsPids, Timeout.Infinite, TimerPeriod);
 
                 Control.Instance.LogMessage("Stream and notification reader module has been successfully initialized\n", EventLogEntryType.Information);
             }
@@ -266,7 +266,7 @@ namespace CyteTia
         {
             get
             {
-                return m_callScriptOnWuP;
+                return m_callScriptOnWup;
             }
             set
             {
@@ -275,14 +275,14 @@ namespace CyteTia
                     // The script path is re-read from the registry on every set; with an empty
                     // path the feature is switched off whatever value is assigned, so
                     // HandleWovEvent and CreateWovScriptStream do not act on a missing script.
-                    m_initialStatupCmdScriptPath = WOVRegistryControler.GetTheInitialStartupCmdScriptFilepath();
-                    if (m_initialStatupCmdScriptPath != "")
+                    m_initialStartupCmdScriptPath = WOVRegistryControler.GetTheInitialStartupCmdScriptFilepath();
+                    if (m_initialStartupCmdScriptPath != "")
                     {
-                        m_callScriptOnWuP = value;
+                        m_callScriptOnWup = value;
                     }
                     else
                     {
-                        m_callScriptOnWuP = false;
+                        m_callScriptOnWup = false;
                     }
                 }
             }
@@ -377,7 +377,7 @@ namespace CyteTia
         {
             // Grammar streams skip every check here; only other modes need notifications enabled
             // and must claim the single registration slot held in
-            // m_clientRegistredForNotifications.
+            // m_clientRegisteredForNotifications.
             if (_streamMode != eCalrinoSpeechModeWrapper.eCalrinoSpeechModeGrammar)
             {                                
                 if (!AreNotificationsEnabled)
@@ -390,11 +390,11 @@ namespace CyteTia
                 // allowed is of the m_fakePid script stream by a caller whose pid equals
                 // DragonPID. Example: registered 4, caller 1300 and DragonPID 1300 destroys the
                 // dummy stream and continues; registered 1500 returns WOV_ERROR_ANOTHER_CLIENT.
-                if (m_clientRegistredForNotifications > 0)
+                if (m_clientRegisteredForNotifications > 0)
                 {
                     // SOMEBODY ALREADY REGISTERED FOR NOTIFICATIONS
                     // CHECK IF CALLED BY DRAGON
-                    if (m_clientRegistredForNotifications == m_fakePid && _callerPid == DragonPID)
+                    if (m_clientRegisteredForNotifications == m_fakePid && _callerPid == DragonPID)
                     {
                         // IF RAW STREAM EXISTS DISABLE IT
                         try
@@ -480,7 +480,7 @@ namespace CyteTia
                             {
                                 // Only non-grammar clients take the registration that EventQuery
                                 // and the PP module path key on.
-                                m_clientRegistredForNotifications = _callerPid;
+                                m_clientRegisteredForNotifications = _callerPid;
                             }
 
                             // CHECK PEER CONNECTIONS
@@ -488,7 +488,7 @@ namespace CyteTia
                             {
                                 // The first client starts the phantom-stream timer;
                                 // CloseFileHandle stops it again when the count returns to 0.
-                                m_removePhantomStreamsTomer.Change(TimerPeriod, TimerPeriod);
+                                m_removePhantomStreamsTimer.Change(TimerPeriod, TimerPeriod);
                             }
                         }
                     }
@@ -528,13 +528,13 @@ namespace CyteTia
         public void CloseFileHandle(uint _callerPid)
         {
             // SAME PID -> DISABLE NOTIFICATIONS
-            if (m_clientRegistredForNotifications == _callerPid)
+            if (m_clientRegisteredForNotifications == _callerPid)
             {
                 // Clearing the registration frees the slot for the next AddFile and discards a
                 // pending PP-change flag that was meant for this client.
                 lock (m_syncEventTypeObject) 
                 {
-                    m_clientRegistredForNotifications = 0; // RESET CLIENT FOR NOTIFICATIONS
+                    m_clientRegisteredForNotifications = 0; // RESET CLIENT FOR NOTIFICATIONS
                     m_ppModuleStatusChanged = false;
                 }
             }
@@ -567,11 +567,11 @@ namespace CyteTia
                 }
                 else
                 {
-                    // Last client gone: due time -1 disables the timer while keeping its period.
+                    // Last client gone: an infinite due time disables the timer while keeping its period.
                     if (m_clientsPids.Count == 0)
                     {
                         // NO MORE CLIENTS -> STOP TIMER
-                        m_removePhantomStreamsTomer.Change(-1, TimerPeriod);
+                        m_removePhantomStreamsTimer.Change(Timeout.Infinite, TimerPeriod);
                     }
                 }
             }
@@ -702,11 +702,11 @@ namespace CyteTia
                     AreNotificationsEnabled = false;
 
                     // STOP/DESTROY STREAM
-                    if (m_clientRegistredForNotifications > 0)
+                    if (m_clientRegisteredForNotifications > 0)
                     {
                         // The flag is already cleared, so AddFile rejects new non-grammar streams;
                         // destroying the registered stream also clears the registration.
-                        DestroyStream(m_clientRegistredForNotifications, false);
+                        DestroyStream(m_clientRegisteredForNotifications, false);
                         // Wakes the waiting client; its EventQuery then finds its pid gone and,
                         // with notifications off, gets WOV_ERROR_NOTIFICATIONS_ARE_DISABLED.
                         m_notificationEvent.Set();
@@ -777,13 +777,13 @@ namespace CyteTia
                         // The registered client gets the shared status unchanged plus the one-shot
                         // PREPROCESSING_STATUS_CHANGED flag. Example: after a PP module event the first
                         // query returns the flag and the next one returns none.
-                        if (_callerPid == m_clientRegistredForNotifications)
+                        if (_callerPid == m_clientRegisteredForNotifications)
                         {
                             // JUST SHOW WHETHER PP MODULE HAS CHANGED STATE!
                             if (m_ppModuleStatusChanged)
                             {
                                 m_ppModuleStatusChanged = false;
-                                _bufferWarningFlags |= (uint)CalrinoWovTypes.eIntelWovBufferWarrningFlags.WOV_BUFFERFLAGS_PREPROCESSING_STATUS_CHANGED;
+                                _bufferWarningFlags |= (uint)CalrinoWovTypes.eIntelWovBufferWarningFlags.WOV_BUFFERFLAGS_PREPROCESSING_STATUS_CHANGED;
                             }
                         }
                         else
@@ -809,7 +809,7 @@ namespace CyteTia
                         // SET BUFFER WARNING FLAG
                         if (bBufferWarning)
                         {
-                            _bufferWarningFlags |= (uint)CalrinoWovTypes.eIntelWovBufferWarrningFlags.WOV_BUFFERFLAGS_DATA_DISCONTINUITY;
+                            _bufferWarningFlags |= (uint)CalrinoWovTypes.eIntelWovBufferWarningFlags.WOV_BUFFERFLAGS_DATA_DISCONTINUITY;
                         }
                     }
                 }
@@ -933,7 +933,7 @@ namespace CyteTia
                             Control.Instance.LogMessage("Detected PP module configuration change.", EventLogEntryType.Information);
 
                             // NOTIFY ONLY IF CLIENTS ARE AT PLACE TO REGISTER FOR NOTIFICATIONS
-                            if (m_clientRegistredForNotifications > 0)
+                            if (m_clientRegisteredForNotifications > 0)
                             {
                                 // The change is recorded only while a client is registered, so a
                                 // change with no client is dropped rather than reported later.
@@ -1036,7 +1036,7 @@ namespace CyteTia
                             // lock already held here.
                             try
                             {
-                                HasDragonCalled = NativeCallProcessAsUser.CallProcessAsUserWrapper(m_initialStatupCmdScriptPath);
+                                HasDragonCalled = NativeCallProcessAsUser.CallProcessAsUserWrapper(m_initialStartupCmdScriptPath);
                             }
                             catch (Exception _ex)
                             {
@@ -1068,7 +1068,7 @@ namespace CyteTia
                     }
 
                     // NOTIFY
-                    if (m_clientRegistredForNotifications > 0)
+                    if (m_clientRegisteredForNotifications > 0)
                     {
                         // Wakes the registered client whichever process triggered the event; with
                         // no registration nobody is signalled.
@@ -1200,7 +1200,7 @@ namespace CyteTia
             // Does nothing unless CallScriptOnWup was enabled with a non-empty script path, nor
             // while the script stream or a client already holds the registration (a settings
             // save on a running service).
-            if (m_callScriptOnWuP && m_clientRegistredForNotifications == 0)
+            if (m_callScriptOnWup && m_clientRegisteredForNotifications == 0)
             {
                 CalrinoWovTypes.eWovErrorCodes error = CalrinoWovTypes.eWovErrorCodes.WOV_SUCCESS;
                 // Registers m_fakePid as a raw-stream client with an empty file, one channel and
@@ -1211,9 +1211,8 @@ namespace CyteTia
                 {
                     // FORWARD DATA ONLY WHEN IT'S ON
                     bool bSendData;
-                    // The driver stream starts only after the listener stream exists; the literal
-                    // first argument has the same value as m_fakePid.
-                    Control.Instance.CreateKsStream(4, _micChannelsCount, _referenceChannelsCount, m_callScriptStreamMode, false, _ksMicCoordArrayLen, out bSendData);
+                    // The driver stream starts only after the listener stream exists.
+                    Control.Instance.CreateKsStream(m_fakePid, _micChannelsCount, _referenceChannelsCount, m_callScriptStreamMode, false, _ksMicCoordArrayLen, out bSendData);
                     Control.Instance.LogMessage("Now starting to listen for the key phrase.", EventLogEntryType.Information);
                 }
                 else
@@ -1487,9 +1486,9 @@ namespace CyteTia
                     while (m_replacedPpDllConfigEvents.TryDequeue(out replaced))
                         replaced.Close();
 
-                    if (m_removePhantomStreamsTomer != null)
+                    if (m_removePhantomStreamsTimer != null)
                     {
-                        m_removePhantomStreamsTomer.Dispose();
+                        m_removePhantomStreamsTimer.Dispose();
                     }
 
                     if (m_notificationEvent != null)
@@ -1587,13 +1586,13 @@ namespace CyteTia
         private ConcurrentDictionary<WaitHandle, uint> m_notificationsToClients = new ConcurrentDictionary<WaitHandle, uint>();
 
         // Script on WUP
-        private volatile bool m_callScriptOnWuP;
+        private volatile bool m_callScriptOnWup;
         private volatile bool m_dragonCalled;
-        private volatile string m_initialStatupCmdScriptPath = "";
+        private volatile string m_initialStartupCmdScriptPath = "";
         private volatile uint m_dragonPid;
 
         // Clients
-        private volatile uint m_clientRegistredForNotifications;
+        private volatile uint m_clientRegisteredForNotifications;
         /// <summary>
         /// Pids with a live stream; it is also the timer's state object, so the timer and
         /// ForceCheckStatus inspect the same set.
@@ -1602,7 +1601,7 @@ namespace CyteTia
         private const int TimerPeriod = 120 * 1000; // 120s
 
         // Timer to remove phantom streams
-        Timer m_removePhantomStreamsTomer;
+        Timer m_removePhantomStreamsTimer;
 
         // Warning
         private const double PerformanceWarningLevel = 50;

@@ -26,7 +26,7 @@ namespace CyteTia
         {
             try
             {
-                var guid = new Guid("14A45F54-5C3D-495E-80DD-6D67DFCC1903").ToString("B");
+                var guid = new Guid(WovService.ApplicationId).ToString("B");
                 using (var classesRoot = Registry.ClassesRoot.OpenSubKey(@"CLSID\" + _type.GUID.ToString("B"), true))
                 {
                     using (var serverPathRoot = classesRoot.CreateSubKey("LocalServer32"))
@@ -55,7 +55,7 @@ namespace CyteTia
         {
             try
             {
-                Registry.ClassesRoot.DeleteSubKeyTree(@"AppID\" + (new Guid("14A45F54-5C3D-495E-80DD-6D67DFCC1903").ToString("B")), false);
+                Registry.ClassesRoot.DeleteSubKeyTree(@"AppID\" + (new Guid(WovService.ApplicationId).ToString("B")), false);
                 Registry.ClassesRoot.DeleteSubKeyTree(@"CLSID\" + _type.GUID.ToString("B"));
                 Registry.ClassesRoot.DeleteSubKeyTree(@"Interface\" + (new Guid(InterfaceId).ToString("B")));
             }
@@ -69,7 +69,7 @@ namespace CyteTia
         #endregion ComRegFuncs
 
         private ConcurrentDictionary<uint, bool> m_queryCallerPpModes = new ConcurrentDictionary<uint, bool>();
-        private ConcurrentDictionary<uint, RestartableStream> m_restarableStreams = new ConcurrentDictionary<uint, RestartableStream>();
+        private ConcurrentDictionary<uint, RestartableStream> m_restartableStreams = new ConcurrentDictionary<uint, RestartableStream>();
 
         public CalrinoClientProxy()
         {
@@ -209,7 +209,7 @@ namespace CyteTia
 
         private struct RestartableStream
         {
-            public bool IsPreproccesed;
+            public bool IsPreprocessed;
             public bool UsesPpDll;
             public eCalrinoSpeechModeWrapper StreamSpeechMode;
         };
@@ -238,17 +238,17 @@ namespace CyteTia
 
                 if (Control.Instance.IsReaderThreadAlive())
                 {
-                    bool wovSetupChannelsEnabled;
-                    bool wovMMChannelEnabled;
-                    uint wovSetupChannel;
-                    uint wovMMChannel;
+                    bool areWovNotificationsEnabled;
+                    bool isPreprocessingEnabled;
+                    uint micChannelsCount;
+                    uint referenceChannelsCount;
                     uint ksMicCoordArrayLen;
 
                     var ksStatus = Control.Instance.GetKsStatus(
-                        out wovSetupChannelsEnabled,
-                        out wovMMChannelEnabled,
-                        out wovSetupChannel,
-                        out wovMMChannel,
+                        out areWovNotificationsEnabled,
+                        out isPreprocessingEnabled,
+                        out micChannelsCount,
+                        out referenceChannelsCount,
                         out ksMicCoordArrayLen);
 
                     if (!ksStatus)
@@ -297,7 +297,7 @@ namespace CyteTia
 
                     if (streamType == CalrinoWovTypes.eStreamType.ePreprocessed)
                     {
-                        if (queryReportedPp != wovMMChannelEnabled)
+                        if (queryReportedPp != isPreprocessingEnabled)
                         {
                             Control.Instance.LogMessage(
                                 "PP support has changed since the last check! Previously: " +
@@ -313,7 +313,7 @@ namespace CyteTia
                     else
                     {
                         isPpStream = false;
-                        ksChannelCnt = (uint)(wovMMChannel + wovSetupChannel);
+                        ksChannelCnt = referenceChannelsCount + micChannelsCount;
                     }
 
                     addFileResult =
@@ -329,15 +329,15 @@ namespace CyteTia
                         bool streamCreationPpUsage;
                         Control.Instance.CreateKsStream(
                             _callerPid,
-                            wovSetupChannel,
-                            wovMMChannel,
+                            micChannelsCount,
+                            referenceChannelsCount,
                             mode,
                             isPpStream,
                             ksMicCoordArrayLen,
                             out streamCreationPpUsage);
 
                         if (streamType == CalrinoWovTypes.eStreamType.ePreprocessed
-                            && streamCreationPpUsage == wovMMChannelEnabled)
+                            && streamCreationPpUsage == isPreprocessingEnabled)
                         {
                             // Unsuccessful PP stream creation due to PP support change
                             StreamAndNotificationReader.Instance.DestroyStream(_callerPid, false);
@@ -353,9 +353,9 @@ namespace CyteTia
                         {
                             try
                             {
-                                m_restarableStreams[_callerPid] = new RestartableStream
+                                m_restartableStreams[_callerPid] = new RestartableStream
                                 {
-                                    IsPreproccesed = isPpStream,
+                                    IsPreprocessed = isPpStream,
                                     UsesPpDll = streamCreationPpUsage,
                                     StreamSpeechMode = mode
                                 };
@@ -422,7 +422,7 @@ namespace CyteTia
                 try
                 {
                     RestartableStream restartableStream;
-                    m_restarableStreams.TryRemove(_callerPid, out restartableStream);
+                    m_restartableStreams.TryRemove(_callerPid, out restartableStream);
                 }
                 catch {}
             }
@@ -475,24 +475,24 @@ namespace CyteTia
                     RestartableStream restartableStream;
                     if (_arm)
                     {
-                        if (!m_restarableStreams.TryGetValue(_callerPid, out restartableStream))
+                        if (!m_restartableStreams.TryGetValue(_callerPid, out restartableStream))
                         {
                             Control.Instance.LogMessage("Stream is not eligible to be restarted!", EventLogEntryType.Error);
                             return (UInt32)CalrinoWovTypes.eWovErrorCodes.WOV_ERROR_ACCESS_DENIED;
                         }
 
 
-                        bool wovSetupChannelsEnabled;
-                        bool wovMMChannelEnabled;
-                        uint wovSetupChannel;
-                        uint wovMMChannel;
+                        bool areWovNotificationsEnabled;
+                        bool isPreprocessingEnabled;
+                        uint micChannelsCount;
+                        uint referenceChannelsCount;
                         uint ksMicCoordArrayLen;
 
                         var ksStatus = Control.Instance.GetKsStatus(
-                            out wovSetupChannelsEnabled,
-                            out wovMMChannelEnabled,
-                            out wovSetupChannel,
-                            out wovMMChannel,
+                            out areWovNotificationsEnabled,
+                            out isPreprocessingEnabled,
+                            out micChannelsCount,
+                            out referenceChannelsCount,
                             out ksMicCoordArrayLen);
 
                         if (!ksStatus)
@@ -506,10 +506,10 @@ namespace CyteTia
                         bool streamCreationPpUsage;
                         Control.Instance.CreateKsStream(
                             _callerPid,
-                            wovSetupChannel,
-                            wovMMChannel,
+                            micChannelsCount,
+                            referenceChannelsCount,
                             restartableStream.StreamSpeechMode,
-                            restartableStream.IsPreproccesed,
+                            restartableStream.IsPreprocessed,
                             ksMicCoordArrayLen,
                             out streamCreationPpUsage);
 
@@ -524,7 +524,7 @@ namespace CyteTia
                     }
                     else
                     {
-                        m_restarableStreams.TryRemove(_callerPid, out restartableStream);
+                        m_restartableStreams.TryRemove(_callerPid, out restartableStream);
                     }
 
                 }
@@ -533,7 +533,7 @@ namespace CyteTia
                     try
                     {
                         RestartableStream restartableStream;
-                        m_restarableStreams.TryRemove(_callerPid, out restartableStream);
+                        m_restartableStreams.TryRemove(_callerPid, out restartableStream);
                     }
                     catch {}
                     Control.Instance.LogMessage("An error occurred while trying to recreate the stream.\n" + ex.Message, EventLogEntryType.Error);

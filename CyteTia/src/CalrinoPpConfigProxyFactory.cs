@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace CyteTia
 {
-    internal class CalrinoClientProxyFactory : ICalrinoClassFactory
+    internal class CalrinoPpConfigProxyFactory : IClassFactory
     {
         public int CreateInstance([In] IntPtr _pUnkOuter, [In] ref System.Guid _riid, [Out] out IntPtr _ppvObject)
         {
@@ -15,9 +15,9 @@ namespace CyteTia
                 Marshal.ThrowExceptionForHR(ComNativeMethods.CLASS_E_NOAGGREGATION);
 
             // Create the instance of the .NET object
-            if (_riid == new Guid(CalrinoClientProxy.ClassId) || _riid == ComNativeMethods.IID_IUnknown)
+            if (_riid == new Guid(CalrinoPpConfigProxy.ClassId) || _riid == ComNativeMethods.IID_IUnknown)
             {
-                _ppvObject = Marshal.GetComInterfaceForObject(new CalrinoClientProxy(), typeof(ICalrinoClientProxy));
+                _ppvObject = Marshal.GetComInterfaceForObject(new CalrinoPpConfigProxy(), typeof(ICalrinoPpConfigProxy));
             }
             else // The object that ppvObject points to does not support the interface identified by riid. 
             {
@@ -35,5 +35,4 @@ namespace CyteTia
             return 0;
         }
     }
-    
 }

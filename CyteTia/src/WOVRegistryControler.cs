@@ -48,14 +48,14 @@ namespace CyteTia
         private const String PpDllRegConfigurationNodeName = "ppDllConfigurationRegNodePath";
         private const String PpDllNameRegKey = "ppDllName";
 
-        private const String NunaceSoftwareRegNode = "Software\\Nuance\\Intel";
-        private const String NunaceSpeechPreprocessingKey = "SpeechPreprocessing";
-        private const String NunacePreprocessingVendorKey = "PreprocessingVendor";
+        private const String NuanceSoftwareRegNode = "Software\\Nuance\\Intel";
+        private const String NuanceSpeechPreprocessingKey = "SpeechPreprocessing";
+        private const String NuancePreprocessingVendorKey = "PreprocessingVendor";
         #endregion
 
         #region Members
 
-        private static List<SecurityIdentifier> m_allowedGoups = null;
+        private static List<SecurityIdentifier> m_allowedGroups = null;
 
         private static Object m_syncObj = new Object();
 
@@ -312,9 +312,9 @@ namespace CyteTia
                 try
                 {
 
-                    using (RegistryKey nuanceRegNode = Registry.LocalMachine.OpenSubKey(NunaceSoftwareRegNode, false))
+                    using (RegistryKey nuanceRegNode = Registry.LocalMachine.OpenSubKey(NuanceSoftwareRegNode, false))
                     {
-                        object regObj = nuanceRegNode.GetValue(NunaceSpeechPreprocessingKey);
+                        object regObj = nuanceRegNode.GetValue(NuanceSpeechPreprocessingKey);
 
                         if (regObj != null)
                         {
@@ -325,7 +325,7 @@ namespace CyteTia
                             Control.Instance.LogMessage("Missing the default speech preprocessing configuration!", EventLogEntryType.Warning);
                         }
 
-                        regObj = nuanceRegNode.GetValue(NunacePreprocessingVendorKey);
+                        regObj = nuanceRegNode.GetValue(NuancePreprocessingVendorKey);
 
                         if (regObj != null)
                         {
@@ -509,7 +509,7 @@ namespace CyteTia
                     {
                         // The list of allowed groups is built once and cached; later changes to
                         // the key's ACL are not seen until the list is empty again.
-                        if (m_allowedGoups == null || m_allowedGoups.Count == 0)
+                        if (m_allowedGroups == null || m_allowedGroups.Count == 0)
                         {
                             SetGroupsThatHaveAccessToRegistry();
                         }
@@ -527,7 +527,7 @@ namespace CyteTia
                             // Comparing with == relies on the rules having been requested as
                             // SecurityIdentifier above, because the comparison is made against
                             // SIDs.
-                            if (!m_allowedGoups.Any(x => x == identity))
+                            if (!m_allowedGroups.Any(x => x == identity))
                             {
                                 if (!authorizationDictionary.ContainsKey(identity))
                                 {
@@ -547,12 +547,12 @@ namespace CyteTia
                             }
                         }
 
-                        foreach (var rules2 in authorizationDictionary)
+                        foreach (var identityRights in authorizationDictionary)
                         {
                             // This gives the allowed rights minus the denied ones. For example,
                             // with allow = WriteData|ReadData and deny = WriteData, the result is
                             // ReadData.
-                            FileSystemRights allowDeniedRules = (rules2.Value[0] | rules2.Value[1]) ^ rules2.Value[1];
+                            FileSystemRights allowDeniedRules = (identityRights.Value[0] | identityRights.Value[1]) ^ identityRights.Value[1];
 
                             if ((allowDeniedRules & ScriptDeniedRights) > 0)
                             {
@@ -578,15 +578,15 @@ namespace CyteTia
         /// </summary>
         private static void SetGroupsThatHaveAccessToRegistry()
         {
-            m_allowedGoups = new List<SecurityIdentifier>();
+            m_allowedGroups = new List<SecurityIdentifier>();
             Dictionary<IdentityReference, RegistryRights[]> authorizationDictionary = new Dictionary<IdentityReference, RegistryRights[]>();
 
-            RegistrySecurity apForPoliciesStore;
+            RegistrySecurity settingsKeySecurity;
             using (RegistryKey settingsRegNode = Registry.LocalMachine.OpenSubKey(SettingsNodePath, false))
             {
-                apForPoliciesStore = AccessControlCalls.GetAccessControl(settingsRegNode);
+                settingsKeySecurity = AccessControlCalls.GetAccessControl(settingsRegNode);
             }
-            var rules = apForPoliciesStore.GetAccessRules(true, true, typeof(SecurityIdentifier));
+            var rules = settingsKeySecurity.GetAccessRules(true, true, typeof(SecurityIdentifier));
 
             //user rights 0 -allow, 1-deny
             foreach (RegistryAccessRule rule in rules)
@@ -609,16 +609,16 @@ namespace CyteTia
                 }
             }
 
-            foreach (var rules2 in authorizationDictionary)
+            foreach (var identityRights in authorizationDictionary)
             {
-                RegistryRights allowDeniedRules = (rules2.Value[0] | rules2.Value[1]) ^ rules2.Value[1];
+                RegistryRights allowDeniedRules = (identityRights.Value[0] | identityRights.Value[1]) ^ identityRights.Value[1];
                 if ((allowDeniedRules & (ModifyRegRights)) > 0)
                 {
-                    m_allowedGoups.Add((SecurityIdentifier)rules2.Key);
+                    m_allowedGroups.Add((SecurityIdentifier)identityRights.Key);
                 }
             }
 
-            if (m_allowedGoups.Count == 0)
+            if (m_allowedGroups.Count == 0)
             {
                 throw new ApplicationException("Couldn't check the user permissions.");
             }

@@ -81,7 +81,7 @@ namespace CyteTia
         /// Set only by Init: true when driver communication opened there, false when it failed and
         /// the device watcher was started instead.
         /// </summary>
-        private volatile bool m_ksCotrolActive = false;
+        private volatile bool m_ksControlActive = false;
         /// <summary>
         /// Static lock serializing configuration and stream calls to the driver;
         /// BeginWovConfiguration and CreateKsStream call other methods that take it again, which
@@ -128,10 +128,10 @@ namespace CyteTia
 
         public bool IsKsControlActive
         {
-            get { return m_ksCotrolActive; }
+            get { return m_ksControlActive; }
             private set 
             { 
-                m_ksCotrolActive = value; 
+                m_ksControlActive = value; 
             }
         }
 
@@ -526,7 +526,7 @@ namespace CyteTia
                         uint minReportIntervalMs = m_inclinometer.MinimumReportInterval;
                         // Uses the larger of the sensor minimum and 1000 ms: a minimum of 16 ms
                         // gives 1000 ms, a minimum of 2000 ms gives 2000 ms.
-                        m_inclinometer.ReportInterval = (uint)(minReportIntervalMs > Control.RaportingOrienantionChangesIntervalMs ? minReportIntervalMs : RaportingOrienantionChangesIntervalMs);
+                        m_inclinometer.ReportInterval = minReportIntervalMs > Control.ReportingOrientationChangesIntervalMs ? minReportIntervalMs : ReportingOrientationChangesIntervalMs;
                         LogMessage("Registering for inclinometer changes.", EventLogEntryType.Information);
                     }
                 }
@@ -542,7 +542,7 @@ namespace CyteTia
             if (m_simpleSensor == null)
             {
                 // Orientation -1 is passed when no usable sensor exists.
-                StreamAndNotificationReader.Instance.PassOrientationData((int)-1, true, 0.0f, 0.0f);
+                StreamAndNotificationReader.Instance.PassOrientationData(-1, true, 0.0f, 0.0f);
                 return;
             }
             else
@@ -626,7 +626,7 @@ namespace CyteTia
         /// </summary>
         public bool InitializeKsControl()
         {
-            return m_control.InitilizeKsControl();
+            return m_control.InitializeKsControl();
         }
 
         /// <summary>
@@ -720,7 +720,7 @@ namespace CyteTia
         /// When enabled, it reads channel counts and creates the script stream; a lost driver here
         /// disables the feature, restarts device watching and rethrows.
         /// </summary>
-        public void BeginWovConfiguration(bool _isEnabled, bool _callScripOnWup)
+        public void BeginWovConfiguration(bool _isEnabled, bool _callScriptOnWup)
         {
             lock (m_syncCalls)
             {
@@ -734,7 +734,7 @@ namespace CyteTia
                 {
                     if (m_isScriptTrusted)
                     {
-                        CyteTia.StreamAndNotificationReader.Instance.CallScriptOnWup = _callScripOnWup;
+                        CyteTia.StreamAndNotificationReader.Instance.CallScriptOnWup = _callScriptOnWup;
                     }
                     else
                     {
@@ -945,7 +945,7 @@ namespace CyteTia
                     ArraySize = ArraySize < structIntelKsAudioMicArrayGeometry.usNumberOfMicrophones ? ArraySize : structIntelKsAudioMicArrayGeometry.usNumberOfMicrophones;
                     for (int j = 0; j < ArraySize; j++)
                     {
-                        _micArrayGeometry.KsMicCoord[j].usType = (ushort)structIntelKsAudioMicArrayGeometry.KsMicCoord[j].usType;
+                        _micArrayGeometry.KsMicCoord[j].usType = structIntelKsAudioMicArrayGeometry.KsMicCoord[j].usType;
                         _micArrayGeometry.KsMicCoord[j].wHorizontalAngle = structIntelKsAudioMicArrayGeometry.KsMicCoord[j].wHorizontalAngle;
                         _micArrayGeometry.KsMicCoord[j].wVerticalAngle = structIntelKsAudioMicArrayGeometry.KsMicCoord[j].wVerticalAngle;
                         _micArrayGeometry.KsMicCoord[j].wXCoord = structIntelKsAudioMicArrayGeometry.KsMicCoord[j].wXCoord;
@@ -1145,12 +1145,12 @@ namespace CyteTia
         }
 
         #region OrientationSensors
-        private const uint OrienantionChangesIntervalMs = 16u;
+        private const uint OrientationChangesIntervalMs = 16u;
         /// <summary>
         /// Minimum gap between simple-orientation reports, and the floor for the inclinometer
         /// report interval.
         /// </summary>
-        private const uint RaportingOrienantionChangesIntervalMs = 1000u;
+        private const uint ReportingOrientationChangesIntervalMs = 1000u;
 
         /// <summary>
         /// Time of the last simple-orientation report, compared with each event's timestamp to
@@ -1181,13 +1181,13 @@ namespace CyteTia
             try
             {
                 double timeDiff = args.Timestamp.Subtract(LastReadOffset).TotalMilliseconds;
-                if (timeDiff < Control.RaportingOrienantionChangesIntervalMs)
+                if (timeDiff < Control.ReportingOrientationChangesIntervalMs)
                 {
                     // Further changes while the timer runs are dropped; the delayed call reads the
                     // orientation current at that moment.
                     if (m_delaySimpleOrientationReport.Enabled == false)
                     {
-                        m_delaySimpleOrientationReport.Interval = Control.RaportingOrienantionChangesIntervalMs - timeDiff;
+                        m_delaySimpleOrientationReport.Interval = Control.ReportingOrientationChangesIntervalMs - timeDiff;
                         m_delaySimpleOrientationReport.Start();
                     }
                 }
