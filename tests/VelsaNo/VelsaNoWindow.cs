@@ -97,9 +97,17 @@ namespace Tests.VelsaNo
             typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Form, value);
         }
 
+        /// <summary>Runs f on the UI thread; throws InvalidOperationException when that thread ends
+        /// before running it (Mono's Invoke would wait for ever for a message loop that has ended).</summary>
         public T OnUi<T>(Func<T> f)
         {
-            return (T)Form.Invoke(f);
+            IAsyncResult call = Form.BeginInvoke(f);
+            while (!call.AsyncWaitHandle.WaitOne(50))
+            {
+                if (Closed && !call.IsCompleted)
+                    throw new InvalidOperationException("the window's UI thread has ended");
+            }
+            return (T)Form.EndInvoke(call);
         }
 
         public bool Visible(string control)
@@ -137,7 +145,7 @@ namespace Tests.VelsaNo
         public void CloseDialog(string typeName, DialogResult result)
         {
             Form dialog = Dialog(typeName);
-            dialog.Invoke(new Action(() => { dialog.DialogResult = result; }));
+            OnUi(() => dialog.DialogResult = result);
             // until the click that opened it has returned
             WaitFor(() => m_lastClick == null || m_lastClick.IsCompleted);
         }
